@@ -433,4 +433,19 @@ public class DataManager : MonoBehaviour {
 
         return about;
     }
+
+    /// <summary>
+    /// 打乱列表: shuffles the list in place (Fisher-Yates with UnityEngine.Random) and returns it.
+    /// </summary>
+    public static List<T> randomList<T>(List<T> list)
+    {
+        for (int i = list.Count - 1; i > 0; i--)
+        {
+            int j = Random.Range(0, i + 1);
+            T temp = list[i];
+            list[i] = list[j];
+            list[j] = temp;
+        }
+        return list;
+    }
 }

@@ -5,7 +5,13 @@ public class GYPay : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		
+		// 每个场景的 GYPay 接收支付结果
+		items = Biller.AllItems;
+		Biller.onBillerReady = onBillerReady;
+		Biller.onPurchased = onPurchased;
+		Biller.onFailed = onFailed;
+		Biller.onCancelled = onCancelled;
+		Biller.Initialise ();
 	}
 
     private static PurchasableItem[] items;
@@ -21,6 +27,8 @@ public class GYPay : MonoBehaviour {
 		// under the UI parent.
 		waitPrefab.GetComponent<RectTransform>().anchoredPosition3D=new Vector3(0,0,0);
 		waitPrefab.GetComponent<RectTransform>().localScale=new Vector3(1,1,1);
+		Camera.main.SendMessage ("ShowBuyWait");
+		Biller.Purchase (items [payPoint]);
 	}
 
 	/// <summary>
@@ -84,6 +92,7 @@ public class GYPay : MonoBehaviour {
 	}
 	void onPurchased(PurchaseEvent obj){
 		Camera.main.SendMessage ("HideBuyWait");
+		PayRes (System.Array.IndexOf (items, obj.PurchasedItem));
 	}
 	void onFailed(PurchasableItem obj){
 		Camera.main.SendMessage ("HideBuyWait");

@@ -196,7 +196,7 @@ public class MainCtr : MonoBehaviour
     }
     public void ShowBuyEneryPanel()
     {
-
+        BuyEneryPanel.SetActive(true);
     }
 
     /// <summary>

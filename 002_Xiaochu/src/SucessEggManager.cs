@@ -86,6 +86,7 @@ public class SucessEggManager : MonoBehaviour
         eggs[6].GetComponent<Button>().onClick.AddListener(Egg6Click);
         eggs[7].GetComponent<Button>().onClick.AddListener(Egg7Click);
         eggs[8].GetComponent<Button>().onClick.AddListener(Egg8Click);
+        transform.FindChild("BtnBack").GetComponent<Button>().onClick.AddListener(BtnBackClick);
     }
 
     void Start()
@@ -300,8 +301,17 @@ public class SucessEggManager : MonoBehaviour
     IEnumerator OpenOtherEggs()
     {
     		yield return new WaitForSeconds(2.5f);
-    		// This deactivates the parent object, not just this panel.
-    		this.transform.parent.gameObject.SetActive(false);
+    		// 锤子用完没拿到宠物: 打开剩下的蛋, 再把它们的东西打包出售 (GetAll)
+    		int other = 0;
+    		for (int i = 0; i < eggs.Length && other < openOtherItems.Length; i++)
+    		{
+    			if (openEggs[i] == 0)
+    			{
+    				OpenOneEgg(i, eggs[i]);
+    				ShowOpenOtherItem(i, other++);
+    			}
+    		}
+    		StartCoroutine(ShowGetAll());
     }
 
 

@@ -425,6 +425,8 @@ public partial class XiaochuControler : MonoBehaviour
 	 */
 	public void recordXiaochuCount(DataManager.TiledType tiledType, int count)
 	{
+		if (currentRoundXiaochuCount.ContainsKey(tiledType.ToString()))
+			currentRoundXiaochuCount[tiledType.ToString()] = (int)currentRoundXiaochuCount[tiledType.ToString()] + count;
 		gameCtr.GetEliminate(tiledType, count);
 		demoTargetCompleteEffect(tiledType);//小萌人完成目标动画
 	}

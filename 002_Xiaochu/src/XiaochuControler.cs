@@ -652,7 +652,7 @@ public partial class XiaochuControler : MonoBehaviour
         {
             for (int y = 0; y < maxRow; y++)
             {
-                if (buttomObjects[x, y] is ButtomObject && buttomObjects[x, y].getButtomObjectType() == ButtomObjectType.zaoze)
+                if (buttomObjects[x, y] is ButtomObject && buttomObjects[x, y].getButtomType() == ButtomObjectType.zaoze)
                 {
                     tempList.Add(buttomObjects[x, y]);
                 }

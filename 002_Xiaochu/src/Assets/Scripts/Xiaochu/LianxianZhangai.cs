@@ -1,0 +1,50 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Xiaochu
+{
+    /// <summary>
+    /// 连线障碍: a bar on a cell edge that a line cannot cross. x,y are the edge slot indices
+    /// (see the barrier grids in XiaochuControler.initialXiaochu).
+    /// </summary>
+    public class LianxianZhangai : QipanCell
+    {
+        private GameObject item;
+
+        private LianxianZhangaiType type;
+
+        private Direction direction;
+
+        private int destoryCount;
+
+        public LianxianZhangai(GameObject item, LianxianZhangaiType type, Direction dir, int destoryCount, int i, int j, XiaochuControler xiaochuControler)
+            : base(xiaochuControler)
+        {
+            this.item = item;
+            this.type = type;
+            this.direction = dir;
+            this.destoryCount = destoryCount;
+            setX(i);
+            setY(j);
+        }
+
+        public GameObject getItem()
+        {
+            return item;
+        }
+
+        public LianxianZhangaiType getLianxianZhangaiType()
+        {
+            return type;
+        }
+
+        public int getDestoryCount()
+        {
+            return destoryCount;
+        }
+
+        public void setDestoryCount(int count)
+        {
+            destoryCount = count;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Xiaochu
+{
+    /// <summary>
+    /// 障碍小触类型
+    /// </summary>
+    public enum XiaochuZhangaiType
+    {
+        caodui, muxiang, mutong, guodongguai, guolao
+    }
+}

@@ -1,0 +1,431 @@
+// The map scene ("main") and the level tester ("test"), built the way Unity would load them, with the
+// prefabs the map code loads (Prefabs/MapCamera, Prefabs/Model/BtnLevel(Lock), Prefabs/PetIconSelect,
+// Prefabs/Test, Guid/...), and the `mapdrag DY [STEPS]` command.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace XiaochuPlayer
+{
+    public static class MainScene
+    {
+        static readonly string[] Colours = { "Purple", "Red", "Green", "Blue", "Yellow" };
+
+        public static void Register()
+        {
+            ResetGameStatics();
+            Host.RegisterScene("main", BuildMain);
+            Host.RegisterScene("test", BuildTest);
+
+            Host.RegisterPrefab("Prefabs/MapCamera", BuildMapCamera);
+            Host.RegisterPrefab("Prefabs/Model/BtnLevel", BuildBtnLevel);
+            Host.RegisterPrefab("Prefabs/Model/BtnLevelLock", () => UI("BtnLevelLock", null));
+            Host.RegisterPrefab("Prefabs/PetIconSelect", BuildPetIconSelect);
+            Host.RegisterPrefab("Prefabs/Test", BuildPayPanel);
+            Host.RegisterPrefab("Guid/MoveMapGuid", BuildMoveMapGuid);
+            Host.RegisterPrefab("Guid/GuidLevel1", () => Tagged(UI("GuidLevel1", null), "guidlevel1"));
+            Host.RegisterPrefab("Guid/GuidLevelGetHammer", () => Tagged(UI("GuidLevelGetHammer", null), "guidlevel1"));
+            Host.RegisterPrefab("Guid/PetPanelGuid", BuildPetPanelGuid);
+            Host.RegisterPrefab("Guid/PetPanelInGuid", BuildPetPanelInGuid);
+            // Inspector prefab references (not loaded by path in the code): the recovery object and the tester's button.
+            Host.RegisterPrefab("Player/RecovyObject", () => { GameObject go = new GameObject("RecovyObject"); go.AddComponent<EneryManager>(); return go; });
+            Host.RegisterPrefab("Player/TestButton", BuildTestButton);
+
+            Commands.Handlers["mapdrag"] = MapDrag;
+            Commands.ShowExtras.Add(ShowMap);
+        }
+
+        // A real start begins with the game's statics at their initial values; Setup starts over in the same process.
+        static void ResetGameStatics()
+        {
+            DataManager.level = "1";
+            DataManager.scenename = "main";
+            DataManager.hammerNum = 0;
+            DataManager.maxEnery = 5;
+            DataManager.nowEnery = 0;
+            DataManager.totalrotation = 0;
+            DataManager.leftSeconds = 1800;
+            DataManager.pet = new int[] { 3, 3, 3, 3, 2 };
+            DataManager.havePet = new bool[5];
+            DataManager.hasInitMap = false;
+            DataManager.hasInitTimeObject = false;
+        }
+
+        // ---------------- main scene ----------------
+
+        static void BuildMain()
+        {
+            GameObject cam = new GameObject("Main Camera");
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
+            MainCtr main = cam.AddComponent<MainCtr>();
+            PayWait payWait = cam.AddComponent<PayWait>();
+            cam.AddComponent<UMStart>();
+
+            GameObject canvas = UI("Canvas", cam.transform);
+            canvas.AddComponent<Canvas>();
+            Image fade = UI("FadeIn", canvas.transform).AddComponent<Image>();
+            fade.gameObject.AddComponent<PanelIn>();
+
+            // gold: label (tag goldtext) and "+" (the pay panel)
+            GameObject gold = UI("Gold", canvas.transform);
+            GoldManager goldManager = gold.AddComponent<GoldManager>();
+            Text goldNum = Label("GoldNum", gold.transform, "0");
+            goldNum.gameObject.tag = "goldtext";
+            Set(goldManager, "goldNum", goldNum);
+            Button(gold.transform, "BtnAddGold").gameObject.AddComponent<ButtonEffect>();
+            UI("MinGold", gold.transform).AddComponent<MinGold>();
+            main.goldManager = goldManager;
+
+            // energy: now/max, countdown, "+"
+            GameObject enery = UI("Enery", canvas.transform);
+            enery.tag = "enery";
+            EnerySet enerySet = enery.AddComponent<EnerySet>();
+            enerySet.labEneryNum = Label("EneryNum", enery.transform, "");
+            enerySet.labRecovyTime = Label("RecovyTime", enery.transform, "");
+            main.btnAddEnery = Button(enery.transform, "BtnAddEnery");
+            main.btnAddEnery.gameObject.AddComponent<ButtonEffect>();
+            main.eneryObj = enery;
+
+            main.btnEgg = Button(canvas.transform, "BtnEgg").gameObject;
+            Button(canvas.transform, "BtnExitGame").gameObject.AddComponent<ExitGame>();
+
+            StartGame startGame = BuildStartPanel(canvas.transform, main);
+            Set(main, "startGame", startGame);
+
+            // buy-energy panel, opened by MainCtr.ShowBuyEneryPanel
+            GameObject eneryPanel = UI("EneryPanel", canvas.transform);
+            eneryPanel.tag = "enerypanel";
+            Image mask = UI("Mask", eneryPanel.transform).AddComponent<Image>();
+            mask.gameObject.AddComponent<AlphaTest>();
+            EneryPanel ep = eneryPanel.AddComponent<EneryPanel>();
+            eneryPanel.AddComponent<PanelOut>();
+            ep.btnAddFiveEnery = Button(eneryPanel.transform, "BtnAddFiveEnery");
+            ep.btnAddEneryUp = Button(eneryPanel.transform, "BtnAddEneryUp");
+            ep.icon1 = UI("Icon1", eneryPanel.transform).AddComponent<Image>();
+            ep.icon2 = UI("Icon2", eneryPanel.transform).AddComponent<Image>();
+            ep.textAbout = Label("About", eneryPanel.transform, "体力上限+5");
+            eneryPanel.SetActive(false);
+            Set(main, "BuyEneryPanel", eneryPanel);
+
+            GameObject third = UI("ThirdPanel", canvas.transform);
+            third.tag = "thirdtran";
+            main.thirdPanel = (RectTransform)third.transform;
+
+            GameObject buyWait = UI("BuyWait", canvas.transform);
+            buyWait.SetActive(false);
+            payWait.buyWait = buyWait;
+
+            GameObject loading = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Loading"));
+            loading.transform.SetParent(canvas.transform, false);
+            loading.SetActive(false);
+            startGame.loading = loading;
+
+            Set(main, "RecovyObject", (GameObject)Resources.Load("Player/RecovyObject"));
+
+            PanelPrefabs.AddToMain(canvas, cam);
+        }
+
+        static StartGame BuildStartPanel(Transform canvas, MainCtr main)
+        {
+            GameObject panel = UI("StartGame", canvas);
+            StartGame sg = panel.AddComponent<StartGame>();
+            GameObject bg = UI("Bg", panel.transform);
+            GameObject title = UI("TitleBG", bg.transform);
+            UI("About", title.transform);
+            sg.labTitleText = Label("Title", title.transform, "");
+            sg.stepText = Label("Step", bg.transform, "");
+            sg.target = new TaskSet[4];
+            for (int i = 0; i < 4; i++)
+            {
+                sg.target[i] = UI("Target" + i, bg.transform).AddComponent<TaskSet>();
+            }
+            GameObject pets = UI("Pets", bg.transform);
+            pets.AddComponent<SelectPetStrech>();
+            sg.content = new RectTransform[Colours.Length];
+            for (int i = 0; i < Colours.Length; i++)
+            {
+                GameObject sel = UI(Colours[i], pets.transform);
+                ScrollRect scroll = sel.AddComponent<ScrollRect>();
+                UI("Lock", sel.transform);
+                GameObject content = UI("Content", sel.transform);
+                UI("Front", content.transform);
+                UI("Back", content.transform);
+                scroll.content = (RectTransform)content.transform;
+                sel.AddComponent<ScrollCtr>();
+                sel.AddComponent<PetSelect>();
+                sg.content[i] = (RectTransform)content.transform;
+            }
+            sg.btnStart = Button(panel.transform, "BtnStart");
+            sg.btnStart.gameObject.AddComponent<ButtonEffect>();
+            // Inspector wiring: the exit button puts the panel away and frees the map.
+            sg.btnExit = Button(panel.transform, "BtnExit");
+            sg.btnExit.onClick.AddListener(sg.HidePanel);
+            sg.btnExit.onClick.AddListener(main.CanMoveMap);
+            return sg;
+        }
+
+        // ---------------- map prefab ----------------
+
+        static GameObject BuildMapCamera()
+        {
+            GameObject root = new GameObject("MapCamera");
+            MapManager manager = root.AddComponent<MapManager>();
+
+            GameObject ui = new GameObject("BackGroundUI");
+            ui.transform.SetParent(root.transform, false);
+            Image[] backGround = new Image[3];
+            for (int i = 0; i < 3; i++) backGround[i] = UI("Bg" + i, ui.transform).AddComponent<Image>();
+            Image[] cloud = { UI("Cloud", ui.transform).AddComponent<Image>() };
+            GameObject snow = new GameObject("Snow");
+            snow.transform.SetParent(ui.transform, false);
+            ParticleSystem snowPs = snow.AddComponent<ParticleSystem>();
+            snow.AddComponent<Renderer>();
+            SetLayer layer = snow.AddComponent<SetLayer>();
+            layer.LayerName = "Map";
+            layer.order = 1;
+            GameObject leaves = new GameObject("Leaves");
+            leaves.transform.SetParent(ui.transform, false);
+            leaves.AddComponent<ParticleSystem>();
+            leaves.AddComponent<ParManger>();
+
+            GameObject map = new GameObject("Map");
+            map.transform.SetParent(root.transform, false);
+            GameObject[] sections = new GameObject[7];
+            for (int i = 0; i < 7; i++)
+            {
+                sections[i] = new GameObject("Map" + i);
+                sections[i].transform.SetParent(map.transform, false);
+            }
+            // level placeholders: 1-10 and 11-19 on the first two sections, 98 and 99 on the third
+            manager.createStar = new CreateStar[]
+            {
+                LevelGroup(sections[0].transform, "Levels1", 0, 10),
+                LevelGroup(sections[1].transform, "Levels2", 10, 9),
+                LevelGroup(sections[2].transform, "Levels3", 97, 2),
+            };
+
+            GameObject ev = new GameObject("Event");
+            ev.transform.SetParent(ui.transform, false);
+            MapMove move = ev.AddComponent<MapMove>();
+            ev.AddComponent<DragRecognizer>();
+            ev.AddComponent<FingerDownDetector>();
+            move.mapTranform = map.transform;
+            move.BackGround = backGround;
+            move.Cloud = cloud;
+            move.parSnowRender = snowPs;
+            Set(move, "mapElement", sections);
+            return root;
+        }
+
+        static CreateStar LevelGroup(Transform section, string name, int from, int count)
+        {
+            GameObject group = new GameObject(name);
+            group.transform.SetParent(section, false);
+            group.AddComponent<AudioSource>();
+            CreateStar cs = group.AddComponent<CreateStar>();
+            cs.from = from;
+            for (int i = 1; i <= count; i++)
+            {
+                GameObject place = new GameObject("L" + (from + i));
+                place.transform.SetParent(group.transform, false);
+                place.transform.localPosition = new Vector3((i % 2) * 150 - 75, i * 120, 0);
+            }
+            return cs;
+        }
+
+        static GameObject BuildBtnLevel()
+        {
+            GameObject root = UI("BtnLevel", null);
+            SetStar stars = root.AddComponent<SetStar>();
+            stars.star1 = UI("Star1", root.transform);
+            stars.star2 = UI("Star2", root.transform);
+            stars.star3 = UI("Star3", root.transform);
+            UI("BtnLight", root.transform);
+            GameObject btn = UI("Btn", root.transform);
+            btn.AddComponent<Button>();
+            btn.AddComponent<Text>();
+            btn.AddComponent<Play>();
+            return root;
+        }
+
+        static GameObject BuildPetIconSelect()
+        {
+            GameObject root = UI("PetIconSelect", null);
+            root.AddComponent<Image>();
+            root.AddComponent<PetIconSet>();
+            UI("Icon", root.transform).AddComponent<Image>();
+            return root;
+        }
+
+        // The pay panel GYPay.Pay and the map's "+" buttons show; it goes away by itself.
+        static GameObject BuildPayPanel()
+        {
+            GameObject root = UI("Test", null);
+            root.AddComponent<Destroy>().time = 2;
+            return root;
+        }
+
+        static GameObject BuildMoveMapGuid()
+        {
+            GameObject root = Tagged(UI("MoveMapGuid", null), "guidlevel1");
+            root.AddComponent<Button>();
+            root.AddComponent<MoveMapHand>();
+            return root;
+        }
+
+        static GameObject BuildPetPanelGuid()
+        {
+            GameObject root = UI("PetPanelGuid", null);
+            UI("Hand", root.transform);
+            UI("Icon", root.transform).AddComponent<Button>();
+            root.AddComponent<PetGuid>();
+            return root;
+        }
+
+        static GameObject BuildPetPanelInGuid()
+        {
+            GameObject root = UI("PetPanelInGuid", null);
+            UI("Dlg", root.transform).AddComponent<Button>();
+            root.AddComponent<PetInGuid>();
+            return root;
+        }
+
+        // ---------------- test scene ----------------
+
+        static void BuildTest()
+        {
+            GameObject canvas = UI("Canvas", null);
+            canvas.AddComponent<Canvas>();
+            GameObject panel = UI("Panel", canvas.transform);
+            SelectTest st = panel.AddComponent<SelectTest>();
+            st.panel = (RectTransform)panel.transform;
+            st.Button = (GameObject)Resources.Load("Player/TestButton");
+            st.petType = new InputField[5];
+            string[] letters = { "p", "r", "g", "b", "y" };
+            for (int i = 0; i < 5; i++)
+                st.petType[i] = UI("Pet" + letters[i], canvas.transform).AddComponent<InputField>();
+            new GameObject("Umeng").AddComponent<Example>();
+        }
+
+        static GameObject BuildTestButton()
+        {
+            GameObject root = UI("BtnLevel", null);
+            root.AddComponent<Button>();
+            root.AddComponent<BtnTestClcik>();
+            Label("Text", root.transform, "");
+            return root;
+        }
+
+        // ---------------- mapdrag ----------------
+
+        // mapdrag DY [STEPS]: finger down at the screen centre, drag start, STEPS progress events (one a
+        // frame; default one per 40 pixels) moving DY screen pixels in all, drag end. Negative DY turns the
+        // map on (towards higher levels).
+        static string MapDrag(string[] args)
+        {
+            if (args.Length < 1) return "usage: mapdrag DY [STEPS]\n";
+            float dy = float.Parse(args[0], CultureInfo.InvariantCulture);
+            int steps = args.Length > 1 ? int.Parse(args[1]) : Math.Max(1, (int)Math.Ceiling(Math.Abs(dy) / 40f));
+            MapMove move = FindMapMove();
+            if (move == null) return "no map\n";
+            DragRecognizer drag = move.GetComponent<DragRecognizer>();
+            Vector2 pos = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            move.GetComponent<FingerDownDetector>().Raise(pos);
+            drag.Raise(GestureRecognitionState.Started, pos, Vector2.zero);
+            Host.Frame();
+            Vector2 step = new Vector2(0, dy / steps);
+            for (int i = 0; i < steps; i++)
+            {
+                pos += step;
+                drag.Raise(GestureRecognitionState.InProgress, pos, step);
+                Host.Frame();
+            }
+            drag.Raise(GestureRecognitionState.Ended, pos, Vector2.zero);
+            Host.Frame();
+            return "map angle " + MapAngle(move).ToString("0.#", CultureInfo.InvariantCulture) + "\n";
+        }
+
+        static MapMove FindMapMove()
+        {
+            foreach (GameObject root in Host.Roots())
+            {
+                if (root.GetComponent<MapManager>() == null || !root.activeSelf) continue;
+                Transform ev = root.transform.FindChild("BackGroundUI/Event");
+                if (ev != null) return ev.GetComponent<MapMove>();
+            }
+            return null;
+        }
+
+        static float MapAngle(MapMove move)
+        {
+            return (float)typeof(MapMove).GetField("totalRotation", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(move);
+        }
+
+        // `show` on the map: its angle, the open levels with their stars, the locked ones, the lock.
+        static string ShowMap()
+        {
+            MapMove move = FindMapMove();
+            if (move == null || Camera.main == null || Camera.main.GetComponent<MainCtr>() == null) return null;
+            SortedDictionary<int, string> open = new SortedDictionary<int, string>();
+            SortedSet<int> locked = new SortedSet<int>();
+            foreach (CreateStar cs in move.transform.parent.parent.GetComponentsInChildren<CreateStar>())
+            {
+                foreach (Transform t in cs.GetComponentsInChildren<Transform>())
+                {
+                    int level;
+                    if (!t.name.StartsWith("star") || !int.TryParse(t.name.Substring(4), out level)) continue;
+                    SetStar s = t.GetComponent<SetStar>();
+                    if (s == null) { locked.Add(level); continue; }
+                    int n = (s.star1.activeSelf ? 1 : 0) + (s.star2.activeSelf ? 1 : 0) + (s.star3.activeSelf ? 1 : 0);
+                    open[level] = " " + level + new string('*', n);
+                }
+            }
+            MainCtr main = Camera.main.GetComponent<MainCtr>();
+            return "map: angle " + MapAngle(move).ToString("0.#", CultureInfo.InvariantCulture)
+                + (main.canMoveMap ? "" : " (locked)") + "\nlevels:" + string.Concat(open.Values)
+                + (locked.Count > 0 ? "\nlocked: " + string.Join(" ", locked) : "");
+        }
+
+        // ---------------- helpers ----------------
+
+        static GameObject UI(string name, Transform parent)
+        {
+            GameObject go = new GameObject(name, typeof(RectTransform));
+            if (parent != null) go.transform.SetParent(parent, false);
+            return go;
+        }
+
+        static GameObject Tagged(GameObject go, string tag)
+        {
+            go.tag = tag;
+            return go;
+        }
+
+        static Text Label(string name, Transform parent, string text)
+        {
+            Text t = UI(name, parent).AddComponent<Text>();
+            t.text = text;
+            return t;
+        }
+
+        static Button Button(Transform parent, string name)
+        {
+            GameObject go = UI(name, parent);
+            go.AddComponent<Image>();
+            return go.AddComponent<Button>();
+        }
+
+        // Private [SerializeField] fields, as the inspector sets them.
+        static void Set(object target, string field, object value)
+        {
+            FieldInfo f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            f.SetValue(target, value);
+        }
+    }
+}

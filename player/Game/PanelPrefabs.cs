@@ -1,0 +1,584 @@
+// The reward panels, built in code the way Unity would load them: the egg panel, the success-egg
+// panel, the pet panel, the shop (Prefabs/ShopPanel), the leaderboard list and the community/share
+// buttons, with the inspector wiring and animation events the code relies on; the `reward TYPE VALUE`
+// command (the KTPlay stand-in dispatches a reward) and `swipe PATH DX` (a drag on a UI object).
+using System;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace XiaochuPlayer
+{
+    public static class PanelPrefabs
+    {
+        static readonly string[] Colours = { "Purple", "Red", "Green", "Blue", "Yellow" };
+        static readonly string[] Letters = { "p", "r", "g", "b", "y" };
+
+        // Inspector prefab references (not loaded by path in the code): the egg popups.
+        const string GoldPopup = "Player/EggGold";
+        const string PropsPopup = "Player/EggProps";
+        const string PetPopup = "Player/EggPetIcon";
+
+        public static void Register()
+        {
+            Host.RegisterPrefab("Prefabs/ShopPanel", BuildShop);
+            Host.RegisterPrefab(GoldPopup, BuildGoldPopup);
+            Host.RegisterPrefab(PropsPopup, BuildPropsPopup);
+            Host.RegisterPrefab(PetPopup, BuildPetPopup);
+            Commands.Handlers["reward"] = Reward;
+            Commands.Handlers["swipe"] = Swipe;
+            Commands.ShowExtras.Add(ShowPanels);
+        }
+
+        // ---------------- main scene ----------------
+
+        public static void AddToMain(GameObject canvas, GameObject camera)
+        {
+            MainCtr main = camera.GetComponent<MainCtr>();
+            camera.AddComponent<GYPay>();
+            Transform third = main.thirdPanel;
+
+            // one pet card, shared by the egg panels and the pet panel (it has a field for each egg manager)
+            PetAboutPanel about = BuildPetAbout(third);
+
+            GameObject shop = (GameObject)Object.Instantiate(Resources.Load("Prefabs/ShopPanel"));
+            shop.transform.SetParent(canvas.transform, false);
+            shop.SetActive(false);
+            main.shopObj = shop.GetComponent<Shop>();
+
+            GameObject eggPanel = BuildEggPanel(canvas.transform, main, about, shop);
+            Set(main, "EggPanel", eggPanel);
+            Set(main, "SucessEggPanel", BuildSucessEggPanel(canvas.transform, main, about));
+            PetPanelManager petPanel = BuildPetPanel(canvas.transform, about);
+            main.petPanel = petPanel.gameObject;
+
+            // the map's buttons (inspector wiring: egg -> egg panel, pet -> PetPanelManager.Show, shop -> shop)
+            if (main.btnEgg == null)
+            {
+                main.btnEgg = Btn("BtnEgg", canvas.transform).gameObject;
+            }
+            main.btnEgg.GetComponent<Button>().onClick.AddListener(() => eggPanel.SetActive(true));
+            Button btnPet = Btn("BtnPet", canvas.transform);
+            btnPet.onClick.AddListener(petPanel.Show);
+            main.btnPet = btnPet.gameObject;
+            Button btnShop = Btn("BtnShop", canvas.transform);
+            btnShop.onClick.AddListener(() => shop.SetActive(true));
+            btnShop.onClick.AddListener(main.shopObj.ShowGold);
+            main.btnShop = btnShop.gameObject;
+
+            // community, share, redeem code
+            Button social = Btn("BtnShequ", canvas.transform);
+            social.gameObject.AddComponent<BtnShequ>();
+            main.btnSocial = social.gameObject;
+            Button share = Btn("BtnShare", canvas.transform);
+            share.gameObject.AddComponent<BtnShare>();
+            main.btnShare = share.gameObject;
+            Button duihuan = Btn("BtnDuihuanma", canvas.transform);
+            duihuan.gameObject.AddComponent<BtnDuihuanma>();
+            main.btnDuihuan = duihuan.gameObject;
+
+            // the pet card over everything in the third panel
+            about.transform.SetAsLastSibling();
+        }
+
+        // ---------------- game scene ----------------
+
+        public static void AddToGame(GameObject canvas, GameObject camera)
+        {
+            camera.AddComponent<GYPay>();
+            GameCtr gameCtr = camera.GetComponent<GameCtr>();
+            if (gameCtr != null && gameCtr.sucessPanel != null)
+            {
+                BuildList(gameCtr.sucessPanel.transform);
+            }
+        }
+
+        // ---------------- egg panel (below level 20) ----------------
+
+        static GameObject BuildEggPanel(Transform canvas, MainCtr main, PetAboutPanel about, GameObject shop)
+        {
+            GameObject panel = UI("EggPanel", canvas);
+            Animator anim = panel.AddComponent<Animator>();
+            // the panel's entry clip refreshes the hammers and the eggs
+            Host.AddAnimationEvent(anim, EntryClip.Entry, 0f, "StartReset");
+            panel.AddComponent<EntryClip>();
+            panel.AddComponent<EggPanel>();
+
+            GameObject bg = UI("Bg", panel.transform);
+            bg.tag = "eggpanel";
+            Sounds(bg, 1);
+            EggManager egg = bg.AddComponent<EggManager>();
+            egg.eggs = Eggs(bg.transform);
+            Btn("BtnBack", bg.transform);
+            Button buyHammer = Btn("BtnBuyHammer", bg.transform);
+            buyHammer.gameObject.AddComponent<Animator>();
+            UI("GoldIcon", buyHammer.transform).AddComponent<Image>();
+            Set(egg, "btnBuyHammer", buyHammer);
+            egg.btnNineOpen = Btn("BtnNineOpen", bg.transform);
+            Label("Info", egg.btnNineOpen.transform, "");
+            egg.hammerNumText = Label("HammerNum", bg.transform, "");
+            GameObject mask = UI("EventMask", bg.transform);
+            mask.AddComponent<Image>();
+            Set(egg, "eventMask", mask);
+            Set(egg, "pos", Grid());
+            egg.petAboutPanel = about;
+            egg.thirdPanelTransform = main.thirdPanel;
+            egg.goldManager = main.goldManager;
+            egg.shopObj = shop;
+            egg.goldPrefab = (GameObject)Resources.Load(GoldPopup);
+            egg.propsPrefabs = (GameObject)Resources.Load(PropsPopup);
+            egg.petPrefab = (GameObject)Resources.Load(PetPopup);
+            panel.SetActive(false);
+            return panel;
+        }
+
+        // ---------------- success-egg panel (from level 20) ----------------
+
+        static GameObject BuildSucessEggPanel(Transform canvas, MainCtr main, PetAboutPanel about)
+        {
+            GameObject panel = UI("SucessEggPanel", canvas);
+            panel.tag = "sucessegg";
+            Animator anim = panel.AddComponent<Animator>();
+            Host.AddAnimationEvent(anim, EntryClip.Entry, 0f, "StartReset");
+            Host.AddAnimationEvent(anim, "out", 0.5f, "End");
+            panel.AddComponent<EntryClip>();
+            panel.AddComponent<SucessEggPanel>();
+
+            GameObject bg = UI("Bg", panel.transform);
+            Sounds(bg, 1);
+            SucessEggManager egg = bg.AddComponent<SucessEggManager>();
+            egg.eggs = Eggs(bg.transform);
+            Btn("BtnBack", bg.transform);
+            egg.btnHammer = UI("BtnHammer", bg.transform);
+            egg.hammerNumText = Label("HammerNum", egg.btnHammer.transform, "");
+            GameObject mask = UI("EventMask", bg.transform);
+            mask.AddComponent<Image>();
+            Set(egg, "eventMask", mask);
+            Set(egg, "animEggPanel", anim);
+            Set(egg, "pos", Grid());
+            Set(egg, "getAllPanel", BuildGetAll(bg.transform));
+            egg.petAboutPanel = about;
+            egg.thirdPanelTransform = main.thirdPanel;
+            egg.goldManager = main.goldManager;
+            egg.goldPrefab = (GameObject)Resources.Load(GoldPopup);
+            egg.propsPrefabs = (GameObject)Resources.Load(PropsPopup);
+            egg.petPrefab = (GameObject)Resources.Load(PetPopup);
+            panel.SetActive(false);
+            return panel;
+        }
+
+        // The rest of the eggs as a bundle (purchase 6); tag "getall" for GYPay.PayRes.
+        static GetAllItems BuildGetAll(Transform parent)
+        {
+            GameObject go = UI("GetAllPanel", parent);
+            go.tag = "getall";
+            GetAllItems all = go.AddComponent<GetAllItems>();
+            all.petIcon = UI("PetIcon", go.transform).AddComponent<Image>();
+            all.skillIcon = UI("SkillIcon", go.transform).AddComponent<Image>();
+            all.petName = Label("PetName", go.transform, "");
+            all.eggProps0 = PropsIcon(UI("Props0", go.transform));
+            all.eggProps = PropsIcon(UI("Props", go.transform));
+            all.propName = Label("PropName", go.transform, "");
+            all.goldNum = Label("GoldNum", go.transform, "");
+            all.btnGetAll = Btn("BtnGetAll", go.transform);
+            go.SetActive(false);
+            return all;
+        }
+
+        // Nine eggs with their "regg" siblings under one parent; an egg's open clip hides its shadow.
+        static GameObject[] Eggs(Transform parent)
+        {
+            GameObject[] eggs = new GameObject[9];
+            Vector2[] grid = Grid();
+            for (int i = 0; i < 9; i++)
+            {
+                GameObject egg = UI("Egg" + (i + 1), parent);
+                ((RectTransform)egg.transform).anchoredPosition = grid[i];
+                egg.AddComponent<Image>();
+                egg.AddComponent<Button>();
+                Animator anim = egg.AddComponent<Animator>();
+                Host.AddAnimationEvent(anim, "open", 0.3f, "HideShadow");
+                Sounds(egg, 2);
+                BtnOpenEgg open = egg.AddComponent<BtnOpenEgg>();
+                open.shadow = UI("Shadow", egg.transform);
+                open.shadow.AddComponent<Image>();
+                eggs[i] = egg;
+            }
+            for (int i = 0; i < 9; i++)
+            {
+                UI("regg" + (i + 1), parent).AddComponent<Image>();
+            }
+            return eggs;
+        }
+
+        static Vector2[] Grid()
+        {
+            Vector2[] pos = new Vector2[9];
+            for (int i = 0; i < 9; i++)
+            {
+                pos[i] = new Vector2(-200 + 200 * (i % 3), 200 - 200 * (i / 3));
+            }
+            return pos;
+        }
+
+        // The pet card: name, icon, colour background and magic, skill icon and text, confirm.
+        static PetAboutPanel BuildPetAbout(Transform parent)
+        {
+            GameObject go = UI("PetAboutPanel", parent);
+            PetAboutPanel about = go.AddComponent<PetAboutPanel>();
+            about.petBg = UI("PetBg", go.transform).AddComponent<Image>();
+            about.petMagic = UI("PetMagic", go.transform).AddComponent<Image>();
+            about.petIcon = UI("PetIcon", go.transform).AddComponent<Image>();
+            about.skillIocn = UI("SkillIcon", go.transform).AddComponent<Image>();
+            about.petName = Label("PetName", go.transform, "");
+            about.petAbout = Label("PetAbout", go.transform, "");
+            Set(about, "btnConfirm", Btn("BtnConfirm", go.transform));
+            Sprite[] bgs = new Sprite[5], magics = new Sprite[5];
+            for (int i = 0; i < 5; i++)
+            {
+                bgs[i] = Host.Sprite("petbg_" + Letters[i]);
+                magics[i] = Host.Sprite("magic_" + Letters[i]);
+            }
+            Set(about, "bgSprite", bgs);
+            Set(about, "magicSprite", magics);
+            go.SetActive(false);
+            return about;
+        }
+
+        // ---------------- egg popups (prefabs): their clip ends with MoveEnd ----------------
+
+        static GameObject Popup(string name)
+        {
+            GameObject go = UI(name, null);
+            Animator anim = go.AddComponent<Animator>();
+            Host.AddAnimationEvent(anim, EntryClip.Entry, 1f, "MoveEnd");
+            go.AddComponent<EntryClip>();
+            return go;
+        }
+
+        static GameObject BuildGoldPopup()
+        {
+            GameObject go = Popup("EggGold");
+            go.AddComponent<EggPanelGold>();
+            Label("Num", go.transform, "");
+            return go;
+        }
+
+        static GameObject BuildPropsPopup()
+        {
+            GameObject go = Popup("EggProps");
+            PropsIcon(go);
+            return go;
+        }
+
+        static GameObject BuildPetPopup()
+        {
+            GameObject go = Popup("EggPetIcon");
+            go.AddComponent<Image>();
+            go.AddComponent<EggPanelPetIcon>();
+            return go;
+        }
+
+        // Props icons 0-4: hammer, brush, magic, refresh, swap.
+        static EggPanelProps PropsIcon(GameObject go)
+        {
+            go.AddComponent<Image>();
+            EggPanelProps props = go.AddComponent<EggPanelProps>();
+            Sprite[] icons = new Sprite[5];
+            for (int i = 0; i < 5; i++)
+            {
+                icons[i] = Host.Sprite("prop" + i);
+            }
+            Set(props, "icon", icons);
+            return props;
+        }
+
+        // ---------------- pet panel ----------------
+
+        static PetPanelManager BuildPetPanel(Transform canvas, PetAboutPanel about)
+        {
+            GameObject panel = UI("PetPanel", canvas);
+            panel.tag = "petpanel";
+            panel.AddComponent<AudioSource>();
+            PetPanelManager manager = panel.AddComponent<PetPanelManager>();
+            GameObject bg = UI("Bg", panel.transform);
+            UI("About", bg.transform);
+
+            manager.ImgBgs = new Image[5];
+            manager.Toggles = new Toggle[5];
+            manager.petPanelCtr = new PetPanelPetCtr[5];
+            GameObject tabs = UI("Tabs", bg.transform);
+            for (int c = 0; c < 5; c++)
+            {
+                manager.ImgBgs[c] = UI("Bg" + Colours[c], bg.transform).AddComponent<Image>();
+                manager.Toggles[c] = UI("Tab" + Colours[c], tabs.transform).AddComponent<Toggle>();
+            }
+            manager.Toggles[0].isOn = true;
+            panel.AddComponent<TabGroup>().toggles = manager.Toggles;
+
+            GameObject scroll = UI("PetScroll", bg.transform);
+            manager.petScroll = (RectTransform)scroll.transform;
+            manager.scBar = UI("Scrollbar", bg.transform).AddComponent<Scrollbar>();
+            PetPanelScroll swipe = scroll.AddComponent<PetPanelScroll>();
+            swipe.scBar = manager.scBar;
+            swipe.buttomToggle = manager.Toggles;
+            for (int c = 0; c < 5; c++)
+            {
+                manager.petPanelCtr[c] = PetPage(scroll.transform, c, about);
+            }
+
+            Close(Btn("BtnClose", bg.transform), panel);
+            panel.SetActive(false);
+            return manager;
+        }
+
+        // One colour page (named by colour, as PetPanelPetCtr reads it): four pets with icon, name, see, buy.
+        static PetPanelPetCtr PetPage(Transform parent, int colour, PetAboutPanel about)
+        {
+            GameObject page = UI(Colours[colour], parent);
+            PetPanelPetCtr ctr = page.AddComponent<PetPanelPetCtr>();
+            ctr.petAboutPanel = about;
+            ctr.petName = new Text[4];
+            ctr.notGet = new GameObject[4];
+            ctr.buttonMagic = new RectTransform[4];
+            ctr.btnSee = new Button[4];
+            ctr.btnBuy = new Button[4];
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject pet = UI(Letters[colour] + i, page.transform);
+                GameObject magic = UI("Magic", pet.transform);
+                ctr.buttonMagic[i] = (RectTransform)magic.transform;
+                GameObject icon = UI("Icon", magic.transform);
+                icon.AddComponent<Image>();
+                icon.AddComponent<PetPanelIconSet>().petName = Letters[colour] + i;
+                ctr.petName[i] = Label("Name", pet.transform, "");
+                ctr.notGet[i] = UI("NotGet", pet.transform);
+                ctr.btnSee[i] = Btn("BtnSee_" + Letters[colour] + i, pet.transform);
+                ctr.btnBuy[i] = Btn("BtnBuy_" + Letters[colour] + i, pet.transform);
+            }
+            return ctr;
+        }
+
+        // ---------------- shop (Prefabs/ShopPanel) ----------------
+
+        static GameObject BuildShop()
+        {
+            GameObject root = UI("ShopPanel", null);
+            root.tag = "shoppanel";
+            Shop shop = root.AddComponent<Shop>();
+            Toggle gold = UI("TabGold", root.transform).AddComponent<Toggle>();
+            Toggle gift = UI("TabGift", root.transform).AddComponent<Toggle>();
+            gold.isOn = true;
+            TabGroup tabs = root.AddComponent<TabGroup>();
+            tabs.toggles = new[] { gold, gift };
+            tabs.receiver = root;
+            tabs.messages = new[] { "ShowGold", "ShowItem" };
+
+            GameObject goldItem = UI("GoldItem", root.transform);
+            string[] packs = { "62", "188", "340", "1568" };
+            for (int i = 0; i < 4; i++)
+            {
+                Button b = Btn("BtnGold" + packs[i], goldItem.transform);
+                b.gameObject.AddComponent<BuyItem>().payPoint = i;
+            }
+            GameObject giftItem = UI("GiftItem", root.transform);
+            Btn("BtnAllPet", giftItem.transform).gameObject.AddComponent<BuyItem>().payPoint = 11;
+            giftItem.SetActive(false);
+
+            Set(shop, "goldToggle", gold);
+            Set(shop, "giftToggle", gift);
+            Set(shop, "goldItem", goldItem);
+            Set(shop, "giftItem", giftItem);
+            Close(Btn("BtnClose", root.transform), root);
+            return root;
+        }
+
+        // ---------------- leaderboard (on the success panel) ----------------
+
+        static void BuildList(Transform parent)
+        {
+            GameObject go = UI("List", parent);
+            ((RectTransform)go.transform).anchoredPosition = new Vector2(-543.93f, 19.23f);
+            ListManager list = go.AddComponent<ListManager>();
+            list.btnList = Btn("BtnList", go.transform);
+            Set(list, "btnListText", list.btnList.GetComponent<Image>());
+            list.openSprite = Host.Sprite("listopen");
+            list.closeSprite = Host.Sprite("listclose");
+            list.WorldList = UI("WorldList", go.transform).AddComponent<Toggle>();
+            list.FriendList = UI("FriendList", go.transform).AddComponent<Toggle>();
+            list.WorldList.isOn = true;
+            go.AddComponent<TabGroup>().toggles = new[] { list.WorldList, list.FriendList };
+
+            GameObject items = UI("Items", go.transform);
+            SetListItem set = items.AddComponent<SetListItem>();
+            set.loadingText = Label("Loading", items.transform, "加载中...").gameObject;
+            for (int i = 0; i < 10; i++)
+            {
+                GameObject row = UI("Item" + i, items.transform);
+                ListItem item = row.AddComponent<ListItem>();
+                item.index = Label("Index", row.transform, "");
+                item.userName = Label("Name", row.transform, "");
+                item.points = Label("Points", row.transform, "");
+            }
+            list.setList = set;
+        }
+
+        // ---------------- commands ----------------
+
+        // reward TYPE VALUE: the service dispatches a reward to the game's registered callback.
+        static string Reward(string[] args)
+        {
+            double value;
+            if (args.Length != 2 || !double.TryParse(args[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                return "usage: reward TYPE VALUE\n";
+            KTPlay.KTPlayRewardsItem item = new KTPlay.KTPlayRewardsItem();
+            item.typeId = args[0];
+            item.value = value;
+            return KTPlay.DispatchRewards(item) ? "" : "no rewards callback registered\n";
+        }
+
+        // swipe PATH DX: a horizontal drag of DX screen pixels on a UI object (begin and end drag).
+        static string Swipe(string[] args)
+        {
+            float dx;
+            if (args.Length != 2 || !float.TryParse(args[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dx))
+                return "usage: swipe PATH DX\n";
+            GameObject go = Host.Find(args[0]);
+            if (go == null) return "no active object: " + args[0] + "\n";
+            Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            PointerEventData begin = new PointerEventData();
+            begin.position = from;
+            PointerEventData end = new PointerEventData();
+            end.position = from + new Vector2(dx, 0);
+            end.delta = new Vector2(dx, 0);
+            foreach (IBeginDragHandler h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(begin);
+            foreach (IEndDragHandler h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(end);
+            return "";
+        }
+
+        // `show`: the pet panel's page and the pets shown in colour; the shop's tab.
+        static string ShowPanels()
+        {
+            string s = "";
+            PetPanelManager pets = Find<PetPanelManager>();
+            if (pets != null)
+            {
+                string owned = "";
+                foreach (PetPanelIconSet icon in pets.GetComponentsInChildren<PetPanelIconSet>())
+                {
+                    if (icon.GetComponent<Image>().color.r == 1f) owned += " " + icon.petName;
+                }
+                s += "pet panel: scroll " + pets.scBar.value.ToString("0.##", CultureInfo.InvariantCulture) + ", in colour:" + owned + "\n";
+            }
+            Shop shop = Find<Shop>();
+            if (shop != null)
+            {
+                s += "shop: " + (shop.transform.FindChild("GoldItem").gameObject.activeSelf ? "gold" : "gift") + " tab\n";
+            }
+            return s;
+        }
+
+        static T Find<T>() where T : Component
+        {
+            foreach (GameObject root in Host.Roots())
+            {
+                T c = root.GetComponentInChildren<T>();
+                if (c != null) return c;
+            }
+            return null;
+        }
+
+        // ---------------- helpers ----------------
+
+        static GameObject UI(string name, Transform parent)
+        {
+            GameObject go = new GameObject(name, typeof(RectTransform));
+            if (parent != null) go.transform.SetParent(parent, false);
+            return go;
+        }
+
+        static Text Label(string name, Transform parent, string text)
+        {
+            Text t = UI(name, parent).AddComponent<Text>();
+            t.text = text;
+            return t;
+        }
+
+        static Button Btn(string name, Transform parent)
+        {
+            GameObject go = UI(name, parent);
+            go.AddComponent<Image>();
+            return go.AddComponent<Button>();
+        }
+
+        // PlaySoundArray with its AudioSource and n clips (egg: 0 open, 1 no hammer; panel: 0 reward).
+        static void Sounds(GameObject go, int n)
+        {
+            go.AddComponent<AudioSource>();
+            PlaySoundArray sounds = go.AddComponent<PlaySoundArray>();
+            sounds.clips = new AudioClip[n];
+            for (int i = 0; i < n; i++)
+            {
+                sounds.clips[i] = Resources.Load<AudioClip>("Sounds/egg" + i);
+            }
+        }
+
+        // A close button (inspector wiring: GameObject.SetActive(false) on the panel).
+        static void Close(Button button, GameObject panel)
+        {
+            ClosePanel close = button.gameObject.AddComponent<ClosePanel>();
+            close.panel = panel;
+            button.onClick.AddListener(close.Close);
+        }
+
+        // Private [SerializeField] fields, as the inspector sets them.
+        static void Set(object target, string field, object value)
+        {
+            FieldInfo f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f == null) throw new MissingFieldException(target.GetType().Name, field);
+            f.SetValue(target, value);
+        }
+    }
+
+    // Stands for a ToggleGroup: turning one toggle on turns the others off; with a receiver, the toggle
+    // turned on also sends its message (the inspector's onValueChanged wiring).
+    public class TabGroup : MonoBehaviour
+    {
+        public Toggle[] toggles;
+        public GameObject receiver;
+        public string[] messages;
+
+        void Awake()
+        {
+            for (int i = 0; i < toggles.Length; i++)
+            {
+                int k = i;
+                toggles[k].onValueChanged.AddListener(on => Turned(k, on));
+            }
+        }
+
+        void Turned(int k, bool on)
+        {
+            if (!on) return;
+            for (int j = 0; j < toggles.Length; j++)
+            {
+                if (j != k) toggles[j].isOn = false;
+            }
+            if (receiver != null) receiver.SendMessage(messages[k]);
+        }
+    }
+
+    // Stands for a close button's inspector call GameObject.SetActive(false).
+    public class ClosePanel : MonoBehaviour
+    {
+        public GameObject panel;
+
+        public void Close()
+        {
+            panel.SetActive(false);
+        }
+    }
+}
