@@ -124,7 +124,7 @@ public class MapTests : IDisposable
         Assert.False(Main.canMoveMap);
         Assert.Equal("第 2 关", TextOf("StartGame/Bg/TitleBG/Title"));
         Assert.Equal("15", TextOf("StartGame/Bg/Step"));
-        Assert.True(Host.Find("StartGame/Bg/Target0") != null);
+        Assert.Equal("8", TextOf("StartGame/Bg/Target0/Num"));
         Assert.Null(Host.Find("StartGame/Bg/Target1"));
         // one selector per colour: only green is owned on a new save (green pet 2)
         Assert.NotNull(Host.Find("Pets/Green/Content"));
@@ -167,13 +167,13 @@ public class MapTests : IDisposable
         Assert.Null(Guide);
         Text tip = Host.Find("StartGame").GetComponent<StartGame>().loading.GetComponent<Loading>().labAbout;
         Commands.Run("tap BtnStart");
+        Commands.Run("wait 0.1");
         Assert.Equal("pet-no-no-0-no-no", PlayerPrefs.GetString("petsave"));
         Assert.Equal(new[] { -1, -1, 2, -1, -1 }, DataManager.pet);
         Assert.Contains("GA.StartLevel(1)", UmengLog.Events);
         Assert.Equal("连线的砖块越多，消除得分就越高", tip.text);
         Assert.Equal(1, PlayerPrefs.GetInt("tipindex"));
         Assert.Equal("game", Application.loadedLevelName);
-        Commands.Run("wait 1");
         Assert.Equal(4, DataManager.nowEnery);
     }
 
@@ -218,7 +218,7 @@ public class MapTests : IDisposable
         Commands.Run("tap BtnAddGold");
         Commands.Run("tap BtnAddEnery");
         Assert.Equal(2, Host.FindAll("ThirdPanel/Test(Clone)").Count);
-        Commands.Run("wait 2");
+        Commands.Run("wait 2.1");
         Assert.Empty(Host.FindAll("ThirdPanel/Test(Clone)"));
     }
 
@@ -448,6 +448,7 @@ public class MapTests : IDisposable
         Commands.Run("tap star1/1");
         Text tip = Host.Find("StartGame").GetComponent<StartGame>().loading.GetComponent<Loading>().labAbout;
         Commands.Run("tap BtnStart");
+        Commands.Run("wait 0.1");
         Assert.Equal("每一关开始前可以选择宠物与技能", tip.text);
         Assert.Equal(0, PlayerPrefs.GetInt("tipindex"));
     }

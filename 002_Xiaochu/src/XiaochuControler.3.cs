@@ -548,16 +548,14 @@ public partial class XiaochuControler : MonoBehaviour
     }
 
     /// <summary>
-    /// The end of a turn: the hint is checked anew; a finished
-    /// level starts its settling, otherwise play is given back and, with no step left, the add-move
-    /// offer is shown.
+    /// The end of a turn: a finished level starts its settling, otherwise play is given back (which
+    /// checks the hint anew) and, with no step left, the add-move offer is shown.
     /// </summary>
     IEnumerator fallingEnd(float time, bool endRound)
     {
         yield return new WaitForSeconds(time);
         if (endRound)
         {
-            havaRemind = false;
             if (accountManager.CanAccount)
             {
                 // HavaExpSkilll is set once settling has begun.
@@ -652,10 +650,12 @@ public partial class XiaochuControler : MonoBehaviour
     }
 
     /// <summary>
-    /// 重排: the plain uncovered pieces swap places at random; the board is then checked again.
+    /// 重排: the plain uncovered pieces swap places at random. Play is held while they move; giving
+    /// it back checks the board again.
     /// </summary>
     void reSetQipan()
     {
+        setCanplay(false);
         List<XiaochuObject> pieces = new List<XiaochuObject>();
         List<Vector2> cells = new List<Vector2>();
         for (int x = 0; x < maxColumn; x++)
@@ -679,7 +679,13 @@ public partial class XiaochuControler : MonoBehaviour
             pieces[i].setY(y);
             pieces[i].item.transform.DOMove(transform.TransformPoint(indexToLocalPositionXiaochu(x, y)), 0.3f);
         }
-        havaRemind = false;
+        StartCoroutine(reSetQipanEnd(0.3f));
+    }
+
+    IEnumerator reSetQipanEnd(float time)
+    {
+        yield return new WaitForSeconds(time);
+        setCanplay(true);
     }
 
     //播放赠送动画
@@ -695,9 +701,17 @@ public partial class XiaochuControler : MonoBehaviour
         return canPlay;
     }
 
+    /// <summary>
+    /// Giving play back (after a turn, the start banner or added moves) checks the board for a line
+    /// again, so a board with none is reshuffled then.
+    /// </summary>
     public void setCanplay(bool canPlay)
     {
         this.canPlay = canPlay;
+        if (canPlay)
+        {
+            havaRemind = false;
+        }
     }
 
     public AccountManager getAccountManager()

@@ -16,6 +16,9 @@ namespace XiaochuPlayer
 
         public static void Register()
         {
+            // A start begins with no level data; `scene game` then loads DataManager.level's table.
+            DataManager.GetGameSetting = null;
+            dataLevel = null;
             Host.RegisterScene("game", BuildScene);
 
             for (int n = 0; n < 100; n++)
@@ -149,6 +152,7 @@ namespace XiaochuPlayer
             XiaochuControler xiaochu = board.AddComponent<XiaochuControler>();
             GameObject origion = new GameObject("Origion");
             origion.transform.SetParent(board.transform, false);
+            origion.transform.localPosition = new Vector3(-2.4f, -2.19f, 0);   // cell (0,0): the 7x7 board centred
             xiaochu.origion = origion.transform;
             Field(xiaochu, "guideWood", Hidden(Btn("GuideWood", third, 0, -150)));
             Field(xiaochu, "guideWood2", Hidden(Btn("GuideWood2", third, 0, -150)));
@@ -341,7 +345,14 @@ namespace XiaochuPlayer
             }
             HeroEye eye = hero.AddComponent<HeroEye>();
             eye.anim = Ui("Eye", hero, 0, 40, 60, 30).AddComponent<Animator>();
+            hero.AddComponent<AudioSource>();
             PlaySoundArray sounds = hero.AddComponent<PlaySoundArray>();
+            sounds.clips = new AudioClip[9];
+            for (int i = 0; i < 9; i++)
+            {
+                sounds.clips[i] = new AudioClip();
+                sounds.clips[i].name = "hero" + i;
+            }
             hero.AddComponent<Hero>();
             return hero;
         }
@@ -360,7 +371,9 @@ namespace XiaochuPlayer
         static GameObject TargetObject(string name)
         {
             GameObject tar = Ui(name, null, 0, 0, 80, 80);
-            tar.AddComponent<TaskSet>();
+            TaskSet ts = tar.AddComponent<TaskSet>();
+            ts.taskImage = Ui("Icon", tar, 0, 0, 60, 60).AddComponent<Image>();
+            ts.taskText = Label("Num", tar, "", 20, -25);
             return tar;
         }
 

@@ -143,7 +143,10 @@ namespace XiaochuPlayer
             sg.target = new TaskSet[4];
             for (int i = 0; i < 4; i++)
             {
-                sg.target[i] = UI("Target" + i, bg.transform).AddComponent<TaskSet>();
+                GameObject tar = UI("Target" + i, bg.transform);
+                sg.target[i] = tar.AddComponent<TaskSet>();
+                sg.target[i].taskImage = UI("Icon", tar.transform).AddComponent<Image>();
+                sg.target[i].taskText = Label("Num", tar.transform, "");
             }
             GameObject pets = UI("Pets", bg.transform);
             pets.AddComponent<SelectPetStrech>();

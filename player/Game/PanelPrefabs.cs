@@ -45,6 +45,7 @@ namespace XiaochuPlayer
             PetAboutPanel about = BuildPetAbout(third);
 
             GameObject shop = (GameObject)Object.Instantiate(Resources.Load("Prefabs/ShopPanel"));
+            shop.name = "ShopPanel";
             shop.transform.SetParent(canvas.transform, false);
             shop.SetActive(false);
             main.shopObj = shop.GetComponent<Shop>();
@@ -153,7 +154,7 @@ namespace XiaochuPlayer
             egg.eggs = Eggs(bg.transform);
             Btn("BtnBack", bg.transform);
             egg.btnHammer = UI("BtnHammer", bg.transform);
-            egg.hammerNumText = Label("HammerNum", egg.btnHammer.transform, "");
+            egg.hammerNumText = Label("HammerNum", bg.transform, "");
             GameObject mask = UI("EventMask", bg.transform);
             mask.AddComponent<Image>();
             Set(egg, "eventMask", mask);

@@ -15,6 +15,11 @@ namespace XiaochuPlayer
         public static void Register()
         {
             Host.RegisterPrefabFolder(Folder, Build);
+            // The digit fonts AddNumToObject loads (basket counts, floating scores), digits 0..9.
+            string[] digits = { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
+            Host.RegisterSprites("NumTexture/fruitfont", digits);
+            Host.RegisterSprites("NumTexture/piaozifont1", digits);
+            Host.RegisterSprites("NumTexture/piaozifont2", digits);
         }
 
         // Piece kinds, and the skill names a skill piece's prefab adds ("leafhengxiao").
@@ -40,7 +45,8 @@ namespace XiaochuPlayer
             switch (name)
             {
                 case "fruitBsket":
-                    return FruitBasket();
+                case "piaozi":
+                    return WithNumber(name);
                 case "XiaochuBiaoji":
                 case "XiaochuVanish":
                     GameObject particle = new GameObject(name);
@@ -48,7 +54,8 @@ namespace XiaochuPlayer
                     return particle;
             }
             // Obstacles (caodui, muxiang, mutong, guodongguai, guolao), covers (maoqiu, bingzhao,
-            // zhizhuwang), zaoze, bars (shuzhishu, tielanganshu), expCircle and the effects: a sprite.
+            // zhizhuwang), zaoze, bars (shuzhishu, tielanganshu), expCircle, the line (pointLine,
+            // pointAni) and the effects: a sprite.
             return Sprite(name);
         }
 
@@ -72,17 +79,17 @@ namespace XiaochuPlayer
             return piece;
         }
 
-        // The basket shows its fruit count on num1..num3 (AddNumToObject.setNum).
-        static GameObject FruitBasket()
+        // The fruit basket's count and the floating score (piaozi) show on num1..num3 (AddNumToObject.setNum).
+        static GameObject WithNumber(string name)
         {
-            GameObject basket = Sprite("fruitBsket");
+            GameObject go = Sprite(name);
             for (int i = 1; i <= 3; i++)
             {
                 GameObject num = Sprite("num" + i);
-                num.transform.SetParent(basket.transform, false);
+                num.transform.SetParent(go.transform, false);
                 num.transform.localPosition = new Vector3((i - 2) * 0.2f, 0, 0);
             }
-            return basket;
+            return go;
         }
     }
 }
