@@ -86,6 +86,12 @@ namespace XiaochuPlayer
                     return "";
                 }
             }
+            if (Host.FindAll(path).Count == 0 && Host.HasGui())
+            {
+                Host.PressGui(path);
+                Host.Frame();
+                return "";
+            }
             return "no active button: " + path + "\n";
         }
 

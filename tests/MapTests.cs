@@ -178,21 +178,37 @@ public class MapTests : IDisposable
     }
 
     [Fact]
-    public void Job9_LevelsTwoToFiveOpenTheirStartPanelOnceByThemselves()
+    public void Job9_AfterWinningLevelOneTheMapOpensLevelTwoAndItsStartPanelOnce()
     {
-        Saved("maxlevel", 2);
-        OpenMap(0.3f);
-        Assert.Equal(-2000f, PanelX);
-        Assert.False(Main.canMoveMap);
+        OpenMap();
+        Commands.Run("tap star1/1");
+        Commands.Run("tap BtnStart");
+        Commands.Run("wait 4");
+        // level 1's fixed board: two rows of three leaves make its six
+        Commands.Run("drag 2,4 3,4 4,4");
+        Commands.Run("wait 3");
+        Commands.Run("drag 2,2 3,2 4,2");
+        Commands.Run("wait 15");
+        Commands.Run("tap BtnContinue");
         Commands.Run("wait 0.3");
+        Assert.Equal("main", Application.loadedLevelName);
+        Assert.True(Open(2));
+        Assert.Equal(3, Stars(1));
+        Assert.False(Main.canMoveMap);
+        Assert.Equal(-2000f, PanelX);
+        Commands.Run("wait 0.5");
         Assert.Equal(0f, PanelX);
         Assert.Equal("第 2 关", TextOf("StartGame/Bg/TitleBG/Title"));
+        Assert.Contains("start panel: level 2\n", Commands.Run("show"));
+        // only the first time
         OpenMap();
         Assert.Equal(-2000f, PanelX);
+        Assert.True(Main.canMoveMap);
+        // the same for 3, 4 and 5 as the highest level reached
         PlayerPrefs.SetInt("maxlevel", 5);
         OpenMap();
-        Assert.Equal("第 5 关", TextOf("StartGame/Bg/TitleBG/Title"));
         Assert.Equal(0f, PanelX);
+        Assert.Equal("第 5 关", TextOf("StartGame/Bg/TitleBG/Title"));
     }
 
     [Fact]
@@ -242,6 +258,10 @@ public class MapTests : IDisposable
         Commands.Run("wait 0.1");
         Assert.Contains("Analytics.StartWithAppKeyAndChannelId(app key, App Store)", UmengLog.Events);
         Assert.Contains("Analytics.SetLogEnabled(true)", UmengLog.Events);
+        Commands.Run("tap StartLevel");
+        Commands.Run("tap FinishLevel");
+        Assert.Contains("GA.StartLevel(your level name)", UmengLog.Events);
+        Assert.Contains("GA.FinishLevel(your level name)", UmengLog.Events);
     }
 
     [Fact]

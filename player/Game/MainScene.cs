@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -390,7 +389,9 @@ namespace XiaochuPlayer
                 }
             }
             MainCtr main = Camera.main.GetComponent<MainCtr>();
-            return "map: angle " + MapAngle(move).ToString("0.#", CultureInfo.InvariantCulture)
+            GameObject panel = Host.Find("Canvas/StartGame");
+            bool panelOpen = panel != null && ((RectTransform)panel.transform).anchoredPosition.x == 0;
+            return (panelOpen ? "start panel: level " + DataManager.level + "\n" : "") + "map: angle " + MapAngle(move).ToString("0.#", CultureInfo.InvariantCulture)
                 + (main.canMoveMap ? "" : " (locked)") + "\nlevels:" + string.Concat(open.Values)
                 + (locked.Count > 0 ? "\nlocked: " + string.Join(" ", locked) : "");
         }

@@ -330,6 +330,17 @@ namespace UnityEngine
 
         public static void Frame() { Frame(null); }
 
+        // Presses the immediate-mode GUI.Button with that label in the next frame's OnGUI pass.
+        public static void PressGui(string label) { GUI.pressed = label; }
+
+        // True when an active behaviour draws immediate-mode GUI.
+        public static bool HasGui()
+        {
+            foreach (MonoBehaviour mb in Live())
+                if (mb.isActiveAndEnabled && mb.GetType().GetMethod("OnGUI", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null) return true;
+            return false;
+        }
+
         // One frame in which uiEvents (a button's onClick, ...) run before Update, as the event system does.
         public static void Frame(Action uiEvents)
         {
@@ -410,6 +421,8 @@ namespace UnityEngine
                 if (c.IsAlive && !(c is MonoBehaviour)) c.EngineUpdate(dt);
 
             CallAll(Live(), "LateUpdate");
+            CallAll(Live(), "OnGUI");
+            GUI.pressed = null;
 
             foreach (KeyValuePair<Object, double> d in destroyQueue.ToArray())
             {

@@ -265,7 +265,9 @@ namespace UnityEngine
 
     public static class GUI
     {
-        // No immediate-mode GUI in the stand-in: no button is ever pressed.
-        public static bool Button(Rect position, string text) { return false; }
+        // Immediate-mode GUI: a button is pressed in the OnGUI pass after the host pressed its label.
+        internal static string pressed;
+
+        public static bool Button(Rect position, string text) { return text == pressed; }
     }
 }
