@@ -46,6 +46,7 @@ namespace XiaochuPlayer
                     if (args.Length != 1) return "usage: scene NAME\n";
                     try { Host.LoadScene(args[0]); }
                     catch (ArgumentException e) { return e.Message + "\n"; }
+                    Host.Frame();
                     return "";
                 case "tap":
                     if (args.Length < 1) return "usage: tap PATH\n";

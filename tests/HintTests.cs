@@ -37,12 +37,12 @@ public class HintTests : IDisposable
     }
 
     // A plain level (2: a random board, 15 steps), as the map's start panel sets it; waits until the
-    // banner has given the board its play.
+    // banner is gone (its fade gives play back a second time, which restarts the hint's 3 s).
     static void EnterLevel()
     {
         DataManager.level = "2";
         Commands.Run("scene game");
-        for (int i = 0; i < 200 && !Board.getCanplay(); i++) Commands.Run("wait 0.05");
+        for (int i = 0; i < 200 && (!Board.getCanplay() || Host.Find("StartAnim") != null); i++) Commands.Run("wait 0.05");
         Assert.True(Board.getCanplay());
     }
 
