@@ -3,16 +3,13 @@
 /// </summary>
 public class DaojuManger
 {
-    private XiaochuControler xiaochuControler;
-
     public DaojuManger(XiaochuControler xiaochuControler)
     {
-        this.xiaochuControler = xiaochuControler;
     }
 
     /// <summary>
-    /// Checked every frame for pieces a hammer has blown away. No code uses the hammer on the
-    /// board yet, so nothing ever waits here.
+    /// Checked every frame for pieces a hammer has blown away; no board code uses a prop, so there
+    /// is nothing to do.
     /// </summary>
     public void decideHammerExpFalling()
     {

@@ -435,7 +435,7 @@ public class DataManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// 打乱列表: shuffles the list in place (Fisher-Yates with UnityEngine.Random) and returns it.
+    /// 打乱列表: shuffles the list in place and returns it.
     /// </summary>
     public static List<T> randomList<T>(List<T> list)
     {

@@ -64,15 +64,7 @@ public class GuideManager
     {
         for (int i = 0; i < guideLine.Length; i++)
         {
-            bool found = false;
-            foreach (XiaochuObject obj in xiaochuControler.getChosedObject())
-            {
-                if (obj.getX() == (int)guideLine[i].x && obj.getY() == (int)guideLine[i].y)
-                {
-                    found = true;
-                }
-            }
-            if (!found)
+            if (!xiaochuControler.getChosedObject().Contains(xiaochuControler.getMiddleObject()[(int)guideLine[i].x, (int)guideLine[i].y]))
             {
                 return false;
             }

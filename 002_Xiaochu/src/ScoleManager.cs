@@ -16,7 +16,6 @@ public class ScoleManager
     private const int skillScole = 60;
     private AddNumToObject addNumToObject;
     private XiaochuControler xiaochuControler;
-    private int combo;
     // Score of the line just taken, added once comboManager has set its combo.
     private int lineScole;
 
@@ -56,7 +55,6 @@ public class ScoleManager
     /// </summary>
     public void setCombo(int combo)
     {
-        this.combo = combo;
         float mul = combo < 2 ? 1 : 1 + (combo - 1) * 0.5f;
         xiaochuControler.getGameCtrl().AddPoints((int)(lineScole * mul));
         lineScole = 0;

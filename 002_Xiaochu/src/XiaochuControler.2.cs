@@ -195,6 +195,8 @@ public partial class XiaochuControler : MonoBehaviour
 		decideAtackMethod(DataManager.TiledType.Mush, attackPet);
 		decideAtackMethod(DataManager.TiledType.Strawberry, attackPet);
 		decideAtackMethod(DataManager.TiledType.Leave, attackPet);
+		currentRoundXiaochuCount.Clear();
+		resetRoundXiaochuCount();
 		// This must run last, after every pet has decided its attack for this clear.
 		gameCtr.stepManager.UpdateStep();
 	}

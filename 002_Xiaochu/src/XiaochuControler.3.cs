@@ -11,50 +11,31 @@ using PathologicalGames;
 /// </summary>
 public partial class XiaochuControler : MonoBehaviour
 {
-    // 预加载到对象池的物体 (Resources/Prefabs/Pool/...). Pieces with a skill have their own prefab,
-    // kind name + skill name, e.g. "leafhengxiao".
-    private static readonly string[] poolObjectNames = new string[]
-    {
-        "demo", "bomb", "present",
-        "caodui", "muxiang", "mutong", "guodongguai", "guolao",
-        "maoqiu", "bingzhao", "zhizhuwang", "fruitBsket", "zaoze",
-        "shuzhishu", "tielanganshu",
-        "expCircle", "dizhuanExp", "bonusTime", "trailAccount",
-        "xiaochubaozha", "zhadanbaozha", "praiseword1", "praiseword2", "praiseword3", "zengsong",
-        "XiaochuBiaoji", "XiaochuVanish"
-    };
     // 下落时每格所用时间
     private float fallTimePerCell = 0.1f;
 
     #region 对象池
+    // Only the prefabs spawned by name are registered here; the others register on their first Spawn.
     void addPreObjectToPool()
     {
-        SpawnPool pool = PoolManager.Pools["objectPool"];
-        List<string> names = new List<string>(poolObjectNames);
-        for (int i = 0; i <= (int)XiaochuType.mush; i++)
+        string[] names = { "flower", "leaf", "waterDrop", "stawberry", "mush", "dizhuanExp", "bonusTime", "trailAccount" };
+        for (int i = 0; i < names.Length; i++)
         {
-            names.Add(((XiaochuType)i).ToString());
-            for (int k = (int)SkillType.hengxiao; k <= (int)SkillType.shizi; k++)
-            {
-                names.Add(((XiaochuType)i).ToString() + ((SkillType)k).ToString());
-            }
-        }
-        for (int i = 0; i < names.Count; i++)
-        {
-            GameObject prefab = loadXiaochuResouce.getResource(names[i]);
-            if (prefab != null)
-            {
-                pool.CreatePrefabPool(new PrefabPool(prefab.transform));
-            }
+            PoolManager.Pools["objectPool"].CreatePrefabPool(new PrefabPool(loadXiaochuResouce.getResource(names[i]).transform));
         }
     }
 
-    GameObject spawnCellItem(string prefab, Vector3 pos)
+    GameObject spawnItem(string prefab, Vector3 pos)
     {
-        Transform item = PoolManager.Pools["objectPool"].Spawn(loadXiaochuResouce.getResource(prefab), transform, pos);
-        item.localScale = new Vector3(1, 1, 1);
-        item.localRotation = Quaternion.identity;
-        return item.gameObject;
+        return PoolManager.Pools["objectPool"].Spawn(loadXiaochuResouce.getResource(prefab), transform, pos).gameObject;
+    }
+
+    void despawnItem(GameObject item)
+    {
+        if (item != null && item.activeSelf)
+        {
+            PoolManager.Pools["objectPool"].Despawn(item.transform);
+        }
     }
 
     /// <summary>
@@ -71,19 +52,12 @@ public partial class XiaochuControler : MonoBehaviour
         {
             prefab = prefab + skillType.ToString();
         }
-        GameObject item = spawnCellItem(prefab, pos);
-        XiaochuObject xiaochu = new XiaochuObject(x, y, item, type, skillType, this, MiddleType.xiaochuObject, getXiaochuTiledType(type));
-        // 对象池里的物体可能还是选中的样子
-        if (item.GetComponent<TouchItem>() != null)
-        {
-            item.GetComponent<SpriteRenderer>().sprite = xiaochu.unchosed;
-        }
-        return xiaochu;
+        return new XiaochuObject(x, y, spawnItem(prefab, pos), type, skillType, this, MiddleType.xiaochuObject, getXiaochuTiledType(type));
     }
 
     public MiddleObject creatXiaochuZhangaiFromPool(string prefab, int x, int y, XiaochuZhangaiType type, int count)
     {
-        GameObject item = spawnCellItem(prefab, indexToLocalPositionXiaochu(x, y));
+        GameObject item = spawnItem(prefab, indexToLocalPositionXiaochu(x, y));
         DataManager.TiledType tiledType = DataManager.TiledType.JellyBlame;
         switch (type)
         {
@@ -105,12 +79,10 @@ public partial class XiaochuControler : MonoBehaviour
         return new MiddleObject(MiddleType.empty, null, this, x, y);
     }
 
-    /// <summary>
-    /// Which goal a cover counts for: maoqiu is Bulb (Level99's six maoqiu, target Bulb x6).
-    /// </summary>
+    // maoqiu counts for the Bulb goal (Level99)
     public TopObject creatTopObjectFromPool(string prefab, int x, int y, TopObjectType type, int count)
     {
-        GameObject item = spawnCellItem(prefab, indexToLocalPositionXiaochu(x, y));
+        GameObject item = spawnItem(prefab, indexToLocalPositionXiaochu(x, y));
         TopObject top;
         switch (type)
         {
@@ -138,7 +110,7 @@ public partial class XiaochuControler : MonoBehaviour
 
     public ButtomObject creatButtomObjectFromPool(string prefab, int x, int y, ButtomObjectType type, int count)
     {
-        GameObject item = spawnCellItem(prefab, indexToLocalPositionButtom(x, y));
+        GameObject item = spawnItem(prefab, indexToLocalPositionButtom(x, y));
         return new Zaoze(x, y, item, type, count, this, DataManager.TiledType.Swamp);
     }
 
@@ -157,7 +129,7 @@ public partial class XiaochuControler : MonoBehaviour
         {
             pos = indexToLocalPositionXiaochu(i, j) - new Vector3(0, slotHeight / 2, 0);
         }
-        GameObject item = spawnCellItem(prefab, pos);
+        GameObject item = spawnItem(prefab, pos);
         if (direction == Direction.heng)
         {
             item.transform.localRotation = Quaternion.Euler(0, 0, 90);
@@ -176,34 +148,22 @@ public partial class XiaochuControler : MonoBehaviour
 
     public ExpCircle creatExpCircleFromPool(string prefab, int x, int y)
     {
-        return new ExpCircle(spawnCellItem(prefab, indexToLocalPositionXiaochu(x, y)));
+        return new ExpCircle(spawnItem(prefab, indexToLocalPositionXiaochu(x, y)));
     }
 
-    /// <summary>
-    /// Returns the cell's item to the pool; an empty cell has none.
-    /// </summary>
     public void DeswapanXiaochuObject(MiddleObject middleObject)
     {
-        if (middleObject.item != null && middleObject.item.activeSelf)
-        {
-            PoolManager.Pools["objectPool"].Despawn(middleObject.item.transform);
-        }
+        despawnItem(middleObject.item);
     }
 
     public void DeswapanTopObject(TopObject topObject)
     {
-        if (topObject.item != null && topObject.item.activeSelf)
-        {
-            PoolManager.Pools["objectPool"].Despawn(topObject.item.transform);
-        }
+        despawnItem(topObject.item);
     }
 
     public void DeswapanButtomObject(ButtomObject buttomObject)
     {
-        if (buttomObject.item != null && buttomObject.item.activeSelf)
-        {
-            PoolManager.Pools["objectPool"].Despawn(buttomObject.item.transform);
-        }
+        despawnItem(buttomObject.item);
     }
 
     DataManager.TiledType getXiaochuTiledType(XiaochuType type)
@@ -348,7 +308,7 @@ public partial class XiaochuControler : MonoBehaviour
         if (bar.getDestoryCount() <= 0)
         {
             recordXiaochuCount(bar.getTileType(), 1);
-            PoolManager.Pools["objectPool"].Despawn(bar.getItem().transform);
+            despawnItem(bar.getItem());
             bars[i, j] = new LianxianZhangai(null, LianxianZhangaiType.none, Direction.none, 9999, i, j, this);
         }
     }
@@ -424,10 +384,7 @@ public partial class XiaochuControler : MonoBehaviour
     {
         Dictionary<XiaochuObject, List<Vector3>> paths = new Dictionary<XiaochuObject, List<Vector3>>();
         List<XiaochuObject> leaveDemos = new List<XiaochuObject>();
-        for (int i = 0; i < preFillObjects.Length; i++)
-        {
-            preFillObjects[i] = 0;
-        }
+        System.Array.Clear(preFillObjects, 0, preFillObjects.Length);
         bool moved = true;
         while (moved)
         {
@@ -528,8 +485,8 @@ public partial class XiaochuControler : MonoBehaviour
         }
         for (int i = 0; i < leaveDemos.Count; i++)
         {
-            Vector3[] path = paths.ContainsKey(leaveDemos[i]) ? paths[leaveDemos[i]].ToArray() : new Vector3[] { leaveDemos[i].item.transform.position };
-            demoFlyUp(leaveDemos[i], fallingTime(leaveDemos[i], new List<Vector3>(path)), fallingIfmList, path, true);
+            List<Vector3> path = paths.ContainsKey(leaveDemos[i]) ? paths[leaveDemos[i]] : new List<Vector3> { leaveDemos[i].item.transform.position };
+            demoFlyUp(leaveDemos[i], fallingTime(leaveDemos[i], path), fallingIfmList, path.ToArray(), true);
         }
         StartCoroutine(fallingEnd(maxTime + 0.05f, endRound));
     }
@@ -755,8 +712,7 @@ public partial class XiaochuControler : MonoBehaviour
         {
             for (int y = 0; y < maxRow; y++)
             {
-                if (ifCanbeLianxian(x, y) && topObjects[x, y].getTopObjectType() == TopObjectType.none
-                    && (int)middleObjects[x, y].getXiaochuType() <= (int)XiaochuType.mush && middleObjects[x, y].getSkillType() == SkillType.normal)
+                if (ifCanbeLianxian(x, y) && topObjects[x, y].getTopObjectType() == TopObjectType.none && middleObjects[x, y].getSkillType() == SkillType.normal)
                 {
                     cells.Add(new Vector2(x, y));
                 }

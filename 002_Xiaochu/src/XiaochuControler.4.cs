@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Assets.Scripts.Xiaochu;
 using DG.Tweening;
-using PathologicalGames;
 
 /// <summary>
 /// Line drawing, skill previews, scoring, sounds, effects and pets.
@@ -40,10 +39,7 @@ public partial class XiaochuControler : MonoBehaviour
             return;
         }
         QipanCell cell = hit.collider.GetComponent<TouchItem>().getContainer();
-        if (cell != null)
-        {
-            choseObject(cell.getX(), cell.getY());
-        }
+        choseObject(cell.getX(), cell.getY());
     }
 
     /// <summary>
@@ -61,10 +57,7 @@ public partial class XiaochuControler : MonoBehaviour
         if (choseIndex.Count == 0)
         {
             kuosanType.Clear();
-            if (pointAni != null && pointAni.activeSelf)
-            {
-                PoolManager.Pools["objectPool"].Despawn(pointAni.transform);
-            }
+            despawnItem(pointAni);
             // Other kinds are dimmed to 0.7; playMouseUp brings them back with the rate 1 / 0.35 / 2.
             lianxianChangeObjectAlpha(obj.getXiaochuType(), 0.35f * 2, 1.0f);
             addObjectToChose(obj);
@@ -105,8 +98,7 @@ public partial class XiaochuControler : MonoBehaviour
     }
 
     /// <summary>
-    /// Only up, down, left and right touch: the edge bars are the only data about what lies between
-    /// two cells, and they sit on the four sides of a cell.
+    /// Cells touch up, down, left or right, with no bar on the edge between them.
     /// </summary>
     bool ifLianjie(XiaochuObject a, XiaochuObject b)
     {
@@ -125,7 +117,7 @@ public partial class XiaochuControler : MonoBehaviour
         {
             bar = lianxianZhangaiRow[a.getX(), Mathf.Max(a.getY(), b.getY())];
         }
-        return bar.getLianxianZhangaiType() == LianxianZhangaiType.none || bar.getDestoryCount() <= 0;
+        return bar.getLianxianZhangaiType() == LianxianZhangaiType.none;
     }
 
     /// <summary>
@@ -156,32 +148,24 @@ public partial class XiaochuControler : MonoBehaviour
     void addPointLine(XiaochuObject from, XiaochuObject to)
     {
         Vector3 pos = (indexToLocalPositionXiaochu(from.getX(), from.getY()) + indexToLocalPositionXiaochu(to.getX(), to.getY())) / 2;
-        Transform line = PoolManager.Pools["objectPool"].Spawn(loadXiaochuResouce.getResource("pointLine"), transform, pos);
-        line.localRotation = Quaternion.Euler(0, 0, from.getY() == to.getY() ? 0 : 90);
-        pointLine.Add(line.gameObject);
+        GameObject line = spawnItem("pointLine", pos);
+        line.transform.localRotation = Quaternion.Euler(0, 0, from.getY() == to.getY() ? 0 : 90);
+        pointLine.Add(line);
     }
 
     void removePointLine()
     {
-        if (pointLine.Count == 0)
-        {
-            return;
-        }
-        PoolManager.Pools["objectPool"].Despawn((pointLine[pointLine.Count - 1] as GameObject).transform);
+        despawnItem(pointLine[pointLine.Count - 1] as GameObject);
         pointLine.RemoveAt(pointLine.Count - 1);
     }
 
-    /// <summary>
-    /// Takes obj off the line. originalCount is the line length before the unwinding started.
-    /// </summary>
     void removeObjectFromchose(XiaochuObject obj, int originalCount)
     {
         choseIndex.Remove(obj);
         obj.item.GetComponent<SpriteRenderer>().sprite = obj.unchosed;
-        lineCount = choseIndex.Count;
-        if (pointAni != null && pointAni.activeSelf && choseIndex.Count < ScoleManager.comble1RequireNum)
+        if (choseIndex.Count < ScoleManager.comble1RequireNum)
         {
-            PoolManager.Pools["objectPool"].Despawn(pointAni.transform);
+            despawnItem(pointAni);
         }
     }
 
@@ -196,7 +180,7 @@ public partial class XiaochuControler : MonoBehaviour
             for (int j = 0; j < maxRow; j++)
             {
                 FruitBasket basket = topObjects[i, j] as FruitBasket;
-                if (basket == null || basket.getTopObjectType() != TopObjectType.fruitBsket)
+                if (basket == null)
                 {
                     continue;
                 }
@@ -221,7 +205,7 @@ public partial class XiaochuControler : MonoBehaviour
             for (int j = 0; j < maxRow; j++)
             {
                 XiaochuObject obj = middleObjects[i, j] as XiaochuObject;
-                if (obj == null || obj.item == null || obj.getXiaochuType() == type)
+                if (obj == null || obj.getXiaochuType() == type)
                 {
                     continue;
                 }
@@ -239,12 +223,7 @@ public partial class XiaochuControler : MonoBehaviour
     public bool ifCanbeLianxian(int x, int y)
     {
         XiaochuObject obj = middleObjects[x, y] as XiaochuObject;
-        if (obj == null)
-        {
-            return false;
-        }
-        XiaochuType type = obj.getXiaochuType();
-        if (type != XiaochuType.flower && type != XiaochuType.leaf && type != XiaochuType.waterDrop && type != XiaochuType.stawberry && type != XiaochuType.mush)
+        if (obj == null || (int)obj.getXiaochuType() > (int)XiaochuType.mush)
         {
             return false;
         }
@@ -264,7 +243,7 @@ public partial class XiaochuControler : MonoBehaviour
     /// </summary>
     void composeSkillObjcect(XiaochuObject flyObject, Vector2 index)
     {
-        PoolManager.Pools["objectPool"].Despawn(pointAni.transform);
+        despawnItem(pointAni);
         if (!canCompose || expFlyObject.Count > 0)
         {
             return;
@@ -419,29 +398,13 @@ public partial class XiaochuControler : MonoBehaviour
         {
             return;
         }
-        if (obj.getXiaochuType() == XiaochuType.bomb)
+        SkillType skill = obj.getXiaochuType() == XiaochuType.bomb ? SkillType.shizi : obj.getSkillType();
+        if (skill == SkillType.normal || skill == SkillType.kuoshan)
         {
-            expTriggerExpSkillObject.Add(obj);
-            addExpCircle(x, y, shiziExpPower, SkillType.shizi, false);
+            return;
         }
-        else if (ifCanbeLianxian(x, y))
-        {
-            if (obj.getSkillType() == SkillType.hengxiao)
-            {
-                expTriggerExpSkillObject.Add(obj);
-                addExpCircle(x, y, hengExpPower, SkillType.hengxiao, false);
-            }
-            else if (obj.getSkillType() == SkillType.zhongxiao)
-            {
-                expTriggerExpSkillObject.Add(obj);
-                addExpCircle(x, y, shuExpPower, SkillType.zhongxiao, false);
-            }
-            else if (obj.getSkillType() == SkillType.shizi)
-            {
-                expTriggerExpSkillObject.Add(obj);
-                addExpCircle(x, y, shiziExpPower, SkillType.shizi, false);
-            }
-        }
+        expTriggerExpSkillObject.Add(obj);
+        addExpCircle(x, y, skill == SkillType.hengxiao ? hengExpPower : skill == SkillType.zhongxiao ? shuExpPower : shiziExpPower, skill, false);
     }
 
     /// <summary>
@@ -455,7 +418,7 @@ public partial class XiaochuControler : MonoBehaviour
             {
                 if (expCircle[i, j] != null)
                 {
-                    PoolManager.Pools["objectPool"].Despawn(expCircle[i, j].getItem().transform);
+                    despawnItem(expCircle[i, j].getItem());
                     expCircle[i, j] = null;
                 }
             }
@@ -514,11 +477,8 @@ public partial class XiaochuControler : MonoBehaviour
                 group++;
             }
         }
-        if (group < kuosanObject.Count)
-        {
-            removeKuosanGroup(kuosanObject[group] as ArrayList);
-            kuosanObject.RemoveAt(group);
-        }
+        removeKuosanGroup(kuosanObject[group] as ArrayList);
+        kuosanObject.RemoveAt(group);
     }
 
     void removeKuosanGroup(ArrayList group)
@@ -526,7 +486,7 @@ public partial class XiaochuControler : MonoBehaviour
         for (int i = 0; i < group.Count; i++)
         {
             XiaochuObject obj = group[i] as XiaochuObject;
-            if (kuosanType.ContainsKey(obj) && middleObjects[obj.getX(), obj.getY()] == obj && !choseIndex.Contains(obj))
+            if (middleObjects[obj.getX(), obj.getY()] == obj && !choseIndex.Contains(obj))
             {
                 changeKuosanObjectToNomal(obj, (XiaochuType)kuosanType[obj]);
             }
@@ -557,7 +517,7 @@ public partial class XiaochuControler : MonoBehaviour
     /// </summary>
     public GameObject playEffect(string name, Vector3 pos)
     {
-        GameObject effect = PoolManager.Pools["objectPool"].Spawn(loadXiaochuResouce.getResource(name), transform, pos).gameObject;
+        GameObject effect = spawnItem(name, pos);
         if (!name.StartsWith("praiseword") && name != "pointAni")
         {
             StartCoroutine(despawnEffect(effect, 1));
@@ -568,10 +528,7 @@ public partial class XiaochuControler : MonoBehaviour
     IEnumerator despawnEffect(GameObject effect, float time)
     {
         yield return new WaitForSeconds(time);
-        if (effect.activeSelf)
-        {
-            PoolManager.Pools["objectPool"].Despawn(effect.transform);
-        }
+        despawnItem(effect);
     }
 
     public void playSound(string clip, GameObject source)
@@ -640,7 +597,7 @@ public partial class XiaochuControler : MonoBehaviour
     public void monsterFireSkill(DataManager.TiledType tiledType, Vector3 pos)
     {
         SkillType[] petSkill = { SkillType.kuoshan, SkillType.zhongxiao, SkillType.hengxiao, SkillType.shizi };
-        SkillType skill = petSkill[DataManager.pet[getPetIndex(tiledType)]];
+        SkillType skill = petSkill[getPetState(tiledType)];
         ArrayList objects = new ArrayList();
         for (int i = 0; i < maxColumn; i++)
         {

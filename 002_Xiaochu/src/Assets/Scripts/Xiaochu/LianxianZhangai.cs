@@ -3,16 +3,13 @@ using UnityEngine;
 namespace Assets.Scripts.Xiaochu
 {
     /// <summary>
-    /// 连线障碍: a bar on a cell edge that a line cannot cross. x,y are the edge slot indices
-    /// (see the barrier grids in XiaochuControler.initialXiaochu).
+    /// 连线障碍: a bar on a cell edge that a line cannot cross.
     /// </summary>
     public class LianxianZhangai : QipanCell
     {
         private GameObject item;
 
         private LianxianZhangaiType type;
-
-        private Direction direction;
 
         private int destoryCount;
 
@@ -21,10 +18,7 @@ namespace Assets.Scripts.Xiaochu
         {
             this.item = item;
             this.type = type;
-            this.direction = dir;
             this.destoryCount = destoryCount;
-            setX(i);
-            setY(j);
         }
 
         public GameObject getItem()

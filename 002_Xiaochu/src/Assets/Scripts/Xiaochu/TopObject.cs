@@ -47,7 +47,7 @@ namespace Assets.Scripts.Xiaochu
         /// </summary>
         public void changeImage(int count, TopObjectType type)
         {
-            if (item != null && count > 0)
+            if (count > 0)
             {
                 item.GetComponent<SpriteRenderer>().sprite = xiaochuControler.getXiaochuResouce().getSprite(type.ToString() + count);
             }
