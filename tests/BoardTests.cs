@@ -1,46 +1,20 @@
 // Jobs 22, 23, 28 (draw a line, skills, the guide level) through the player's `game` scene, then the board rules
 // they rest on: which lines are taken, targets and steps, blast areas at the edges and chains, spread, pet bars, compose.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts.Xiaochu;
 using UnityEngine;
 using Xunit;
 using XiaochuPlayer;
 
-public class BoardTests : IDisposable
+public class BoardTests : PlayerSession
 {
-    readonly string prefs = Path.Combine(Path.GetTempPath(), "xiaochu-prefs-" + Guid.NewGuid().ToString("N"));
-    readonly string level = DataManager.level;
-    readonly int[] pets = DataManager.pet;
-
-    public BoardTests()
-    {
-        Commands.Setup(1, prefs);
-    }
-
-    public void Dispose()
-    {
-        DataManager.level = level;
-        DataManager.pet = pets;
-        if (File.Exists(prefs)) File.Delete(prefs);
-    }
-
     // ---------- helpers ----------
 
-    static GameCtr Game { get { return Camera.main.GetComponent<GameCtr>(); } }
-    static XiaochuControler Board { get { return Game.xiaochuController; } }
-    static MiddleObject[,] Middle { get { return Board.getMiddleObject(); } }
     static int Steps { get { return Game.stepManager.StepNum; } }
     static int Target(DataManager.TiledType kind) { return Game.taskManager.task.First(t => t.tiledType == kind).num; }
     static float Bar(DataManager.TiledType kind) { return Game.petManager.GetPetProgress(kind); }
-
-    static int Score
-    {
-        get { return ((PointManager)typeof(GameCtr).GetField("pointManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game)).Points; }
-    }
+    static int Score { get { return Points.Points; } }
 
     static readonly Dictionary<char, XiaochuType> Kinds = new Dictionary<char, XiaochuType>
     {
@@ -51,16 +25,11 @@ public class BoardTests : IDisposable
         { '-', SkillType.hengxiao }, { '|', SkillType.zhongxiao }, { '+', SkillType.shizi }, { '*', SkillType.kuoshan }
     };
 
-    // Enters a level as the map's start panel sets it (the level, and the pets chosen: only green pet 3, so
-    // leaves charge a bar and the other kinds fly to the hero), waits until the banner is gone, then turns
-    // the skill pieces the board rolled at random into plain ones (the shipped piece at `keep` stays).
+    // Enters a level with only green pet 3 chosen (leaves charge a bar, the other kinds fly to the hero), then
+    // turns the skill pieces the board rolled at random into plain ones (the shipped piece at `keep` stays).
     static void Enter(string lv, string keep = null)
     {
-        DataManager.level = lv;
-        DataManager.pet = new[] { -1, -1, 3, -1, -1 };
-        Commands.Run("scene game");
-        for (int i = 0; i < 200 && (!Board.getCanplay() || Host.Find("StartAnim") != null); i++) Commands.Run("wait 0.05");
-        Assert.True(Board.getCanplay());
+        EnterLevel(lv, new[] { -1, -1, 3, -1, -1 });
         for (int x = 0; x < 7; x++)
             for (int y = 0; y < 7; y++)
             {
@@ -68,13 +37,6 @@ public class BoardTests : IDisposable
                 if (o != null && o.getSkillType() != SkillType.normal && o.getSkillType() != SkillType.kuoshan && keep != x + "," + y)
                     Piece(x, y, o.getXiaochuType(), SkillType.normal);
             }
-    }
-
-    // Replaces a cell's piece the way the game does (creatQipan's fixed pieces, changeKuosanObjectToNomal).
-    static void Piece(int x, int y, XiaochuType kind, SkillType skill)
-    {
-        Board.DeswapanXiaochuObject(Middle[x, y]);
-        Middle[x, y] = Board.creatXiaochuObjectFromPool(kind.ToString(), x, y, kind, skill, Board.indexToLocalPositionXiaochu(x, y));
     }
 
     // "F0-6,1 L3,5- B6,3": kind letter, cells (x or y may be a range), skill mark.
@@ -161,7 +123,7 @@ public class BoardTests : IDisposable
         bool first = true;
         foreach (int[] c in CellList(line))
         {
-            last = Host.WorldToScreen(Board.transform.TransformPoint(Board.indexToLocalPositionXiaochu(c[0], c[1])));
+            last = Host.WorldToScreen(CellPos(c[0], c[1]));
             if (first) Host.MouseDown(last);
             else Host.MouseMove(last);
             first = false;
@@ -302,8 +264,8 @@ public class BoardTests : IDisposable
 
     // The area is drawn around the line's last piece (shape of the line's first skill piece) and cut at the board's
     // edges; a skill piece or bomb it reaches goes off too. Score: 20 a plain piece, 60 a skill piece or bomb that goes off.
+    // (A row alone is Job23's; the chains' row is cut at both sides.)
     [Theory]
-    [InlineData("F2,3- F1,3 F0,3", "2,3 1,3 0,3", "0-4,3", 5 * 20 + 60)]                     // row, cut at the left edge
     [InlineData("F3,4| F3,5 F3,6", "3,4 3,5 3,6", "3,2-6", 5 * 20 + 60)]                     // column, cut at the top
     [InlineData("F6,2+ F6,1 F6,0", "6,2 6,1 6,0", "3-6,0 6,0-3", 7 * 20 + 60)]               // cross in a corner
     [InlineData("F4,6- F5,6- F6,6", "4,6 5,6 6,6", "2-6,5-6", 10 * 20 + 2 * 60)]             // two row pieces: three rows, one off the board

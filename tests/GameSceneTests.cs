@@ -1,48 +1,24 @@
 // Jobs 21, 25, 26, 27 (enter a level, win, lose, the in-level buttons) through the player's `game` scene.
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
 using Assets.Scripts.Xiaochu;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using XiaochuPlayer;
 
-public class GameSceneTests : IDisposable
+public class GameSceneTests : PlayerSession
 {
-    readonly string prefs = Path.Combine(Path.GetTempPath(), "xiaochu-prefs-" + Guid.NewGuid().ToString("N"));
-
-    public GameSceneTests()
-    {
-        Commands.Setup(1, prefs);
-    }
-
-    public void Dispose()
-    {
-        if (File.Exists(prefs)) File.Delete(prefs);
-    }
-
-    static GameCtr Game { get { return Camera.main.GetComponent<GameCtr>(); } }
-    static string TextOf(string path) { return Host.Find(path).GetComponent<Text>().text; }
-
-    static PointManager Points
-    {
-        get { return (PointManager)typeof(GameCtr).GetField("pointManager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game); }
-    }
-
     // Level 1's guide takes only its middle row of leaves first.
     static void EnterLevel1AndDrawGuide()
     {
-        Commands.Run("scene game");
-        Commands.Run("wait 3.2");
+        EnterLevel("1");
         Assert.Equal("line taken\n", Commands.Run("drag 2,4 3,4 4,4"));
     }
 
     // `drag` over three touching pieces of the kind, found on the board as it is.
     static string LineOf(XiaochuType kind)
     {
-        MiddleObject[,] m = Game.xiaochuController.getMiddleObject();
+        MiddleObject[,] m = Middle;
         Func<int, int, bool> ok = (x, y) => x >= 0 && y >= 0 && x < 7 && y < 7
             && m[x, y].getMiddleType() == MiddleType.xiaochuObject && m[x, y].getXiaochuType() == kind;
         int[,] dirs = { { 1, 0 }, { -1, 0 }, { 0, 1 }, { 0, -1 } };
@@ -115,8 +91,7 @@ public class GameSceneTests : IDisposable
     [Fact]
     public void Job26_Lose_StepsUsedUp_AddMovesOfferThenGiveUpShowsTheFailPanel()
     {
-        // level 1 as the start panel loads it, with one step
-        DataManager.level = "1";
+        // level 1's table as the start panel loads it, with one step
         GetMapData map = new GetMapData("1");
         DataManager.GetTitleArray = map.GetTitleArray();
         DataManager.GetVTitleArray = map.GetVTitleArray();
@@ -127,8 +102,7 @@ public class GameSceneTests : IDisposable
         DataManager.GetStarAndAttri = map.GetStarAndAttri();
         DataManager.GetGameSetting[9] = 1;
 
-        Commands.Run("scene game");
-        Commands.Run("wait 3.2");
+        EnterLevel("1");
         Commands.Run("drag 2,4 3,4 4,4");
         Commands.Run("wait 1");
         Assert.Equal(0, Game.stepManager.StepNum);
@@ -158,8 +132,7 @@ public class GameSceneTests : IDisposable
     [Fact]
     public void Job27_InLevelButtons_PetProgressPausesShopOpensReplayAndExit()
     {
-        Commands.Run("scene game");
-        Commands.Run("wait 3.2");
+        EnterLevel("1");
 
         Commands.Run("tap BtnPetProgress");
         Assert.True(Game.petManager.PetAboutPanel.activeSelf);

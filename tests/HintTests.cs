@@ -1,62 +1,17 @@
-// Job 24 (hints and reshuffle) and the falling/refill that ends a turn, through the player's `game` scene.
-using System;
+// Job 24 (hints and reshuffle) and the falling/refill that ends a turn, through the player's `game` scene on
+// level 2 (a random board, 15 steps).
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
 using Assets.Scripts.Xiaochu;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using XiaochuPlayer;
 
-public class HintTests : IDisposable
+public class HintTests : PlayerSession
 {
-    readonly string prefs = Path.Combine(Path.GetTempPath(), "xiaochu-prefs-" + Guid.NewGuid().ToString("N"));
-
-    public HintTests()
-    {
-        Commands.Setup(1, prefs);
-    }
-
-    public void Dispose()
-    {
-        if (File.Exists(prefs)) File.Delete(prefs);
-    }
-
-    static GameCtr Game { get { return Camera.main.GetComponent<GameCtr>(); } }
-    static XiaochuControler Board { get { return Game.xiaochuController; } }
-    static MiddleObject[,] Middle { get { return Board.getMiddleObject(); } }
-    static ArrayList RemindList { get { return (ArrayList)Private("remindList"); } }
-    static int ReshufflesLeft { get { return (int)Private("lianxuRemindCount"); } }
-
-    static object Private(string name)
-    {
-        return typeof(XiaochuControler).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Board);
-    }
-
-    // A plain level (2: a random board, 15 steps), as the map's start panel sets it; waits until the
-    // banner is gone (its fade gives play back a second time, which restarts the hint's 3 s).
-    static void EnterLevel()
-    {
-        DataManager.level = "2";
-        Commands.Run("scene game");
-        for (int i = 0; i < 200 && (!Board.getCanplay() || Host.Find("StartAnim") != null); i++) Commands.Run("wait 0.05");
-        Assert.True(Board.getCanplay());
-    }
-
-    static Vector3 CellPos(int x, int y)
-    {
-        return Board.transform.TransformPoint(Board.indexToLocalPositionXiaochu(x, y));
-    }
-
-    // Replace a cell's piece the way the game does (creatQipan, changeKuosanObjectToNomal).
-    static void Put(int x, int y, XiaochuType kind)
-    {
-        Board.DeswapanXiaochuObject(Middle[x, y]);
-        Middle[x, y] = Board.creatXiaochuObjectFromPool(kind.ToString(), x, y, kind, SkillType.normal, Board.indexToLocalPositionXiaochu(x, y));
-    }
+    static ArrayList RemindList { get { return (ArrayList)Field(Board, "remindList"); } }
+    static int ReshufflesLeft { get { return (int)Field(Board, "lianxuRemindCount"); } }
 
     static void PutHaystack(int x, int y)
     {
@@ -69,7 +24,7 @@ public class HintTests : IDisposable
     {
         for (int x = 0; x < 7; x++)
             for (int y = 0; y < 7; y++)
-                Put(x, y, (XiaochuType)((x + 2 * y) % 5));
+                Piece(x, y, (XiaochuType)((x + 2 * y) % 5));
     }
 
     static string Cell(MiddleObject m) { return m.getX() + "," + m.getY(); }
@@ -92,7 +47,7 @@ public class HintTests : IDisposable
     [Fact]
     public void Job24_APossibleLinePulsesAfterThreeIdleSecondsAndNotBefore()
     {
-        EnterLevel();
+        EnterLevel("2");
         ArrayList hint = RemindList;
         Assert.True(hint.Count >= 3);
 
@@ -111,13 +66,13 @@ public class HintTests : IDisposable
     [Fact]
     public void Hint_IsALineTheBoardTakes_NotACoveredDiagonalOrShortOne()
     {
-        EnterLevel();
+        EnterLevel("2");
         PutNoLineBoard();
-        Put(0, 0, XiaochuType.mush); Put(1, 0, XiaochuType.mush);                                   // only two
-        Put(0, 1, XiaochuType.flower); Put(1, 1, XiaochuType.flower); Put(2, 1, XiaochuType.flower); // middle one iced
+        Piece(0, 0, XiaochuType.mush); Piece(1, 0, XiaochuType.mush);                                      // only two
+        Piece(0, 1, XiaochuType.flower); Piece(1, 1, XiaochuType.flower); Piece(2, 1, XiaochuType.flower); // middle one iced
         Board.getTopObjects()[1, 1] = Board.creatTopObjectFromPool("bingzhao", 1, 1, TopObjectType.bingzhao, 1);
-        Put(0, 4, XiaochuType.leaf); Put(1, 5, XiaochuType.leaf); Put(2, 6, XiaochuType.leaf);       // diagonal
-        Put(5, 3, XiaochuType.waterDrop); Put(6, 3, XiaochuType.waterDrop); Put(6, 4, XiaochuType.waterDrop);
+        Piece(0, 4, XiaochuType.leaf); Piece(1, 5, XiaochuType.leaf); Piece(2, 6, XiaochuType.leaf);       // diagonal
+        Piece(5, 3, XiaochuType.waterDrop); Piece(6, 3, XiaochuType.waterDrop); Piece(6, 4, XiaochuType.waterDrop);
         Board.setCanplay(true);
         Commands.Run("wait 0.05");
 
@@ -131,7 +86,7 @@ public class HintTests : IDisposable
     [Fact]
     public void NoLine_BoardIsReshuffledInPlaceIntoOneWithAHint()
     {
-        EnterLevel();
+        EnterLevel("2");
         PutNoLineBoard();
         Dictionary<MiddleObject, string> before = new Dictionary<MiddleObject, string>();
         foreach (MiddleObject m in Middle) before[m] = Cell(m);
@@ -159,11 +114,11 @@ public class HintTests : IDisposable
     [Fact]
     public void EightReshufflesInARowWithoutALine_EndTheLevel()
     {
-        EnterLevel();
+        EnterLevel("2");
         // two pieces of each kind among haystacks: no shuffle can make a line
         for (int x = 0; x < 7; x++)
             for (int y = 0; y < 7; y++)
-                if (y == 3 && x < 5 || y == 4 && x < 5) Put(x, y, (XiaochuType)x);
+                if (y == 3 && x < 5 || y == 4 && x < 5) Piece(x, y, (XiaochuType)x);
                 else PutHaystack(x, y);
         Board.setCanplay(true);
 
@@ -175,7 +130,7 @@ public class HintTests : IDisposable
         Commands.Run("wait 3");
         Assert.Equal(0, ReshufflesLeft);
         Assert.Equal(0, Game.stepManager.StepNum);
-        Assert.Equal("0", Host.Find("Canvas/StepNum").GetComponent<Text>().text);
+        Assert.Equal("0", TextOf("Canvas/StepNum"));
         Assert.NotNull(Game.failedPanel);
         Assert.False(Board.getCanplay());
     }
@@ -183,9 +138,9 @@ public class HintTests : IDisposable
     [Fact]
     public void AfterATurn_NoCellIsEmptyAndEveryPieceSitsOnItsCell()
     {
-        EnterLevel();
+        EnterLevel("2");
         // a line under a haystack: its cells refill only by pieces sliding in from the side
-        Put(3, 0, XiaochuType.leaf); Put(3, 1, XiaochuType.leaf); Put(3, 2, XiaochuType.leaf);
+        Piece(3, 0, XiaochuType.leaf); Piece(3, 1, XiaochuType.leaf); Piece(3, 2, XiaochuType.leaf);
         PutHaystack(3, 3);
         MiddleObject[] line = { Middle[3, 0], Middle[3, 1], Middle[3, 2] };
         MiddleObject haystack = Middle[3, 3];

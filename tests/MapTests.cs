@@ -1,44 +1,17 @@
 // Jobs 5-10, 13, 19, 20, 29, 30 (the map, the start panel, energy, guides, the tester, UI helpers) through the
-// player's main and test scenes, then the rules behind them.
+// player's main and test scenes, then the rules behind them: open and locked buttons with saved stars and the
+// kept angle, the map's angle limits, the pet selector's snap, energy for the time closed, first-time guides.
 using System;
 using System.Globalization;
-using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Umeng;
 using Xunit;
 using XiaochuPlayer;
 
-public class MapTests : IDisposable
+public class MapTests : PlayerSession
 {
-    readonly string prefs = Path.Combine(Path.GetTempPath(), "xiaochu-prefs-" + Guid.NewGuid().ToString("N"));
-
-    public MapTests()
-    {
-        Commands.Setup(1, prefs);
-    }
-
-    public void Dispose()
-    {
-        if (File.Exists(prefs)) File.Delete(prefs);
-    }
-
     // ---------- helpers ----------
-
-    // A returning player: the first-start guide already seen, and the given saved values.
-    static void Saved(params object[] keyValues)
-    {
-        PlayerPrefs.SetInt("first", 1);
-        for (int i = 0; i < keyValues.Length; i += 2)
-        {
-            string key = (string)keyValues[i];
-            object v = keyValues[i + 1];
-            if (v is int) PlayerPrefs.SetInt(key, (int)v);
-            else if (v is float) PlayerPrefs.SetFloat(key, (float)v);
-            else PlayerPrefs.SetString(key, (string)v);
-        }
-    }
 
     static void OpenMap(float wait = 1f)
     {
@@ -46,16 +19,11 @@ public class MapTests : IDisposable
         Commands.Run("wait " + wait.ToString(CultureInfo.InvariantCulture));
     }
 
-    static MainCtr Main { get { return Camera.main.GetComponent<MainCtr>(); } }
-    static string TextOf(string path) { return Host.Find(path).GetComponent<Text>().text; }
     static GameObject Panel { get { return Host.Find("Canvas/StartGame"); } }
     static float PanelX { get { return ((RectTransform)Panel.transform).anchoredPosition.x; } }
     static MapMove Map { get { return Host.Find("BackGroundUI/Event").GetComponent<MapMove>(); } }
 
-    static float Angle
-    {
-        get { return (float)typeof(MapMove).GetField("totalRotation", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Map); }
-    }
+    static float Angle { get { return (float)Field(Map, "totalRotation"); } }
 
     static int Stars(int level)
     {
@@ -143,25 +111,9 @@ public class MapTests : IDisposable
     }
 
     [Fact]
-    public void Job7_WithNoEnergyTheBuyEnergyPanelOpensInstead()
+    public void Job8_StartSavesPetsLogsAndLoadsTheLevelWithTheNextTip()
     {
-        Saved("enery", 0, "enerydef", -1);
-        OpenMap();
-        GameObject panel = Host.Find("Canvas/EneryPanel");
-        Assert.NotNull(panel);
-        panel.SendMessage("End");   // its out clip's event
-        Assert.False(panel.activeSelf);
-        Commands.Run("tap star1/1");
-        Assert.True(panel.activeSelf);
-        Assert.Equal(-2000f, PanelX);
-        Commands.Run("tap BtnAddFiveEnery");
-        Assert.NotNull(Host.Find("ThirdPanel/Test(Clone)"));
-        Assert.Equal(0, DataManager.nowEnery);
-    }
-
-    [Fact]
-    public void Job8_StartSavesPetsLogsAndLoadsTheLevelWithATip()
-    {
+        PlayerPrefs.SetInt("tipindex", 11);   // the last tip: the count wraps
         OpenMap();
         Commands.Run("tap star1/1");
         Assert.Null(Guide);
@@ -171,8 +123,8 @@ public class MapTests : IDisposable
         Assert.Equal("pet-no-no-0-no-no", PlayerPrefs.GetString("petsave"));
         Assert.Equal(new[] { -1, -1, 2, -1, -1 }, DataManager.pet);
         Assert.Contains("GA.StartLevel(1)", UmengLog.Events);
-        Assert.Equal("连线的砖块越多，消除得分就越高", tip.text);
-        Assert.Equal(1, PlayerPrefs.GetInt("tipindex"));
+        Assert.Equal("每一关开始前可以选择宠物与技能", tip.text);
+        Assert.Equal(0, PlayerPrefs.GetInt("tipindex"));
         Assert.Equal("game", Application.loadedLevelName);
         Assert.Equal(4, DataManager.nowEnery);
     }
@@ -402,14 +354,14 @@ public class MapTests : IDisposable
         Assert.InRange(left, 1490, 1500);
 
         // a restart soon after keeps the count and the countdown
-        Commands.Setup(1, prefs);
+        Restart();
         OpenMap(0.5f);
         Assert.Equal(4, DataManager.nowEnery);
         Assert.InRange(DataManager.leftSeconds, left - 3, left);
 
         // five hours closed with 4 of 5: one point, not ten
         PlayerPrefs.SetString("lastplaytime", DateTime.Now.AddHours(-5).ToString());
-        Commands.Setup(1, prefs);
+        Restart();
         OpenMap(0.5f);
         Assert.Equal(5, DataManager.nowEnery);
         Assert.Null(Host.Find("Enery/RecovyTime"));
@@ -420,13 +372,13 @@ public class MapTests : IDisposable
     {
         OpenMap();
         Assert.NotNull(Guide);
-        Commands.Setup(1, prefs);
+        Restart();
         OpenMap();
         Assert.Null(Guide);
 
         // level 6 with max level 7: the map goes back to its start and the hand shows once
         PlayerPrefs.SetInt("maxlevel", 7);
-        Commands.Setup(1, prefs);
+        Restart();
         OpenMap();
         Commands.Run("mapdrag -600");
         Commands.Run("wait 2");
@@ -444,7 +396,7 @@ public class MapTests : IDisposable
 
         // max level 20: the pet-panel guide and the in-panel guide, once each
         PlayerPrefs.SetInt("maxlevel", 20);
-        Commands.Setup(1, prefs);
+        Restart();
         OpenMap();
         Main.ShowPetPanelGuid();
         Assert.False(Main.canMoveMap);
@@ -458,18 +410,5 @@ public class MapTests : IDisposable
         Main.ShowPetInPanelGuid();
         Assert.Null(Host.Find("PetPanelGuid(Clone)"));
         Assert.Null(Host.Find("PetPanelInGuid(Clone)"));
-    }
-
-    [Fact]
-    public void Rules_LoadingTipTurnsOverAndWraps()
-    {
-        Saved("tipindex", 11);
-        OpenMap();
-        Commands.Run("tap star1/1");
-        Text tip = Host.Find("StartGame").GetComponent<StartGame>().loading.GetComponent<Loading>().labAbout;
-        Commands.Run("tap BtnStart");
-        Commands.Run("wait 0.1");
-        Assert.Equal("每一关开始前可以选择宠物与技能", tip.text);
-        Assert.Equal(0, PlayerPrefs.GetInt("tipindex"));
     }
 }

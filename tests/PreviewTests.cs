@@ -1,23 +1,13 @@
 // Jobs 1-4 (the 001_part effects) through the player's preview scene.
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 using XiaochuPlayer;
 
-public class PreviewTests : IDisposable
+public class PreviewTests : PlayerSession
 {
-    readonly string prefs = Path.Combine(Path.GetTempPath(), "xiaochu-prefs-" + Guid.NewGuid().ToString("N"));
-
     public PreviewTests()
     {
-        Commands.Setup(1, prefs);
         Commands.Run("scene preview");
-    }
-
-    public void Dispose()
-    {
-        if (File.Exists(prefs)) File.Delete(prefs);
     }
 
     [Fact]

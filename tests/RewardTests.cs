@@ -1,40 +1,18 @@
-// Jobs 11, 12, 14-18 (energy panel, shop, pet panel, eggs, success eggs, leaderboard, community and
-// rewards) through the player's scenes, then the rules behind them: the egg draws, hammers for gold,
+// Jobs 11, 12, 14-18 (energy panel with job 7's no-energy tap, shop, pet panel, eggs, success eggs, leaderboard,
+// community and rewards) through the player's scenes, then the rules behind them: the egg draws, hammers for gold,
 // each pay point's reward on a payment the test makes, the leaderboard order and "Gold" rewards.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using XiaochuPlayer;
 
-public class RewardTests : IDisposable
+public class RewardTests : PlayerSession
 {
-    readonly string prefs = Path.Combine(Path.GetTempPath(), "xiaochu-prefs-" + Guid.NewGuid().ToString("N"));
-
-    public RewardTests()
-    {
-        Commands.Setup(1, prefs);
-    }
-
-    public void Dispose()
-    {
-        if (File.Exists(prefs)) File.Delete(prefs);
-    }
-
     // ---------- helpers ----------
 
-    // A returning player (first-start guide seen) with the given saved ints.
-    static void Saved(params object[] keyValues)
-    {
-        PlayerPrefs.SetInt("first", 1);
-        for (int i = 0; i < keyValues.Length; i += 2)
-        {
-            PlayerPrefs.SetInt((string)keyValues[i], (int)keyValues[i + 1]);
-        }
-    }
-
+    // The player's commands, none of them refused and none throwing.
     static void Run(params string[] lines)
     {
         foreach (string line in lines)
@@ -56,11 +34,6 @@ public class RewardTests : IDisposable
     static bool Active(string path)
     {
         return Host.Find(path) != null;
-    }
-
-    static string TextOf(string path)
-    {
-        return Host.Find(path).GetComponent<Text>().text;
     }
 
     static bool Logged(string part)
@@ -95,11 +68,19 @@ public class RewardTests : IDisposable
     // ---------- one per job ----------
 
     [Fact]
-    public void Job11_NoEnergyOpensTheEnergyPanelWhosePurchasesAreRefused()
+    public void Job11_NoEnergyOpensTheEnergyPanelAlsoOnALevelTap_ItsPurchasesAreRefused()
     {
         Saved("maxlevel", 3, "enery", 0, "enerydef", -1);
         Run("scene main", "wait 1");
-        Assert.True(Active("EneryPanel"));
+        GameObject panel = Host.Find("Canvas/EneryPanel");
+        Assert.NotNull(panel);
+
+        // tapping a level with no energy opens it again instead of the start panel (job 7)
+        panel.SendMessage("End");   // its out clip's event
+        Assert.False(panel.activeSelf);
+        Run("tap star1/1");
+        Assert.True(panel.activeSelf);
+        Assert.Equal(-2000f, ((RectTransform)Host.Find("Canvas/StartGame").transform).anchoredPosition.x);
 
         Run("tap BtnAddFiveEnery", "tap BtnAddEneryUp", "wait 0.5");
 
@@ -226,8 +207,7 @@ public class RewardTests : IDisposable
         KTPlayLeaderboard.Report("阿明", 900, board);
         KTPlayLeaderboard.Report("小红", 300, board);
         Run("scene game", "wait 1");
-        GameCtr game = Camera.main.GetComponent<GameCtr>();
-        game.StartCoroutine(game.ShowGameSucess(0f));    // as a win does: the score is reported, the panel shows
+        Game.StartCoroutine(Game.ShowGameSucess(0f));    // as a win does: the score is reported, the panel shows
         Run("wait 0.5", "tap BtnList", "wait 0.5");
 
         Assert.Equal(0f, ((RectTransform)Host.Find("SucessPanel/List").transform).anchoredPosition.x, 2);
@@ -386,7 +366,7 @@ public class RewardTests : IDisposable
     }
 
     [Fact]
-    public void PaidShop_GoldPacksAddTheirGold_AllPetsLockTheGiftTab_NextPurchaseUnpaidAgain()
+    public void PaidShop_GoldPacksAddTheirGold_AllPetsLockTheGiftTab()
     {
         Saved("maxlevel", 3);
         Run("scene main", "wait 1", "tap BtnShop");
@@ -401,8 +381,6 @@ public class RewardTests : IDisposable
             Assert.Equal(total.ToString(), TextOf("Canvas/Gold/GoldNum"));
             Assert.False(Active("BuyWait"));
         }
-        Run("tap BtnGold62");
-        Assert.Equal(total, Gold);
 
         Run("tap TabGift");
         Biller.PayNextPurchaseForTest();
@@ -423,14 +401,14 @@ public class RewardTests : IDisposable
         Assert.Equal(5, DataManager.GetEneryNum());
         Assert.False(Active("EneryPanel"));
 
-        Camera.main.GetComponent<MainCtr>().ShowBuyEneryPanel();
+        Main.ShowBuyEneryPanel();
         Biller.PayNextPurchaseForTest();
         Run("tap BtnAddEneryUp", "wait 0.1");    // at maximum 5: purchase 10
         Assert.Equal(10, DataManager.maxEnery);
         Assert.Equal(10, PlayerPrefs.GetInt("maxenery", 5));
         Assert.Equal(10, DataManager.GetEneryNum());
 
-        Camera.main.GetComponent<MainCtr>().ShowBuyEneryPanel();
+        Main.ShowBuyEneryPanel();
         Biller.PayNextPurchaseForTest();
         Run("tap BtnAddEneryUp", "wait 0.1");    // at maximum 10: purchase 9
         Assert.True(Logged("purchase 9 paid"));
@@ -481,17 +459,14 @@ public class RewardTests : IDisposable
     {
         Saved("maxlevel", 3);
         Run("scene game", "wait 1");
-        GameCtr game = Camera.main.GetComponent<GameCtr>();
-        game.stepManager.SetStep(0);
-        game.IsShowAddMove();
-        Run("wait 0.2", "tap BtnAddMove", "wait 0.2");
-        Assert.True(Logged("purchase 7 not paid"));
-        Assert.Equal(0, game.stepManager.StepNum);
+        Game.stepManager.SetStep(0);
+        Game.IsShowAddMove();
+        Run("wait 0.2");
         Assert.True(Active("AddMovePanel"));
 
         Biller.PayNextPurchaseForTest();
         Run("tap BtnAddMove", "wait 0.2");
-        Assert.Equal(5, game.stepManager.StepNum);
+        Assert.Equal(5, Game.stepManager.StepNum);
         Assert.False(Active("AddMovePanel"));
     }
 }

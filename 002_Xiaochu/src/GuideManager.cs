@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Xiaochu;
 
 /// <summary>
 /// 新手引导: on a guide level only the guided line is taken until it has been drawn once.

@@ -268,8 +268,8 @@ public class SucessEggManager : MonoBehaviour
 
                  
 
-	           // Once the last hammer is spent and no pet was found, the parent panel closes after
-	           // 2.5 seconds and the hammer button is hidden.
+	           // Once the last hammer is spent and no pet was found, the other eggs open after 2.5
+	           // seconds, their items offered as a bundle, and the hammer button is hidden.
 	           if (DataManager.hammerNum == 0 && !hasGetPet)
 	           {
 	
@@ -301,7 +301,6 @@ public class SucessEggManager : MonoBehaviour
     IEnumerator OpenOtherEggs()
     {
     		yield return new WaitForSeconds(2.5f);
-    		// 锤子用完没拿到宠物: 打开剩下的蛋, 再把它们的东西打包出售 (GetAll)
     		int other = 0;
     		for (int i = 0; i < eggs.Length && other < openOtherItems.Length; i++)
     		{

@@ -19,9 +19,9 @@ public class TaskManager
     {
         for (int i = 0; i < task.Count; i++)
         {
-            if (task[i].tiledType == tiledType && task[i].num > 0)
+            if (task[i].tiledType == tiledType)
             {
-                task[i].num = task[i].num - num < 0 ? 0 : task[i].num - num;
+                task[i].num = System.Math.Max(0, task[i].num - num);
                 task[i].taskSet.SetTaskNum(task[i].num);
             }
         }

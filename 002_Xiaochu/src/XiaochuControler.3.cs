@@ -79,7 +79,6 @@ public partial class XiaochuControler : MonoBehaviour
         return new MiddleObject(MiddleType.empty, null, this, x, y);
     }
 
-    // maoqiu counts for the Bulb goal (Level99)
     public TopObject creatTopObjectFromPool(string prefab, int x, int y, TopObjectType type, int count)
     {
         GameObject item = spawnItem(prefab, indexToLocalPositionXiaochu(x, y));
@@ -99,6 +98,7 @@ public partial class XiaochuControler : MonoBehaviour
                 addNumToObject.setNum(item.transform, count, 0);
                 break;
             default:
+                // maoqiu counts for the Bulb goal (Level99)
                 top = new TopObject(type, item, count, this);
                 top.setX(x);
                 top.setY(y);
@@ -430,8 +430,7 @@ public partial class XiaochuControler : MonoBehaviour
                         XiaochuType type = (XiaochuType)ranJustXiaochuObject();
                         XiaochuObject fill = creatXiaochuObjectFromPool(type.ToString(), x, y, type, (SkillType)ranSkillType(), startPos);
                         middleObjects[x, y] = fill;
-                        paths.Add(fill, new List<Vector3>());
-                        paths[fill].Add(transform.TransformPoint(indexToLocalPositionXiaochu(x, y)));
+                        paths.Add(fill, new List<Vector3> { transform.TransformPoint(indexToLocalPositionXiaochu(x, y)) });
                         moved = true;
                     }
                 }

@@ -127,9 +127,8 @@ public partial class XiaochuControler : MonoBehaviour
     {
         lineCount = choseIndex.Count;
         changeObjectNumBuLianxian(choseIndex.Count);
-        XiaochuObject first = choseIndex[0] as XiaochuObject;
-        DataManager.TiledType kind = first.getTileType();
-        if (trigerSkillNum.ContainsKey(kind.ToString()) && gameCtr.petManager.HaveTypePet(kind))
+        DataManager.TiledType kind = (choseIndex[0] as XiaochuObject).getTileType();
+        if (gameCtr.petManager.HaveTypePet(kind))
         {
             float per = ((int)trigerSkillNum[kind.ToString()] + choseIndex.Count) / (float)DataManager.PetSkillMaxNum;
             gameCtr.petManager.UpdateProgress(kind, Mathf.Min(per, 1));
@@ -139,7 +138,7 @@ public partial class XiaochuControler : MonoBehaviour
         {
             if (pointAni == null || !pointAni.activeSelf)
             {
-                pointAni = playEffect("pointAni", indexToLocalPositionXiaochu((int)lastPointIndex.x, (int)lastPointIndex.y));
+                pointAni = spawnItem("pointAni", Vector3.zero);
             }
             pointAni.transform.localPosition = indexToLocalPositionXiaochu((int)lastPointIndex.x, (int)lastPointIndex.y);
         }
@@ -518,7 +517,7 @@ public partial class XiaochuControler : MonoBehaviour
     public GameObject playEffect(string name, Vector3 pos)
     {
         GameObject effect = spawnItem(name, pos);
-        if (!name.StartsWith("praiseword") && name != "pointAni")
+        if (!name.StartsWith("praiseword"))
         {
             StartCoroutine(despawnEffect(effect, 1));
         }

@@ -57,52 +57,47 @@ namespace DG.Tweening
             return (t.id != null && t.id.Equals(targetOrId)) || (t.target != null && ReferenceEquals(t.target, targetOrId));
         }
 
-        /// <summary>Pauses the running tweens with that id or target; returns how many were paused.</summary>
-        public static int Pause(object targetOrId)
+        /// <summary>Pauses the running tweens with that id or target.</summary>
+        public static void Pause(object targetOrId)
         {
-            int n = 0;
             foreach (Tween t in running)
-                if (!t.paused && Matches(t, targetOrId)) { t.paused = true; n++; }
-            return n;
+                if (Matches(t, targetOrId)) t.paused = true;
         }
 
-        public static int PauseAll()
+        public static void PauseAll()
         {
-            int n = 0;
-            foreach (Tween t in running)
-                if (!t.paused) { t.paused = true; n++; }
-            return n;
+            foreach (Tween t in running) t.paused = true;
         }
 
-        // Every live tween (roots and the unfinished tweens nested in them), with whether it is playing.
-        static void Collect(Tween t, bool playing, List<KeyValuePair<Tween, bool>> into)
+        // Every live tween (roots and the unfinished tweens nested in them), paused ones too.
+        static void Collect(Tween t, List<Tween> into)
         {
             if (t.killed || t.completed) return;
-            into.Add(new KeyValuePair<Tween, bool>(t, playing));
+            into.Add(t);
             Sequence s = t as Sequence;
             if (s != null)
-                foreach (KeyValuePair<float, Tween> p in s.items) Collect(p.Value, playing, into);
+                foreach (KeyValuePair<float, Tween> p in s.items) Collect(p.Value, into);
         }
 
-        static List<KeyValuePair<Tween, bool>> Live()
+        static List<Tween> Live()
         {
-            List<KeyValuePair<Tween, bool>> all = new List<KeyValuePair<Tween, bool>>();
-            foreach (Tween t in running) Collect(t, !t.paused, all);
+            List<Tween> all = new List<Tween>();
+            foreach (Tween t in running) Collect(t, all);
             return all;
         }
 
-        public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false)
+        public static bool IsTweening(object targetOrId)
         {
-            foreach (KeyValuePair<Tween, bool> p in Live())
-                if (Matches(p.Key, targetOrId) && (!alsoCheckIfIsPlaying || p.Value)) return true;
+            foreach (Tween t in Live())
+                if (Matches(t, targetOrId)) return true;
             return false;
         }
 
-        public static List<Tween> TweensByTarget(object target, bool playingOnly = false, List<Tween> fillableList = null)
+        public static List<Tween> TweensByTarget(object target)
         {
-            List<Tween> list = fillableList ?? new List<Tween>();
-            foreach (KeyValuePair<Tween, bool> p in Live())
-                if (p.Key.target != null && ReferenceEquals(p.Key.target, target) && (!playingOnly || p.Value)) list.Add(p.Key);
+            List<Tween> list = new List<Tween>();
+            foreach (Tween t in Live())
+                if (t.target != null && ReferenceEquals(t.target, target)) list.Add(t);
             return list;
         }
     }
@@ -131,15 +126,16 @@ namespace DG.Tweening
             return t;
         }
 
+        // The scripts pass a positive count (no infinite loops).
         public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
-            if (t != null) t.loops = loops == 0 ? 1 : loops;
+            if (t != null) t.loops = loops;
             return t;
         }
 
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
-            if (t != null) { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; }
+            if (t != null) { t.loops = loops; t.loopType = loopType; }
             return t;
         }
 

@@ -16,15 +16,10 @@ namespace DG.Tweening
         }
 
         /// <summary>Moves the world position.</summary>
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = Vector3.zero;
-            return Make(target, duration, () => from = target.position, e =>
-            {
-                Vector3 v = Lerp(from, endValue, e);
-                if (snapping) v = new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z));
-                target.position = v;
-            });
+            return Make(target, duration, () => from = target.position, e => target.position = Lerp(from, endValue, e));
         }
 
         /// <summary>Scales localScale.</summary>
@@ -38,14 +33,13 @@ namespace DG.Tweening
         // swings past the start are scaled by 'elasticity'.
         static float Punch(float e, int vibrato, float elasticity)
         {
-            if (vibrato < 1) vibrato = 1;
             float w = (float)Math.Sin(e * vibrato * Math.PI);
             if (w < 0) w *= elasticity;
             return w * (1f - e);
         }
 
         /// <summary>Shakes localPosition by 'punch' and comes back to the start.</summary>
-        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1, bool snapping = false)
+        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato, float elasticity = 1)
         {
             Vector3 from = Vector3.zero;
             return Make(target, duration, () => from = target.localPosition,
@@ -53,7 +47,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Shakes localScale by 'punch' and comes back to the start.</summary>
-        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
+        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato, float elasticity)
         {
             Vector3 from = Vector3.zero;
             return Make(target, duration, () => from = target.localScale,
@@ -61,7 +55,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Shakes the local rotation by 'punch' (Euler degrees) and comes back to the start.</summary>
-        public static Tweener DOPunchRotation(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
+        public static Tweener DOPunchRotation(this Transform target, Vector3 punch, float duration, int vibrato, float elasticity)
         {
             Quaternion from = Quaternion.identity;
             return Make(target, duration, () => from = target.localRotation, e =>
@@ -71,10 +65,9 @@ namespace DG.Tweening
             });
         }
 
-        /// <summary>Moves the world position along the waypoints (from the current position), at an even speed;
-        /// straight segments for every path type.</summary>
-        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
-            PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
+        /// <summary>Moves the world position along the waypoints (from the current position) in straight segments,
+        /// at an even speed.</summary>
+        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType, PathMode pathMode, int resolution)
         {
             Vector3[] pts = null;
             float[] lengths = null;
@@ -89,8 +82,6 @@ namespace DG.Tweening
                 for (int i = 0; i < lengths.Length; i++) { lengths[i] = (pts[i + 1] - pts[i]).magnitude; total += lengths[i]; }
             }, e =>
             {
-                if (e < 0f) e = 0f;
-                if (e > 1f) e = 1f;
                 float d = e * total;
                 for (int i = 0; i < lengths.Length; i++)
                 {
@@ -105,15 +96,10 @@ namespace DG.Tweening
         }
 
         /// <summary>Moves anchoredPosition.</summary>
-        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
         {
             Vector2 from = Vector2.zero;
-            return Make(target, duration, () => from = target.anchoredPosition, e =>
-            {
-                Vector2 v = from + (endValue - from) * e;
-                if (snapping) v = new Vector2((float)Math.Round(v.x), (float)Math.Round(v.y));
-                target.anchoredPosition = v;
-            });
+            return Make(target, duration, () => from = target.anchoredPosition, e => target.anchoredPosition = from + (endValue - from) * e);
         }
 
         /// <summary>Fades the image colour's alpha.</summary>

@@ -8,10 +8,10 @@ namespace DG.Tweening
     public delegate void TweenCallback();
     public delegate void TweenCallback<in T>(T value);
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack }
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum PathType { Linear, CatmullRom }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum Ease { Linear, InSine, OutQuad, InOutBack }
+    public enum LoopType { Restart, Yoyo }
+    public enum PathType { Linear }
+    public enum PathMode { Sidescroller2D }
 
     /// <summary>Base of every tween. Time runs from 0 (creation) through the delay, then loops of LoopDuration.</summary>
     public abstract class Tween
@@ -19,18 +19,17 @@ namespace DG.Tweening
         internal object target;
         internal object id;
         internal float delay;
-        internal int loops = 1;               // -1: forever
+        internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
         internal Ease ease = Ease.OutQuad;    // DOTween's default ease
         internal TweenCallback onComplete;
-        internal Sequence sequence;           // set when nested in a sequence
         internal bool paused, killed, started, completed;
         internal float elapsed;
         // Frame times are sums of 1/60 in float: a tween of N frames' length ends on frame N, not N+1.
         internal const float Epsilon = 1e-4f;
 
         internal abstract float LoopDuration { get; }
-        internal float FullDuration { get { return loops < 0 ? float.PositiveInfinity : delay + LoopDuration * Math.Max(loops, 1); } }
+        internal float FullDuration { get { return delay + LoopDuration * loops; } }
 
         internal abstract bool TargetGone();
         /// <summary>Captures the start values; called when the tween first plays (after its delay).</summary>
@@ -45,11 +44,10 @@ namespace DG.Tweening
             if (!started) { started = true; Begin(); }
             float d = LoopDuration;
             float local = time - delay;
-            int n = Math.Max(loops, 1);
             int loop;
             float inLoop;
-            if (d <= 0f) { loop = loops < 0 ? 0 : n - 1; inLoop = 0f; }
-            else if (loops >= 0 && local >= d * n - Epsilon) { loop = n - 1; inLoop = d; }
+            if (d <= 0f) { loop = loops - 1; inLoop = 0f; }
+            else if (local >= d * loops - Epsilon) { loop = loops - 1; inLoop = d; }
             else { loop = (int)(local / d); inLoop = local - loop * d; }
             bool backwards = loopType == LoopType.Yoyo && loop % 2 == 1;
             RenderAt(backwards ? d - inLoop : inLoop);
@@ -92,7 +90,7 @@ namespace DG.Tweening
     {
         internal readonly List<KeyValuePair<float, Tween>> items = new List<KeyValuePair<float, Tween>>();
 
-        internal Sequence() { ease = Ease.Linear; }
+        internal Sequence() { }
 
         internal override float LoopDuration
         {
@@ -133,12 +131,11 @@ namespace DG.Tweening
         internal void Add(float atPosition, Tween t)
         {
             DOTween.Detach(t);
-            t.sequence = this;
             items.Add(new KeyValuePair<float, Tween>(atPosition, t));
         }
     }
 
-    /// <summary>The ease curves the scripts name (plus DOTween's default OutQuad and the usual few).</summary>
+    /// <summary>The ease curves the scripts name, and OutQuad, the default of a tween they don't ease.</summary>
     internal static class EaseCurve
     {
         const float Back = 1.70158f;
@@ -149,15 +146,6 @@ namespace DG.Tweening
             {
                 case Ease.Linear: return x;
                 case Ease.InSine: return 1f - (float)Math.Cos(x * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(x * Math.PI / 2);
-                case Ease.InOutSine: return (float)(-(Math.Cos(Math.PI * x) - 1) / 2);
-                case Ease.InQuad: return x * x;
-                case Ease.InOutQuad: return x < 0.5f ? 2 * x * x : 1 - (-2 * x + 2) * (-2 * x + 2) / 2;
-                case Ease.InCubic: return x * x * x;
-                case Ease.OutCubic: { float y = 1 - x; return 1 - y * y * y; }
-                case Ease.InOutCubic: return x < 0.5f ? 4 * x * x * x : 1 - (float)Math.Pow(-2 * x + 2, 3) / 2;
-                case Ease.InBack: return (Back + 1) * x * x * x - Back * x * x;
-                case Ease.OutBack: { float y = x - 1; return 1 + (Back + 1) * y * y * y + Back * y * y; }
                 case Ease.InOutBack:
                     {
                         float s = Back * 1.525f;
@@ -165,7 +153,7 @@ namespace DG.Tweening
                             ? (2 * x) * (2 * x) * ((s + 1) * 2 * x - s) / 2
                             : ((2 * x - 2) * (2 * x - 2) * ((s + 1) * (x * 2 - 2) + s) + 2) / 2;
                     }
-                default: return 1 - (1 - x) * (1 - x); // OutQuad (also Unset)
+                default: return 1 - (1 - x) * (1 - x); // OutQuad
             }
         }
     }

@@ -6,11 +6,9 @@ using UnityEngine;
 
 public enum GestureRecognitionState
 {
-    Ready,
     Started,
     InProgress,
     Ended,
-    Failed,
 }
 
 public class DragGesture

@@ -45,9 +45,7 @@ static class KTStore
 
     public static T Result<T>(string key) where T : class
     {
-        object result;
-        results.TryGetValue(key ?? string.Empty, out result);
-        return result as T;
+        return (T)results[key];
     }
 
     /// <summary>The board's entries, best first, ranked from 1.</summary>
@@ -109,15 +107,8 @@ public static class KTPlay
         public KTPlayCallbackParams(string param)
         {
             KTPlayCallbackParams kept = KTStore.Result<KTPlayCallbackParams>(param);
-            if (kept == null)
-            {
-                KTPlayEventResult = KTPlayEvent.KT_PLAY_EVENT_ON_ERROR;
-                playError = new KTError();
-                return;
-            }
             KTPlayEventResult = kept.KTPlayEventResult;
             rewards = kept.rewards;
-            playError = kept.playError;
         }
 
         internal KTPlayCallbackParams()
@@ -181,15 +172,8 @@ public static class KTAccountManager
 
         public KTAccountManagerCallbackParams(string param)
         {
-            KTUser user = KTStore.Result<KTUser>(param);
-            if (user == null)
-            {
-                accountManagerEventResult = KTAccountManagerEvent.KT_ACCOUNT_MANAGER_EVENT_ON_ERROR;
-                playError = new KTError();
-                return;
-            }
             accountManagerEventResult = KTAccountManagerEvent.KT_ACCOUNT_MANAGER_EVENT_USER_LOGIN;
-            oneUser = user;
+            oneUser = KTStore.Result<KTUser>(param);
         }
     }
 
@@ -235,12 +219,6 @@ public static class KTPlayLeaderboard
         public KTLeaderboardCallbackParams(string param)
         {
             KTLeaderboardCallbackParams kept = KTStore.Result<KTLeaderboardCallbackParams>(param);
-            if (kept == null)
-            {
-                leaderboardEventResult = KTLeaderboardEvent.FAILED;
-                playError = new KTError();
-                return;
-            }
             leaderboardEventResult = kept.leaderboardEventResult;
             globalLeaderboardPaginator = kept.globalLeaderboardPaginator;
             friendLeaderboardPaginator = kept.friendLeaderboardPaginator;

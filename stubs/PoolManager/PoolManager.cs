@@ -45,7 +45,7 @@ namespace PathologicalGames
 
     public class PrefabPool
     {
-        public Transform prefab;
+        internal Transform prefab;
         internal readonly List<Transform> spawned = new List<Transform>();
         internal readonly List<Transform> despawned = new List<Transform>();
 
@@ -57,9 +57,9 @@ namespace PathologicalGames
 
     public class SpawnPool
     {
-        public string poolName;
+        internal string poolName;
         /// <summary>The pool's root object in the scene.</summary>
-        public Transform group;
+        internal Transform group;
         readonly List<PrefabPool> prefabPools = new List<PrefabPool>();
         readonly Dictionary<string, PrefabPool> byName = new Dictionary<string, PrefabPool>();
 

@@ -34,8 +34,8 @@ public enum UnibillState
 
 /// <summary>
 /// The billing service. One handler per answer (the scene's GYPay sets them), answered at once:
-/// unknown items fail, everything else is cancelled (the player did not pay) unless a test asked
-/// for the next purchase to be paid.
+/// cancelled (the player did not pay) unless a test asked for the next purchase to be paid.
+/// GYPay only buys items of AllItems and never gets onFailed.
 /// </summary>
 public static class Biller
 {
@@ -87,12 +87,6 @@ public static class Biller
 
     public static void Purchase(PurchasableItem item)
     {
-        if (Array.IndexOf(AllItems, item) < 0)
-        {
-            Debug.Log("Unibill stand-in: unknown item, purchase failed");
-            if (onFailed != null) onFailed(item);
-            return;
-        }
         if (payNext)
         {
             payNext = false;

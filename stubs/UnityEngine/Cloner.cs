@@ -12,18 +12,11 @@ namespace UnityEngine
     {
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if ((object)original == null || !original.IsAlive) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject srcGo = original as GameObject;
-            if ((object)srcGo == null && original is Component) srcGo = ((Component)original).gameObject;
-            if ((object)srcGo == null)
-            {
-                // Assets (Material, Sprite, ...): a plain copy.
-                Object copy = (Object)typeof(object).GetMethod("MemberwiseClone", Flags).Invoke(original, null);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            // The callers instantiate GameObjects and Components only.
+            GameObject srcGo = original as GameObject ?? ((Component)original).gameObject;
 
             Dictionary<object, object> map = new Dictionary<object, object>();
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
@@ -35,7 +28,6 @@ namespace UnityEngine
                 rootCopy.name = srcGo.name + "(Clone)";
                 foreach (KeyValuePair<Component, Component> p in pairs) CopyFields(p.Key, p.Value, map);
                 Transform rt = rootCopy.transform;
-                if ((object)parent != null) rt.SetParent(parent, worldStays);
                 if (position.HasValue) rt.position = position.Value;
                 if (rotation.HasValue) rt.rotation = rotation.Value;
             }
@@ -48,7 +40,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(src.name, src.transform is RectTransform ? new Type[] { typeof(RectTransform) } : new Type[0]);
             go.tag = src.tag;
-            go.layer = src.layer;
             go.activeSelfFlag = src.activeSelfFlag;
             map[src] = go;
             Transform st = src.transform, t = go.transform;
@@ -102,25 +93,22 @@ namespace UnityEngine
                         if (!f.IsPublic && f.GetCustomAttribute(typeof(SerializeField)) == null) continue;
                         if (!Serializable(f.FieldType)) continue;
                     }
-                    f.SetValue(dst, Remap(f.GetValue(src), map, engine));
+                    f.SetValue(dst, Remap(f.GetValue(src), map));
                 }
             }
-            if (!engine && src is Behaviour) ((Behaviour)dst).enabled = ((Behaviour)src).enabled;
             dst.OnCloned();
         }
 
+        // The scripts declare no [Serializable] classes or structs of their own, nor UnityEvent fields.
         static bool Serializable(Type t)
         {
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
-            if (typeof(Object).IsAssignableFrom(t) || typeof(UnityEventBase).IsAssignableFrom(t)) return true;
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
-            if (typeof(Delegate).IsAssignableFrom(t)) return false;
-            if (IsEngine(t) && t.IsValueType) return true;
-            return (t.Attributes & TypeAttributes.Serializable) != 0 && t.Assembly != typeof(object).Assembly && !typeof(IEnumerable).IsAssignableFrom(t);
+            return IsEngine(t) && t.IsValueType;
         }
 
-        static object Remap(object v, Dictionary<object, object> map, bool engine)
+        static object Remap(object v, Dictionary<object, object> map)
         {
             if (v == null) return null;
             object m;
@@ -145,14 +133,6 @@ namespace UnityEngine
                 IList src = (IList)v;
                 IList copy = (IList)Activator.CreateInstance(t);
                 foreach (object e in src) copy.Add(e is Object && map.TryGetValue(e, out m) ? m : e);
-                return copy;
-            }
-            if (!engine && !t.IsValueType && (t.Attributes & TypeAttributes.Serializable) != 0 && t.Assembly != typeof(object).Assembly && !(v is string) && !(v is IEnumerable) && !(v is Delegate))
-            {
-                // [Serializable] class: copied by value, its fields remapped.
-                object copy = typeof(object).GetMethod("MemberwiseClone", Flags).Invoke(v, null);
-                foreach (FieldInfo f in t.GetFields(Flags))
-                    if (!f.IsStatic && !f.IsInitOnly) f.SetValue(copy, Remap(f.GetValue(v), map, false));
                 return copy;
             }
             return v;

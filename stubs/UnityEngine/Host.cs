@@ -36,7 +36,6 @@ namespace UnityEngine
         internal static string loadedScene = "";
         internal static double now;
         internal static int frameCount;
-        static int objectOrder;
 
         // ---------- reset, scenes, prefabs ----------
 
@@ -51,7 +50,7 @@ namespace UnityEngine
             scenes.Clear(); prefabs.Clear(); prefabFolders.Clear(); builtPrefabs.Clear(); spriteFolders.Clear();
             deferAwake = 0; buildingPrefab = 0; inFrame = false;
             pendingScene = null; pendingOp = null; loadedScene = "";
-            now = 0; frameCount = 0; Time.timeScale = 1f; Time.deltaTime = FrameTime;
+            now = 0; frameCount = 0;
             Input.Reset();
             Logs = new List<string>();
             QuitRequested = false;
@@ -71,12 +70,7 @@ namespace UnityEngine
                 if (!go.destroyed && (object)go.transform.parentT == null && !go.dontDestroy) DestroyNow(go);
             Compact();
             loadedScene = name;
-            Build(build);
-        }
-
-        // Runs a builder with Awake deferred, then wakes every active component in creation order.
-        internal static void Build(Action build)
-        {
+            // The builder runs with Awake deferred, then every active component wakes in creation order.
             deferAwake++;
             try { build(); }
             finally { deferAwake--; }
@@ -116,7 +110,6 @@ namespace UnityEngine
 
         internal static void RegisterObject(GameObject go)
         {
-            go.order = objectOrder++;
             if (buildingPrefab > 0) { go.isAsset = true; return; }
             objects.Add(go);
         }
@@ -140,11 +133,10 @@ namespace UnityEngine
             }
         }
 
-        internal static object CallMessage(MonoBehaviour mb, string name)
+        internal static void CallMessage(MonoBehaviour mb, string name)
         {
-            MethodInfo m = Messages.Find(mb.GetType(), name, false);
-            if (m == null || m.GetParameters().Length != 0) return null;
-            return Messages.Invoke(mb, m, null);
+            MethodInfo m = Messages.Find(mb.GetType(), name);
+            if (m != null) Messages.Invoke(mb, m);
         }
 
         public static GameObject[] Roots()
@@ -253,15 +245,10 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine();
             co.owner = owner;
-            co.stack.Push(routine);
+            co.routine = routine;
             coroutines.Add(co);
             Step(co);
             return co;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Coroutine co in coroutines.ToArray()) if ((object)co.owner == owner) Finish(co);
         }
 
         internal static void StopInactiveCoroutines()
@@ -283,8 +270,6 @@ namespace UnityEngine
             if (w == null) return true;
             WaitForSeconds ws = w as WaitForSeconds;
             if (ws != null) return now >= co.resumeAt - 1e-6;
-            Coroutine inner = w as Coroutine;
-            if (inner != null) return inner.done;
             AsyncOperation op = w as AsyncOperation;
             if (op != null) return op.isDone;
             return true;
@@ -295,23 +280,13 @@ namespace UnityEngine
         {
             co.lastFrame = frameCount;
             co.waiting = null;
-            while (co.stack.Count > 0)
-            {
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { LogException(e); Finish(co); return; }
-                if (!co.owner.IsAlive || co.done) { Finish(co); return; }
-                if (!more) { co.stack.Pop(); continue; }
-                object y = top.Current;
-                IEnumerator nested = y as IEnumerator;
-                if (nested != null) { co.stack.Push(nested); continue; }
-                co.waiting = y;
-                WaitForSeconds ws = y as WaitForSeconds;
-                if (ws != null) co.resumeAt = now + ws.seconds;
-                return;
-            }
-            Finish(co);
+            bool more;
+            try { more = co.routine.MoveNext(); }
+            catch (Exception e) { LogException(e); Finish(co); return; }
+            if (!more || !co.owner.IsAlive || co.done) { Finish(co); return; }
+            co.waiting = co.routine.Current;
+            WaitForSeconds ws = co.waiting as WaitForSeconds;
+            if (ws != null) co.resumeAt = now + ws.seconds;
         }
 
         internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
@@ -319,11 +294,6 @@ namespace UnityEngine
             InvokeEntry e = new InvokeEntry();
             e.owner = mb; e.method = method; e.at = now + time; e.repeat = repeat;
             invokes.Add(e);
-        }
-
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
-        {
-            invokes.RemoveAll(e => (object)e.owner == mb && (method == null || e.method == method));
         }
 
         // ---------- frames ----------
@@ -374,10 +344,9 @@ namespace UnityEngine
 
         static void RunFrame(Action uiEvents)
         {
-            float dt = FrameTime * Time.timeScale;
+            float dt = FrameTime;
             frameCount++;
             now += dt;
-            Time.deltaTime = dt;
             Input.BeginFrame();
 
             Wake();
@@ -385,9 +354,7 @@ namespace UnityEngine
             {
                 if (mb.started || !mb.isActiveAndEnabled) continue;
                 mb.started = true;
-                object r = CallMessage(mb, "Start");
-                IEnumerator routine = r as IEnumerator;
-                if (routine != null) StartCoroutine(mb, routine);
+                CallMessage(mb, "Start");
             }
 
             if (uiEvents != null)
@@ -408,10 +375,10 @@ namespace UnityEngine
             }
             foreach (InvokeEntry e in invokes.ToArray())
             {
-                if (now < e.at - 1e-6 || !invokes.Contains(e)) continue;
+                if (now < e.at - 1e-6) continue;
                 if (!e.owner.IsAlive) { invokes.Remove(e); continue; }
-                if (e.repeat > 0f) e.at += e.repeat; else invokes.Remove(e);
-                if (!Messages.Call(e.owner, e.method, null))
+                e.at += e.repeat;
+                if (!Messages.Call(e.owner, e.method))
                     Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
             }
 
@@ -490,37 +457,33 @@ namespace UnityEngine
         internal float repeat;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal object waiting;
         internal double resumeAt;
         internal int lastFrame;
         internal bool done;
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
-        public bool isDone { get; internal set; }
+        internal bool isDone;
     }
 
     public static class Time
     {
         public static float time { get { return (float)Host.now; } }
-        public static float deltaTime { get; internal set; } = Host.FrameTime;
+        public static float deltaTime { get { return Host.FrameTime; } }
         public static float fixedDeltaTime { get { return Host.FrameTime; } }
         public static float realtimeSinceStartup { get { return (float)Host.now; } }
-        public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get { return Host.frameCount; } }
     }
 
     public static class Input
@@ -577,7 +540,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Host.Log(message == null ? "Null" : message.ToString(), false); }
-        public static void LogWarning(object message) { Host.Log(message == null ? "Null" : message.ToString(), false); }
         public static void LogError(object message) { Host.Log(message == null ? "Null" : message.ToString(), true); }
     }
 
@@ -585,23 +547,19 @@ namespace UnityEngine
     {
         public static Object Load(string path) { return Host.LoadPrefab(path); }
 
+        // Art (Sprite, AudioClip): a blank placeholder named after the last path segment.
         public static T Load<T>(string path) where T : Object
         {
-            if (typeof(T) == typeof(Sprite) || typeof(T) == typeof(AudioClip))
-            {
-                T art = (T)Activator.CreateInstance(typeof(T), true);
-                int slash = path.LastIndexOf('/');
-                art.name = slash < 0 ? path : path.Substring(slash + 1);
-                return art;
-            }
-            return Host.LoadPrefab(path) as T;
+            T art = (T)Activator.CreateInstance(typeof(T), true);
+            art.name = path.Substring(path.LastIndexOf('/') + 1);
+            return art;
         }
 
+        // Sprites the host registered for the folder.
         public static T[] LoadAll<T>(string path) where T : Object
         {
             List<T> list = new List<T>();
-            if (typeof(T) == typeof(Sprite))
-                foreach (string n in Host.SpriteNames(path)) list.Add((T)(Object)Host.Sprite(n));
+            foreach (string n in Host.SpriteNames(path)) list.Add((T)(Object)Host.Sprite(n));
             return list.ToArray();
         }
     }

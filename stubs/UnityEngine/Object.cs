@@ -28,23 +28,17 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
 
         public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && !IsAlive); }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, null, null); }
+        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return Cloner.Clone(original, null, false, position, rotation);
+            return Cloner.Clone(original, position, rotation);
         }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, null, null); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, false, null, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, false, null, null);
-        }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
 
         public static void Destroy(Object obj) { Host.ScheduleDestroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Host.ScheduleDestroy(obj, t); }
@@ -63,30 +57,24 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         internal bool isAsset;
         internal bool dontDestroy;
-        internal int order;
         string tagName = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
+        // The callers pass no component types but typeof(RectTransform).
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
             Host.RegisterObject(this);
-            bool rect = false;
-            foreach (Type t in components) if (t == typeof(RectTransform)) rect = true;
-            Transform tr = rect ? new RectTransform() : new Transform();
+            Transform tr = Array.IndexOf(components, typeof(RectTransform)) >= 0 ? new RectTransform() : new Transform();
             tr.go = this;
             this.components.Add(tr);
             Host.RegisterComponent(tr);
-            foreach (Type t in components) if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
 
         public string tag { get { return tagName; } set { tagName = value; } }
-        public bool CompareTag(string t) { return tagName == t; }
-        public int layer { get; set; }
 
         public bool activeSelf { get { return activeSelfFlag; } }
         public bool activeInHierarchy
@@ -107,23 +95,9 @@ namespace UnityEngine
             else Host.StopInactiveCoroutines();
         }
 
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            if (type == typeof(RectTransform))
-            {
-                if (transform is RectTransform) return transform;
-                Transform old = transform;
-                RectTransform rt = new RectTransform();
-                rt.go = this;
-                rt.CopyFrom(old);
-                components[0] = rt;
-                old.destroyed = true;
-                Host.RegisterComponent(rt);
-                return rt;
-            }
-            Component c = (Component)Activator.CreateInstance(type, true);
+            T c = (T)Activator.CreateInstance(typeof(T), true);
             c.go = this;
             components.Add(c);
             Host.RegisterComponent(c);
@@ -131,12 +105,11 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(Type type)
+        public T GetComponent<T>()
         {
             foreach (Component c in components)
-                if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            return null;
+                if (!c.destroyed && c is T) return (T)(object)c;
+            return default(T);
         }
         public T[] GetComponents<T>()
         {
@@ -144,35 +117,29 @@ namespace UnityEngine
             foreach (Component c in components) if (!c.destroyed && c is T) list.Add((T)(object)c);
             return list.ToArray();
         }
-        public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
+        public T GetComponentInChildren<T>() { return transform.FirstInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>()
+        {
+            List<T> list = new List<T>();
+            transform.Collect(list);
+            return list.ToArray();
+        }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value)
+        public void SendMessage(string methodName)
         {
             bool found = false;
             foreach (Component c in components.ToArray())
             {
                 if (c.destroyed || !(c is MonoBehaviour)) continue;
-                if (Messages.Call(c, methodName, value)) found = true;
+                if (Messages.Call(c, methodName)) found = true;
             }
             if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public static GameObject Find(string name) { return Host.Find(name); }
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (GameObject go in Host.ActiveObjects()) if (go.tag == tag) return go;
             return null;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Host.ActiveObjects()) if (go.tag == tag) list.Add(go);
-            return list.ToArray();
         }
     }
 
@@ -185,18 +152,10 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.tag == t; }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return go.transform.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>() { return go.transform.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.transform.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.transform.GetComponentInParent<T>(); }
+        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 
         // Engine components that keep per-object state fix it up after Instantiate copied them.
         internal virtual void OnCloned() { }
@@ -206,9 +165,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool enabledFlag = true;
-        public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
-        public bool isActiveAndEnabled { get { return enabledFlag && IsAlive && go.activeInHierarchy; } }
+        public bool isActiveAndEnabled { get { return IsAlive && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -219,11 +176,7 @@ namespace UnityEngine
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { Host.StopCoroutines(this); }
-        public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Host.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
 
         internal override void OnCloned() { awoken = false; started = false; }
     }
@@ -234,45 +187,33 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> cache = new Dictionary<string, MethodInfo>();
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        internal static MethodInfo Find(Type type, string name, bool withArg)
+        // The method of that name without parameters, declared on the type or a base type.
+        internal static MethodInfo Find(Type type, string name)
         {
-            string key = type.AssemblyQualifiedName + ":" + name + ":" + withArg;
+            string key = type.AssemblyQualifiedName + ":" + name;
             MethodInfo m;
             if (cache.TryGetValue(key, out m)) return m;
             m = null;
             for (Type t = type; t != null && m == null; t = t.BaseType)
-            {
                 foreach (MethodInfo mi in t.GetMethods(Flags | BindingFlags.DeclaredOnly))
-                {
-                    if (mi.Name != name || mi.IsGenericMethodDefinition) continue;
-                    int n = mi.GetParameters().Length;
-                    if (n == 0 || (withArg && n == 1)) { m = mi; if (n == (withArg ? 1 : 0)) break; }
-                }
-            }
+                    if (mi.Name == name && !mi.IsGenericMethodDefinition && mi.GetParameters().Length == 0) { m = mi; break; }
             cache[key] = m;
             return m;
         }
 
         // Returns false if there is no such method.
-        internal static bool Call(Component c, string name, object arg)
+        internal static bool Call(Component c, string name)
         {
-            MethodInfo m = Find(c.GetType(), name, arg != null);
+            MethodInfo m = Find(c.GetType(), name);
             if (m == null) return false;
-            Invoke(c, m, m.GetParameters().Length == 1 ? new object[] { arg } : null);
+            Invoke(c, m);
             return true;
         }
 
-        internal static object Invoke(Component c, MethodInfo m, object[] args)
+        internal static void Invoke(Component c, MethodInfo m)
         {
-            try
-            {
-                return m.Invoke(c, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                Host.LogException(e.InnerException ?? e);
-                return null;
-            }
+            try { m.Invoke(c, null); }
+            catch (TargetInvocationException e) { Host.LogException(e.InnerException); }
         }
     }
 }

@@ -12,19 +12,12 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
         static string file;
 
-        public static string DefaultFile
-        {
-            get
-            {
-                string env = Environment.GetEnvironmentVariable("PLAYERPREFS");
-                if (!string.IsNullOrEmpty(env)) return env;
-                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".xiaochu-playerprefs");
-            }
-        }
-
+        // prefsFile, else the file named by the environment variable PLAYERPREFS, else one in the home directory.
         internal static void Load(string prefsFile)
         {
-            file = prefsFile ?? DefaultFile;
+            file = prefsFile ?? Environment.GetEnvironmentVariable("PLAYERPREFS");
+            if (string.IsNullOrEmpty(file))
+                file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".xiaochu-playerprefs");
             values.Clear();
             if (!File.Exists(file)) return;
             foreach (string line in File.ReadAllLines(file, Encoding.UTF8))
@@ -55,9 +48,8 @@ namespace UnityEngine
             return b.ToString();
         }
 
-        public static void Save()
+        static void Save()
         {
-            if (file == null) return;
             StringBuilder b = new StringBuilder();
             foreach (KeyValuePair<string, object> kv in values)
             {
@@ -83,7 +75,6 @@ namespace UnityEngine
             object v;
             return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
         }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static string GetString(string key, string defaultValue)
         {
             object v;
@@ -94,8 +85,5 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { values[key] = value; Save(); }
         public static void SetFloat(string key, float value) { values[key] = value; Save(); }
         public static void SetString(string key, string value) { values[key] = value ?? ""; Save(); }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
-        public static void DeleteAll() { values.Clear(); Save(); }
     }
 }

@@ -37,7 +37,8 @@ namespace UnityEngine
             return new Vector3(p.x + (screen.x - Screen.width / 2f) * u, p.y + (screen.y - Screen.height / 2f) * u, p.z + screen.z);
         }
 
-        public Vector3 WorldToScreenPoint(Vector3 world)
+        // For Host.WorldToScreen.
+        internal Vector3 WorldToScreenPoint(Vector3 world)
         {
             Vector3 p = transform.position;
             float u = UnitsPerPixel;
@@ -65,8 +66,6 @@ namespace UnityEngine
     {
         Material mat = new Material();
         public Material material { get { return mat; } set { mat = value; } }
-        public Material sharedMaterial { get { return mat; } set { mat = value; } }
-        public bool enabled = true;
         public string sortingLayerName = "Default";
         public int sortingOrder;
 
@@ -80,45 +79,33 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
     }
 
     public sealed class Sprite : Object { }
 
     public sealed class AudioClip : Object { }
 
+    // No sound is played.
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
-        public bool isPlaying { get; private set; }
-        // How many times Play was called (for tests).
-        public int playCount;
 
-        public void Play() { isPlaying = true; playCount++; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public sealed class ParticleSystem : Component
     {
         public Color startColor = Color.white;
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     // Legacy particle.
     public struct Particle
     {
         public Vector3 position { get; set; }
-        public Vector3 velocity { get; set; }
         public float energy { get; set; }
-        public float startEnergy { get; set; }
-        public float size { get; set; }
-        public Color color { get; set; }
+        internal Vector3 velocity;
         internal bool lived;
     }
 
@@ -130,7 +117,6 @@ namespace UnityEngine
         public bool emit = true;
         public float minEmission = 10f;
         public float maxEmission = 10f;
-        public float minEnergy = 0f;
         public float maxEnergy = 1f;
         public Vector3 worldVelocity = Vector3.zero;
         List<Particle> list = new List<Particle>();
@@ -151,14 +137,9 @@ namespace UnityEngine
                 Particle pt = new Particle();
                 pt.position = p;
                 pt.velocity = worldVelocity;
-                pt.size = 1f;
-                pt.color = Color.white;
-                pt.startEnergy = maxEnergy;
                 list.Add(pt);
             }
         }
-
-        public void ClearParticles() { list.Clear(); }
 
         internal override void EngineUpdate(float dt)
         {
@@ -253,15 +234,9 @@ namespace UnityEngine
     public sealed class Canvas : Behaviour
     {
         public string sortingLayerName = "Default";
-        public int sortingOrder;
     }
 
-    public sealed class CanvasGroup : Component
-    {
-        public float alpha = 1f;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
-    }
+    public sealed class CanvasGroup : Component { }
 
     public static class GUI
     {

@@ -1,11 +1,9 @@
 // Stand-in for the Unity engine: Transform and RectTransform (the object tree, local and world pose).
-using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -13,19 +11,9 @@ namespace UnityEngine
         Quaternion localRot = Quaternion.identity;
         Vector3 localScl = Vector3.one;
 
-        internal void CopyFrom(Transform old)
-        {
-            localPos = old.localPos; localRot = old.localRot; localScl = old.localScl;
-            parentT = old.parentT;
-            if ((object)parentT != null) parentT.children[parentT.children.IndexOf(old)] = this;
-            children.AddRange(old.children);
-            foreach (Transform c in children) c.parentT = this;
-        }
-
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -37,7 +25,6 @@ namespace UnityEngine
             get { return (object)parentT == null ? localRot : parentT.rotation * localRot; }
             set { localRot = (object)parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale
         {
             get { return (object)parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); }
@@ -86,8 +73,6 @@ namespace UnityEngine
             get { Transform t = this; while ((object)t.parentT != null) t = t.parentT; return t; }
         }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
         public int GetSiblingIndex() { return (object)parentT == null ? 0 : parentT.children.IndexOf(this); }
         public void SetSiblingIndex(int index)
@@ -100,8 +85,8 @@ namespace UnityEngine
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
-        // Finds a child by name or by path "a/b" (inactive ones too, as Unity does).
-        public Transform Find(string name)
+        // Finds a child by name or by path "a/b" (inactive ones too).
+        public Transform FindChild(string name)
         {
             Transform t = this;
             foreach (string part in name.Split('/'))
@@ -114,45 +99,27 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string name) { return Find(name); }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; (object)t != null; t = t.parentT) if ((object)t == p) return true;
-            return false;
-        }
-
-        public new T GetComponentInChildren<T>()
+        // GetComponentInChildren: the first on an active object, depth first.
+        internal T FirstInChildren<T>()
         {
             if (!go.activeInHierarchy) return default(T);
             foreach (Component c in go.components) if (!c.destroyed && c is T) return (T)(object)c;
             foreach (Transform ch in children)
             {
                 if (ch.go.destroyed) continue;
-                T r = ch.GetComponentInChildren<T>();
+                T r = ch.FirstInChildren<T>();
                 if (r != null) return r;
             }
             return default(T);
         }
 
-        public new T[] GetComponentsInChildren<T>(bool includeInactive)
+        // GetComponentsInChildren: those on active objects.
+        internal void Collect<T>(List<T> list)
         {
-            List<T> list = new List<T>();
-            Collect(list, includeInactive);
-            return list.ToArray();
-        }
-        void Collect<T>(List<T> list, bool includeInactive)
-        {
-            if (go.destroyed || (!includeInactive && !go.activeSelfFlag)) return;
+            if (go.destroyed || !go.activeSelfFlag) return;
             foreach (Component c in go.components) if (!c.destroyed && c is T) list.Add((T)(object)c);
-            foreach (Transform ch in children) ch.Collect(list, includeInactive);
-        }
-
-        public new T GetComponentInParent<T>()
-        {
-            for (Transform t = this; (object)t != null; t = t.parentT)
-                foreach (Component c in t.go.components) if (!c.destroyed && c is T) return (T)(object)c;
-            return default(T);
+            foreach (Transform ch in children) ch.Collect(list);
         }
     }
 

@@ -1,38 +1,32 @@
-// Stand-in for the Unity engine: UnityEngine.UI (Button, Toggle, Image, Text, InputField, ScrollRect, Scrollbar).
+// Stand-in for the Unity engine: UnityEngine.UI (Button, Toggle, Image, Text, InputField, ScrollRect, Scrollbar),
+// UnityEngine.EventSystems (drag handlers), UnityEngine.Events (UnityEvent) and UnityEngine.SceneManagement.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Graphic : UIBehaviour
+    public class Graphic : MonoBehaviour
     {
         [SerializeField] Color graphicColor = Color.white;
-        public virtual Color color { get { return graphicColor; } set { graphicColor = value; } }
+        public Color color { get { return graphicColor; } set { graphicColor = value; } }
 
-        // The target colour of the last CrossFadeColor (no fading in the stand-in).
-        public Color crossFadeColor = Color.white;
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            crossFadeColor = targetColor;
-        }
+        // No fading in the stand-in: color is left as it is.
+        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { }
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
         public float fillAmount = 1f;
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable = true;
         public Animator animator { get { return GetComponent<Animator>(); } }
@@ -42,8 +36,7 @@ namespace UnityEngine.UI
     {
         public class ButtonClickedEvent : UnityEvent { }
 
-        ButtonClickedEvent clicked = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get { return clicked; } set { clicked = value; } }
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
     public class Toggle : Selectable
@@ -75,44 +68,24 @@ namespace UnityEngine.UI
         public float value;
     }
 
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : MonoBehaviour
     {
         public RectTransform content;
         public float verticalNormalizedPosition;
-        public float horizontalNormalizedPosition;
     }
 }
 
 namespace UnityEngine.EventSystems
 {
-    public class UIBehaviour : MonoBehaviour { }
-
-    public class EventSystem : UIBehaviour
+    // Made by the host (new PointerEventData()) when it drags.
+    public class PointerEventData
     {
-        public static EventSystem current { get; set; }
-    }
-
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public PointerEventData() : base(null) { }
-
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
     }
 
-    public interface IEventSystemHandler { }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
 }
 
 namespace UnityEngine.Events
@@ -140,8 +113,6 @@ namespace UnityEngine.Events
         System.Collections.Generic.List<UnityAction> calls = new System.Collections.Generic.List<UnityAction>();
 
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke()
         {
             foreach (UnityAction a in calls.ToArray())
@@ -165,8 +136,6 @@ namespace UnityEngine.Events
         System.Collections.Generic.List<UnityAction<T0>> calls = new System.Collections.Generic.List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> a in calls.ToArray())
@@ -188,14 +157,6 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
-    public static class SceneManager
-    {
-        public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-        public static Scene GetActiveScene() { Scene s = new Scene(); s.name = Application.loadedLevelName; return s; }
-    }
+    // Scripts import the namespace (BtnShequ, SelectTest, BtnTestClcik, BtnShare) and call nothing in it.
+    public static class SceneManager { }
 }

@@ -94,8 +94,8 @@ namespace Assets.Scripts.Xiaochu
                 for (int j = 0; j < xiaochuController.getMaxRow(); j++)
                 {
                     if (!xiaochuController.ifCanbeLianxian(i, j)) { continue; }
-                    if (xiaochuController.getTopObjects()[i, j].getTopObjectType() != TopObjectType.None) { continue; }
-                    if (xiaochuController.getMiddleObject()[i, j].getSkillType() == SkillType.None) { continue; }
+                    if (xiaochuController.getTopObjects()[i, j].getTopObjectType() != TopObjectType.none) { continue; }
+                    if (xiaochuController.getMiddleObject()[i, j].getSkillType() == SkillType.normal) { continue; }
                     GameObject effect = xiaochuController.playEffect("zhadanbaozha", xiaochuController.indexToLocalPositionXiaochu(i, j));
                     if (!havaPlaySound)
                     {
@@ -127,8 +127,8 @@ namespace Assets.Scripts.Xiaochu
                 for (int j = 0; j < xiaochuController.getMaxRow(); j++)
                 {
                     if (!xiaochuController.ifCanbeLianxian(i, j)) { continue; }
-                    if (xiaochuController.getTopObjects()[i, j].getTopObjectType() != TopObjectType.None) { continue; }
-                    if (xiaochuController.getMiddleObject()[i, j].getSkillType() == SkillType.None) { continue; }
+                    if (xiaochuController.getTopObjects()[i, j].getTopObjectType() != TopObjectType.none) { continue; }
+                    if (xiaochuController.getMiddleObject()[i, j].getSkillType() == SkillType.normal) { continue; }
                     havaValueXiaochu++;
                 }
             }
@@ -222,7 +222,7 @@ namespace Assets.Scripts.Xiaochu
                     xiaochuController.playSound("Sound_bombhs", effect);
                 }
 
-                if (xiaochuController.getTopObjects()[x, y].getTopObjectType() != TopObjectType.None)
+                if (xiaochuController.getTopObjects()[x, y].getTopObjectType() != TopObjectType.none)
                 {
                     xiaochuController.destoryMaoqiuAndBingzhao(x, y);
                     xiaochuController.destoryBasketAndZhizhuwang(x, y, 5, true);
@@ -240,7 +240,7 @@ namespace Assets.Scripts.Xiaochu
                         || xiaochuController.getMiddleObject()[x, y].getXiaochuType() == XiaochuType.waterDrop
                         || xiaochuController.getMiddleObject()[x, y].getXiaochuType() == XiaochuType.mush))
                     {
-                        if (xiaochuController.getMiddleObject()[x, y].getSkillType() == SkillType.None)
+                        if (xiaochuController.getMiddleObject()[x, y].getSkillType() == SkillType.normal)
                         {
                             xiaochuController.ScoleManger.AccountAddScole(1, 0);
                             xiaochuController.ScoleManger.playPiaozi(xiaochuController.indexToLocalPositionXiaochu(x, y), 4);
@@ -252,7 +252,7 @@ namespace Assets.Scripts.Xiaochu
                         }
                         // The rocket cell is always removed. Other cells that hold a skill are
                         // kept, so that piece is not removed here.
-                        if (t == 0 || (t != 0 && xiaochuController.getMiddleObject()[x, y].getSkillType() == SkillType.None))
+                        if (t == 0 || (t != 0 && xiaochuController.getMiddleObject()[x, y].getSkillType() == SkillType.normal))
                         {
                             xiaochuController.DeswapanXiaochuObject(xiaochuController.getMiddleObject()[x, y]);
                             xiaochuController.getMiddleObject()[x, y] = xiaochuController.creatEmptyMiddleObject(x, y);

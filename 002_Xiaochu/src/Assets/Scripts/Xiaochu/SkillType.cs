@@ -5,6 +5,6 @@ namespace Assets.Scripts.Xiaochu
     /// </summary>
     public enum SkillType
     {
-        normal = 0, hengxiao = 1, zhongxiao = 2, kuoshan = 3, shizi = 4, None = normal
+        normal = 0, hengxiao = 1, zhongxiao = 2, kuoshan = 3, shizi = 4
     }
 }

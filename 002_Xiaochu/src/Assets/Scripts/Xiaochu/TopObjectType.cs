@@ -5,6 +5,6 @@ namespace Assets.Scripts.Xiaochu
     /// </summary>
     public enum TopObjectType
     {
-        none, maoqiu, bingzhao, zhizhuwang, fruitBsket, None = none
+        none, maoqiu, bingzhao, zhizhuwang, fruitBsket
     }
 }
