@@ -136,10 +136,12 @@ public class GameSceneTests : PlayerSession
 
         Commands.Run("tap BtnPetProgress");
         Assert.True(Game.petManager.PetAboutPanel.activeSelf);
-        Assert.False(Game.canPlay);
+        Commands.Run("drag 2,4 3,4 4,4");
+        Assert.Equal(15, Game.stepManager.StepNum);
+        Assert.Equal(6, Game.taskManager.task[0].taskSet.GetTaskNum());
         Commands.Run("tap BtnPetProgress");
         Assert.False(Game.petManager.PetAboutPanel.activeSelf);
-        Assert.True(Game.canPlay);
+        Assert.Equal("line taken\n", Commands.Run("drag 2,4 3,4 4,4"));
 
         Commands.Run("tap BtnShop");
         Assert.NotNull(Game.shopObj);

@@ -523,7 +523,7 @@ public partial class XiaochuControler : MonoBehaviour
             }
             else
             {
-                setCanplay(true);
+                resumeQipan();
                 if (gameCtr.stepManager.StepNum <= 0)
                 {
                     gameCtr.IsShowAddMove();
@@ -652,9 +652,12 @@ public partial class XiaochuControler : MonoBehaviour
     #endregion
 
     #region 访问
+    /// <summary>
+    /// The board also waits while the game is paused (GameCtr.SetPause, the pet progress panel).
+    /// </summary>
     public bool getCanplay()
     {
-        return canPlay;
+        return canPlay && gameCtr.canPlay;
     }
 
     /// <summary>
