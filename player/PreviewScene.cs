@@ -84,6 +84,9 @@ namespace XiaochuPlayer
             PreviewScript ps = Host.Find("Preview").GetComponent<PreviewScript>();
             s += "rain: " + (ps.rainPrefab.activeSelf ? "on" : "off") + "\n";
             s += "snow: " + (ps.snowPrefab.activeSelf ? "on" : "off") + "\n";
+            // the falling drops and the splashes of those that hit the water
+            s += "drops: " + Host.Find("Drops").GetComponent<ParticleEmitter>().particleCount
+                + ", splashes: " + Host.FindAll("Splash(Clone)").Count + "\n";
             return s;
         }
     }

@@ -125,7 +125,7 @@ public class GameSceneTests : PlayerSession
 
         // back to the map
         Commands.Run("tap ThirdCanvas/FailPanel(Clone)/BtnFail");
-        Commands.Run("wait 1");
+        Commands.Run("wait 1.5");
         Assert.Equal("main", Application.loadedLevelName);
     }
 

@@ -119,12 +119,15 @@ public class MapTests : PlayerSession
         Assert.Null(Guide);
         Text tip = Host.Find("StartGame").GetComponent<StartGame>().loading.GetComponent<Loading>().labAbout;
         Commands.Run("tap BtnStart");
-        Commands.Run("wait 0.1");
+        Commands.Run("wait 0.5");
         Assert.Equal("pet-no-no-0-no-no", PlayerPrefs.GetString("petsave"));
         Assert.Equal(new[] { -1, -1, 2, -1, -1 }, DataManager.pet);
         Assert.Contains("GA.StartLevel(1)", UmengLog.Events);
+        Assert.True(tip.gameObject.activeInHierarchy);
         Assert.Equal("每一关开始前可以选择宠物与技能", tip.text);
+        Assert.Equal("加载中.", tip.transform.parent.GetComponent<Loading>().loadingText.text);
         Assert.Equal(0, PlayerPrefs.GetInt("tipindex"));
+        Commands.Run("wait 0.6");
         Assert.Equal("game", Application.loadedLevelName);
         Assert.Equal(4, DataManager.nowEnery);
     }
@@ -142,7 +145,7 @@ public class MapTests : PlayerSession
         Commands.Run("drag 2,2 3,2 4,2");
         Commands.Run("wait 15");
         Commands.Run("tap BtnContinue");
-        Commands.Run("wait 0.3");
+        Commands.Run("wait 1.3");
         Assert.Equal("main", Application.loadedLevelName);
         Assert.True(Open(2));
         Assert.Equal(3, Stars(1));
@@ -193,9 +196,11 @@ public class MapTests : PlayerSession
     [Fact]
     public void Job19_ExitSavesTheQuitTimeAndQuits()
     {
-        Saved();
+        Saved("enery", 3, "enerydef", 5);
         OpenMap();
+        Commands.Run("wait 60");
         Commands.Run("tap BtnExitGame");
+        Assert.Equal(30 * 60 - 61, PlayerPrefs.GetInt("leftseconds"));
         Assert.True(Host.QuitRequested);
         DateTime saved = DateTime.Parse(PlayerPrefs.GetString("lastplaytime"));
         Assert.True(Math.Abs((DateTime.Now - saved).TotalSeconds) < 5);
@@ -232,7 +237,7 @@ public class MapTests : PlayerSession
         Assert.Equal(new[] { 0, 1, 2, 0, 0 }, DataManager.pet);
         Assert.Equal(1, PlayerPrefs.GetInt("r"));
         Assert.Equal(20, DataManager.GetGameSetting[9]);
-        Commands.Run("wait 0.1");
+        Commands.Run("wait 1.1");
         Assert.Equal("game", Application.loadedLevelName);
     }
 

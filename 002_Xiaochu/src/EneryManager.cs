@@ -99,7 +99,7 @@ public class EneryManager : MonoBehaviour {
         {
             sum++;
             leftTime -= DataManager.leftSeconds;
-            DataManager.leftSeconds = (30 * 60) - (leftTime - DataManager.leftSeconds);
+            DataManager.leftSeconds = (30 * 60) - leftTime;
         }
         else
         {

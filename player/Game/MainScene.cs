@@ -37,6 +37,7 @@ namespace XiaochuPlayer
 
             Commands.Handlers["mapdrag"] = MapDrag;
             Commands.ShowExtras.Add(ShowMap);
+            Commands.ShowExtras.Add(ShowTest);
         }
 
         // A real start begins with the game's statics at their initial values; Setup starts over in the same process.
@@ -109,6 +110,10 @@ namespace XiaochuPlayer
             ep.icon1 = UI("Icon1", eneryPanel.transform).AddComponent<Image>();
             ep.icon2 = UI("Icon2", eneryPanel.transform).AddComponent<Image>();
             ep.textAbout = Label("About", eneryPanel.transform, "体力上限+5");
+            // Inspector wiring: the close button plays the panel's out clip, whose event calls PanelOut.End.
+            Animator eneryAnim = eneryPanel.AddComponent<Animator>();
+            Host.AddAnimationEvent(eneryAnim, "out", 0.3f, "End");
+            Button(eneryPanel.transform, "BtnClose").onClick.AddListener(() => eneryAnim.SetTrigger("out"));
             eneryPanel.SetActive(false);
             Set(main, "BuyEneryPanel", eneryPanel);
 
@@ -156,6 +161,8 @@ namespace XiaochuPlayer
                 ScrollRect scroll = sel.AddComponent<ScrollRect>();
                 UI("Lock", sel.transform);
                 GameObject content = UI("Content", sel.transform);
+                ((RectTransform)sel.transform).sizeDelta = new Vector2(110, 110);
+                ((RectTransform)content.transform).sizeDelta = new Vector2(110, 440);
                 UI("Front", content.transform);
                 UI("Back", content.transform);
                 scroll.content = (RectTransform)content.transform;
@@ -183,10 +190,13 @@ namespace XiaochuPlayer
             ui.transform.SetParent(root.transform, false);
             Image[] backGround = new Image[3];
             for (int i = 0; i < 3; i++) backGround[i] = UI("Bg" + i, ui.transform).AddComponent<Image>();
+            // as authored for angle 0: the later backgrounds and the snow clear, the clouds shown
+            backGround[1].color = backGround[2].color = new Color(1f, 1f, 1f, 0f);
             Image[] cloud = { UI("Cloud", ui.transform).AddComponent<Image>() };
             GameObject snow = new GameObject("Snow");
             snow.transform.SetParent(ui.transform, false);
             ParticleSystem snowPs = snow.AddComponent<ParticleSystem>();
+            snowPs.startColor = new Color(1f, 1f, 1f, 0f);
             snow.AddComponent<Renderer>();
             SetLayer layer = snow.AddComponent<SetLayer>();
             layer.LayerName = "Map";
@@ -203,6 +213,8 @@ namespace XiaochuPlayer
             {
                 sections[i] = new GameObject("Map" + i);
                 sections[i].transform.SetParent(map.transform, false);
+                // only the first section is in place at angle 0; MapMove moves the others in by angle
+                if (i > 0) sections[i].transform.localPosition = new Vector3(-1000, 0, 0);
             }
             // level placeholders: 1-10 and 11-19 on the first two sections, 98 and 99 on the third
             manager.createStar = new CreateStar[]
@@ -391,9 +403,57 @@ namespace XiaochuPlayer
             MainCtr main = Camera.main.GetComponent<MainCtr>();
             GameObject panel = Host.Find("Canvas/StartGame");
             bool panelOpen = panel != null && ((RectTransform)panel.transform).anchoredPosition.x == 0;
-            return (panelOpen ? "start panel: level " + DataManager.level + "\n" : "") + "map: angle " + MapAngle(move).ToString("0.#", CultureInfo.InvariantCulture)
-                + (main.canMoveMap ? "" : " (locked)") + "\nlevels:" + string.Concat(open.Values)
-                + (locked.Count > 0 ? "\nlocked: " + string.Join(" ", locked) : "");
+            return (panelOpen ? "start panel: level " + DataManager.level + "\n" + ShowPets(panel) : "") + "map: angle " + MapAngle(move).ToString("0.#", CultureInfo.InvariantCulture)
+                + (main.canMoveMap ? "" : " (locked)") + "\n" + ShowSections(move) + "levels:" + string.Concat(open.Values)
+                + (locked.Count > 0 ? "\nlocked: " + string.Join(" ", locked) : "")
+                + ShowThird(main);
+        }
+
+        // The start panel's pet selectors: a locked colour, or its pets in their order with the owned ones first.
+        static string ShowPets(GameObject panel)
+        {
+            List<string> colours = new List<string>();
+            foreach (ScrollCtr sel in panel.GetComponentsInChildren<ScrollCtr>())
+            {
+                Transform content = sel.transform.FindChild("Content");
+                if (!content.gameObject.activeSelf) { colours.Add(sel.name + " locked"); continue; }
+                string pets = "";
+                foreach (PetIconSet icon in content.GetComponentsInChildren<PetIconSet>())
+                    if (icon.isHave == "1") pets += " " + sel.name.ToLowerInvariant()[0] + icon.index;
+                colours.Add(sel.name + pets);
+            }
+            return "pets: " + string.Join(", ", colours) + "\n";
+        }
+
+        // The map sections in place, and the fades of the backgrounds, clouds and snow by angle.
+        static string ShowSections(MapMove move)
+        {
+            string placed = "";
+            foreach (GameObject section in (GameObject[])typeof(MapMove).GetField("mapElement", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(move))
+                if (section.transform.localPosition.x == 0) placed += " " + section.name;
+            return string.Format(CultureInfo.InvariantCulture, "sections:{0}; bg2 {1:0.##} bg3 {2:0.##} cloud {3:0.##} snow {4:0.##}\n", placed,
+                move.BackGround[1].color.a, move.BackGround[2].color.a, move.Cloud[0].color.a, move.parSnowRender.startColor.a);
+        }
+
+        // What lies over the map in the third panel: guides, the pay panel, egg rewards, the pet card.
+        static string ShowThird(MainCtr main)
+        {
+            List<string> names = new List<string>();
+            foreach (Transform t in main.thirdPanel.GetComponentsInChildren<Transform>())
+                if (t.parent == main.thirdPanel && t.gameObject.activeSelf) names.Add(t.name);
+            return names.Count > 0 ? "\nover the map: " + string.Join(" ", names) : "";
+        }
+
+        // `show` in the tester: the five pet fields (InputFields show no Text of their own here).
+        static string ShowTest()
+        {
+            GameObject panel = Host.Find("Canvas/Panel");
+            SelectTest st = panel == null ? null : panel.GetComponent<SelectTest>();
+            if (st == null) return null;
+            string s = "pet fields:";
+            string[] letters = { "p", "r", "g", "b", "y" };
+            for (int i = 0; i < st.petType.Length; i++) s += " " + letters[i] + " " + st.petType[i].text;
+            return s;
         }
 
         // ---------------- helpers ----------------

@@ -55,6 +55,8 @@ namespace XiaochuPlayer
             Set(main, "SucessEggPanel", BuildSucessEggPanel(canvas.transform, main, about));
             PetPanelManager petPanel = BuildPetPanel(canvas.transform, about);
             main.petPanel = petPanel.gameObject;
+            // Inspector wiring: closing the pet panel frees the map the level-20 guides locked.
+            petPanel.transform.FindChild("Bg/BtnClose").GetComponent<Button>().onClick.AddListener(main.CanMoveMap);
 
             // the map's buttons (inspector wiring: egg -> egg panel, pet -> PetPanelManager.Show, shop -> shop)
             if (main.btnEgg == null)
@@ -113,7 +115,8 @@ namespace XiaochuPlayer
             Sounds(bg, 1);
             EggManager egg = bg.AddComponent<EggManager>();
             egg.eggs = Eggs(bg.transform);
-            Btn("BtnBack", bg.transform);
+            // Inspector wiring: back frees the map, which MainCtr locked to show the panel.
+            Btn("BtnBack", bg.transform).onClick.AddListener(main.CanMoveMap);
             Button buyHammer = Btn("BtnBuyHammer", bg.transform);
             buyHammer.gameObject.AddComponent<Animator>();
             UI("GoldIcon", buyHammer.transform).AddComponent<Image>();
@@ -152,9 +155,10 @@ namespace XiaochuPlayer
             Sounds(bg, 1);
             SucessEggManager egg = bg.AddComponent<SucessEggManager>();
             egg.eggs = Eggs(bg.transform);
-            Btn("BtnBack", bg.transform);
+            Btn("BtnBack", bg.transform).onClick.AddListener(main.CanMoveMap);
             egg.btnHammer = UI("BtnHammer", bg.transform);
-            egg.hammerNumText = Label("HammerNum", bg.transform, "");
+            // the prefab's label shows the three hammers a win gives; the manager rewrites it per egg
+            egg.hammerNumText = Label("HammerNum", bg.transform, "X 3");
             GameObject mask = UI("EventMask", bg.transform);
             mask.AddComponent<Image>();
             Set(egg, "eventMask", mask);
@@ -473,6 +477,17 @@ namespace XiaochuPlayer
                     if (icon.GetComponent<Image>().color.r == 1f) owned += " " + icon.petName;
                 }
                 s += "pet panel: scroll " + pets.scBar.value.ToString("0.##", CultureInfo.InvariantCulture) + ", in colour:" + owned + "\n";
+            }
+            PetAboutPanel card = Find<PetAboutPanel>();
+            if (card != null)
+            {
+                s += "pet card: " + card.petName.text + (card.petIcon.color.r == 1f ? "" : " (grey)") + "\n";
+            }
+            ListManager list = Find<ListManager>();
+            if (list != null)
+            {
+                s += "leaderboard: " + (((RectTransform)list.transform).anchoredPosition.x == 0 ? "out" : "in")
+                    + ", " + (list.WorldList.isOn ? "world" : list.FriendList.isOn ? "friends" : "no") + " tab\n";
             }
             Shop shop = Find<Shop>();
             if (shop != null)

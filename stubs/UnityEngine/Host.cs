@@ -32,6 +32,9 @@ namespace UnityEngine
         internal static int buildingPrefab;
         internal static bool inFrame;
         internal static string pendingScene;
+        internal static double pendingAt;
+        // What an asynchronous load takes, so that a loading screen is seen before the scene changes.
+        internal const double AsyncLoadTime = 1.0;
         internal static AsyncOperation pendingOp;
         internal static string loadedScene = "";
         internal static double now;
@@ -400,7 +403,7 @@ namespace UnityEngine
             Compact();
             Input.EndFrame();
 
-            if (pendingScene != null)
+            if (pendingScene != null && now >= pendingAt - 1e-6)
             {
                 string s = pendingScene;
                 AsyncOperation op = pendingOp;
@@ -522,19 +525,19 @@ namespace UnityEngine
         // Inside a frame the load happens at the end of the frame, as in Unity.
         public static void LoadLevel(string name)
         {
-            if (Host.inFrame) Host.pendingScene = name;
+            if (Host.inFrame) { Host.pendingScene = name; Host.pendingAt = Host.now; }
             else Host.LoadScene(name);
         }
 
         public static AsyncOperation LoadLevelAsync(string name)
         {
             AsyncOperation op = new AsyncOperation();
-            if (Host.inFrame) { Host.pendingScene = name; Host.pendingOp = op; }
+            if (Host.inFrame) { Host.pendingScene = name; Host.pendingOp = op; Host.pendingAt = Host.now + Host.AsyncLoadTime; }
             else { Host.LoadScene(name); op.isDone = true; }
             return op;
         }
 
-        public static void Quit() { Host.QuitRequested = true; }
+        public static void Quit() { Host.Quit(); }
     }
 
     public static class Debug

@@ -71,7 +71,15 @@ namespace UnityEngine.UI
     public class ScrollRect : MonoBehaviour
     {
         public RectTransform content;
-        public float verticalNormalizedPosition;
+
+        // 1 shows the top of the content, 0 its bottom: the content moves over the height the view (this rect) doesn't show.
+        public float verticalNormalizedPosition
+        {
+            get { float range = Range(); return range <= 0 ? 1 : 1 - content.anchoredPosition.y / range; }
+            set { content.anchoredPosition = new Vector2(content.anchoredPosition.x, (1 - value) * Range()); }
+        }
+
+        float Range() { return content.sizeDelta.y - GetComponent<RectTransform>().sizeDelta.y; }
     }
 }
 
