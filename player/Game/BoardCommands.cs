@@ -51,6 +51,8 @@ namespace XiaochuPlayer
                 points.Add(CellScreen(board, i, j));
             }
             int steps = game.stepManager.StepNum;
+            // a paused game (the pet progress panel) lets no line start, nor gives play back
+            bool paused = !game.canPlay;
             Host.MouseDown(points[0]);
             Host.Frame();
             for (int k = 1; k < points.Count; k++)
@@ -60,6 +62,7 @@ namespace XiaochuPlayer
             }
             Host.MouseUp(points[points.Count - 1]);
             Host.Frame();
+            if (paused) return "line undone, the game is paused\n";
             float waited = 0;
             while (!board.getCanplay() && waited < MaxWait)
             {
@@ -67,7 +70,15 @@ namespace XiaochuPlayer
                 waited += Time.deltaTime;
             }
             string taken = game.stepManager.StepNum < steps || !board.getCanplay() ? "taken" : "undone";
-            return "line " + taken + (board.getCanplay() ? "" : ", play not back after " + MaxWait + " s") + "\n";
+            string why = "";
+            if (!board.getCanplay())
+            {
+                // the turn's end the board is held for: the add-moves offer, the level's settling, or none known
+                if (game.addmovePanel.activeSelf) why = ", no steps left: the add-moves offer shows";
+                else if (game.sucess || board.getAccountManager().HavaExpSkilll) why = ", targets met: bonus time";
+                else why = ", play not back after " + MaxWait + " s";
+            }
+            return "line " + taken + why + "\n";
         }
 
         static string ShowBoard()
@@ -102,11 +113,90 @@ namespace XiaochuPlayer
             b.Append('\n');
             b.Append("steps: ").Append(game.stepManager.StepNum).Append('\n');
             object points = typeof(GameCtr).GetField("pointManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
-            if (points != null) b.Append("score: ").Append(((PointManager)points).Points).Append('\n');
+            if (points != null) b.Append("score: ").Append(((PointManager)points).Points).Append(Stars((PointManager)points)).Append('\n');
             b.Append("targets:");
             foreach (Task t in game.taskManager.task) b.Append(' ').Append(t.tiledType).Append(' ').Append(t.num);
             b.Append('\n');
+            b.Append(Pets(game.petManager));
+            b.Append(HitsLeft(board, middle, top, buttom));
+            if (board.getCanplay()) b.Append(Pulsing(middle));
+            b.Append(Guide(board));
             return b.ToString();
+        }
+
+        // The guide while it shows: the cells the guided line must hold.
+        static string Guide(XiaochuControler board)
+        {
+            if (!board.GuideWood.gameObject.activeSelf && !board.GuideWood2.gameObject.activeSelf) return "";
+            Vector2[] line = (Vector2[])typeof(GuideManager).GetField("guideLine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(board.GuideManger);
+            List<string> cells = new List<string>();
+            if (line != null) foreach (Vector2 c in line) cells.Add((int)c.x + "," + (int)c.y);
+            return "guide: draw through " + string.Join(" ", cells) + "\n";
+        }
+
+        // The score bar's stars: their thresholds and how many are lit.
+        static string Stars(PointManager points)
+        {
+            int[] at = (int[])typeof(PointManager).GetField("starPoints", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(points);
+            if (at == null) return "";
+            int lit = 0;
+            foreach (GameObject star in points.star)
+                if (star.transform.FindChild("StarTop").gameObject.activeSelf) lit++;
+            return " (stars at " + string.Join(" ", at) + ", " + lit + " lit)";
+        }
+
+        // Each pet slot's charge bar as pet:fill (slots without a pet: -), and whether the progress panel is open.
+        static string Pets(PetManager pets)
+        {
+            if (pets == null) return "";
+            UnityEngine.UI.Image[] bars = (UnityEngine.UI.Image[])typeof(PetManager).GetField("petProgress", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pets);
+            string[] colours = { "p", "r", "g", "b", "y" };
+            StringBuilder b = new StringBuilder("pets:");
+            for (int i = 0; i < DataManager.pet.Length && i < bars.Length; i++)
+            {
+                b.Append(' ').Append(colours[i]);
+                if (DataManager.pet[i] == -1) b.Append('-');
+                else b.Append(DataManager.pet[i]).Append(':').Append(bars[i].fillAmount.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+            }
+            if (pets.PetAboutPanel.activeSelf) b.Append(" (progress panel open)");
+            return b.Append('\n').ToString();
+        }
+
+        // Hits each obstacle, cover, swamp and edge bar still takes (cells as i,j; a bar as the two cells it parts).
+        static string HitsLeft(XiaochuControler board, MiddleObject[,] middle, TopObject[,] top, ButtomObject[,] buttom)
+        {
+            List<string> left = new List<string>();
+            for (int x = 0; x < board.getMaxColumn(); x++)
+            {
+                for (int y = 0; y < board.getMaxRow(); y++)
+                {
+                    XiaochuZhangai z = middle[x, y] as XiaochuZhangai;
+                    if (z != null && z.getZhangaiType() != XiaochuZhangaiType.caodui) left.Add(x + "," + y + " " + z.getZhangaiType() + " " + z.getDestoryCount());
+                    if (top[x, y] != null && top[x, y].getTopObjectType() != TopObjectType.none) left.Add(x + "," + y + " " + top[x, y].getTopObjectType() + " " + top[x, y].getDestoryCount());
+                    if (buttom[x, y] != null && buttom[x, y].getButtomType() == ButtomObjectType.zaoze) left.Add(x + "," + y + " zaoze " + buttom[x, y].getDestoryCount());
+                }
+            }
+            // column slot i is the edge left of column i; row slot j the edge under row j
+            LianxianZhangai[,] columns = (LianxianZhangai[,])typeof(XiaochuControler).GetField("lianxianZhangaiColumn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(board);
+            LianxianZhangai[,] rows = (LianxianZhangai[,])typeof(XiaochuControler).GetField("lianxianZhangaiRow", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(board);
+            for (int i = 0; i < columns.GetLength(0); i++)
+                for (int j = 0; j < columns.GetLength(1); j++)
+                    if (columns[i, j].getLianxianZhangaiType() != LianxianZhangaiType.none)
+                        left.Add((i - 1) + "," + j + "|" + i + "," + j + " " + columns[i, j].getLianxianZhangaiType() + " " + columns[i, j].getDestoryCount());
+            for (int i = 0; i < rows.GetLength(0); i++)
+                for (int j = 0; j < rows.GetLength(1); j++)
+                    if (rows[i, j].getLianxianZhangaiType() != LianxianZhangaiType.none)
+                        left.Add(i + "," + (j - 1) + "/" + i + "," + j + " " + rows[i, j].getLianxianZhangaiType() + " " + rows[i, j].getDestoryCount());
+            return left.Count == 0 ? "" : "hits left: " + string.Join(", ", left) + "\n";
+        }
+
+        // Pieces pulsing now (the hint; shown while the board is in play, when nothing else moves).
+        static string Pulsing(MiddleObject[,] middle)
+        {
+            List<string> cells = new List<string>();
+            foreach (MiddleObject m in middle)
+                if (m != null && m.item != null && m.item.activeSelf && DG.Tweening.DOTween.IsTweening(m.item.transform)) cells.Add(m.getX() + "," + m.getY());
+            return cells.Count == 0 ? "" : "pulsing: " + string.Join(" ", cells) + "\n";
         }
 
         static char PieceLetter(MiddleObject m)

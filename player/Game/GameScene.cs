@@ -234,7 +234,8 @@ namespace XiaochuPlayer
             SucessPanel sp = panel.AddComponent<SucessPanel>();
             Field(sp, "sucessAnim", anim);
             sp.level = Label("Level", panel, "", 0, 300);
-            sp.hammerNum = Label("HammerNum", panel, "", 0, 0);
+            // the prefab's own count: a win above level 4 gives 3 hammers (SucessPanel writes "X 0" below 5)
+            sp.hammerNum = Label("HammerNum", panel, "X 3", 0, 0);
             sp.btnContinue = Btn("BtnContinue", panel, 0, -250);
             sp.continueText = Img("ContinueText", sp.btnContinue.gameObject, 0, 0);
             sp.goOpenEgg = Host.Sprite("goOpenEgg");
