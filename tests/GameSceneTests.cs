@@ -1,6 +1,8 @@
-// Jobs 21, 25, 26, 27 (enter a level, win, lose, the in-level buttons) through the player's `game` scene.
+// Jobs 21, 25, 26, 27 (enter a level, win, lose, the in-level buttons) through the player's `game` scene, then the
+// rules they rest on: every third failure's eggs, stars from the thresholds and "points not enough".
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Assets.Scripts.Xiaochu;
 using UnityEngine;
 using Xunit;
@@ -32,6 +34,58 @@ public class GameSceneTests : PlayerSession
                             return "drag " + x + "," + y + " " + x1 + "," + y1 + " " + x2 + "," + y2;
                     }
         return null;
+    }
+
+    // Level 1's table as the map's start panel loads it (MainCtr.ShowStartGame), with the given steps, then entered.
+    static void EnterLevel1WithSteps(int steps)
+    {
+        GetMapData map = new GetMapData("1");
+        DataManager.GetTitleArray = map.GetTitleArray();
+        DataManager.GetVTitleArray = map.GetVTitleArray();
+        DataManager.GetHTitleArray = map.GetHTitleArray();
+        DataManager.GetTitleSkill = map.GetTitleSkill();
+        DataManager.GetTitleTop = map.GetTitleTop();
+        DataManager.GetGameSetting = map.GetGameSetting();
+        DataManager.GetStarAndAttri = map.GetStarAndAttri();
+        DataManager.GetGameSetting[9] = steps;
+        EnterLevel("1");
+    }
+
+    // Draws a line as the player's `drag` does (press, a frame over each cell, release), without its wait for play.
+    static void Draw(string drag)
+    {
+        string[] cells = drag.Split(' ');
+        Vector3 at = Vector3.zero;
+        for (int k = 1; k < cells.Length; k++)
+        {
+            string[] ij = cells[k].Split(',');
+            at = Host.WorldToScreen(CellPos(int.Parse(ij[0]), int.Parse(ij[1])));
+            if (k == 1) Host.MouseDown(at); else Host.MouseMove(at);
+            Host.Frame();
+        }
+        Host.MouseUp(at);
+        Host.Frame();
+    }
+
+    // Level 1 with two steps, ended by its two lines of three leaves (the guide's, then one found) with the score
+    // brought through the game's own GameCtr.AddPoints to `score` less the last line's 3 x 20. Its bonus would
+    // blast each leftover skill piece for 60 more, so those are made plain as it starts.
+    static void FinishLevel1At(int score)
+    {
+        EnterLevel1WithSteps(2);
+        Assert.Equal("line taken\n", Commands.Run("drag 2,4 3,4 4,4"));
+        Commands.Run("wait 1");
+        Assert.Equal(1, Game.stepManager.StepNum);
+        Game.AddPoints(score - 60 - Points.Points);
+        Draw(LineOf(XiaochuType.leaf));
+        for (int i = 0; i < 100 && !Board.getAccountManager().HavaExpSkilll && !Game.sucess && !Game.pointNotEnough.activeSelf; i++)
+            Commands.Run("wait 0.05");
+        Assert.Equal(0, Game.stepManager.StepNum);
+        Assert.True(Game.taskManager.TaskFinished());
+        for (int x = 0; x < 7; x++)
+            for (int y = 0; y < 7; y++)
+                if (Middle[x, y].getMiddleType() == MiddleType.xiaochuObject && Middle[x, y].getSkillType() != SkillType.normal)
+                    Piece(x, y, Middle[x, y].getXiaochuType());
     }
 
     [Fact]
@@ -91,18 +145,7 @@ public class GameSceneTests : PlayerSession
     [Fact]
     public void Job26_Lose_StepsUsedUp_AddMovesOfferThenGiveUpShowsTheFailPanel()
     {
-        // level 1's table as the start panel loads it, with one step
-        GetMapData map = new GetMapData("1");
-        DataManager.GetTitleArray = map.GetTitleArray();
-        DataManager.GetVTitleArray = map.GetVTitleArray();
-        DataManager.GetHTitleArray = map.GetHTitleArray();
-        DataManager.GetTitleSkill = map.GetTitleSkill();
-        DataManager.GetTitleTop = map.GetTitleTop();
-        DataManager.GetGameSetting = map.GetGameSetting();
-        DataManager.GetStarAndAttri = map.GetStarAndAttri();
-        DataManager.GetGameSetting[9] = 1;
-
-        EnterLevel("1");
+        EnterLevel1WithSteps(1);
         Commands.Run("drag 2,4 3,4 4,4");
         Commands.Run("wait 1");
         Assert.Equal(0, Game.stepManager.StepNum);
@@ -157,5 +200,85 @@ public class GameSceneTests : PlayerSession
         Commands.Run("tap BtnExit");
         Commands.Run("wait 2");
         Assert.Equal("main", Application.loadedLevelName);
+    }
+
+    // ---------- the rules they rest on ----------
+
+    [Fact]
+    public void Rule_EveryThirdFailure_GivesThreeHammersNotGoldAndReplayLeadsToTheEggs()
+    {
+        Saved("failnum", 2);
+        EnterLevel1WithSteps(1);
+        Commands.Run("drag 2,4 3,4 4,4");
+        Commands.Run("wait 1");
+        Commands.Run("tap BtnGiveUp");
+        Commands.Run("wait 3");
+
+        Failed failed = Game.failedPanel.GetComponent<Failed>();
+        Assert.Equal(Vector2.zero, ((RectTransform)failed.transform).anchoredPosition);
+        Assert.Equal(3, PlayerPrefs.GetInt("failnum", 0));
+        Assert.Equal(3, DataManager.hammerNum);
+        Assert.Equal(0, DataManager.GetGold());
+        Assert.Same(failed.goEgg, failed.replayText.sprite);
+        Assert.Equal("屡败屡战!去砸蛋试试人品吧!", failed.tellText.text);
+        Assert.True(failed.hammer.activeSelf);
+        Assert.False(failed.gold.activeSelf);
+        Assert.False(failed.btnFail.gameObject.activeSelf);
+        Assert.False(failed.btnOpenEgg.gameObject.activeSelf);
+        Assert.Equal(new Vector3(0, 106, 0), ((RectTransform)failed.rePlay.transform).anchoredPosition3D);
+
+        // replay, with energy left, goes to the map (not the level), where the hammers open the egg panel
+        Assert.True(DataManager.nowEnery > 0);
+        Commands.Run("tap ThirdCanvas/FailPanel(Clone)/BtnReplay");
+        Assert.Equal(0, PlayerPrefs.GetInt("failnum", -1));
+        Commands.Run("wait 1.5");
+        Assert.Equal("main", Application.loadedLevelName);
+        Assert.NotNull(Host.Find("EggPanel"));
+        Assert.Null(Host.Find("SucessEggPanel"));
+        Assert.False(Main.canMoveMap);
+        Assert.Equal("X 3", TextOf("EggPanel/Bg/HammerNum"));
+    }
+
+    // Level 1's thresholds are 666 / 777 / 888: at and just around each, the level is won with that many stars.
+    [Theory]
+    [InlineData(666, 1)]
+    [InlineData(776, 1)]
+    [InlineData(777, 2)]
+    [InlineData(887, 2)]
+    [InlineData(888, 3)]
+    public void Rule_StarsFromTheThresholds_WinWithThatManyStars(int score, int stars)
+    {
+        Assert.Equal(new[] { 666, 777, 888 }, new GetMapData("1").GetStarAndAttri().Take(3));
+        FinishLevel1At(score);
+        Commands.Run("wait 5");
+
+        Assert.Equal(score, Points.Points);
+        Assert.True(Game.sucess);
+        Assert.True(Game.sucessPanel.activeSelf);
+        Assert.Equal(stars, PlayerPrefs.GetInt("levelstar1", -1));
+        Assert.Contains(new[] { "one", "two", "three" }[stars - 1], Host.Triggers(Game.sucessPanel.GetComponent<Animator>()));
+        Assert.Equal(2, PlayerPrefs.GetInt("maxlevel", 1));
+    }
+
+    [Fact]
+    public void Rule_TargetsMetBelowTheFirstStar_PointsNotEnoughAndTheLevelIsLost()
+    {
+        FinishLevel1At(665);
+        for (int i = 0; i < 60 && !Game.pointNotEnough.activeSelf; i++) Commands.Run("wait 0.05");
+        Assert.True(Game.pointNotEnough.activeSelf);
+        Assert.Equal(665, Points.Points);
+        Assert.Contains("fail", Host.Triggers(Game.heroCtr.GetComponent<Animator>()));
+
+        // no steps left: the fail panel 1.6 s on (a give-up's takes 2.5 s), without the monster's hit
+        Commands.Run("wait 1.7");
+        Assert.Null(Host.Find("PointNotEnough"));
+        Assert.False(Game.sucess);
+        Assert.False(Game.sucessPanel.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("maxlevel", 1));
+        Assert.Equal(-1, PlayerPrefs.GetInt("levelstar1", -1));
+        Failed failed = Game.failedPanel.GetComponent<Failed>();
+        Assert.Equal(Vector2.zero, ((RectTransform)failed.transform).anchoredPosition);
+        Assert.Equal(1, PlayerPrefs.GetInt("failnum", 0));
+        Assert.DoesNotContain("hit", Host.Triggers(Game.monCtr.GetComponent<Animator>()));
     }
 }

@@ -1,11 +1,12 @@
 // The board's commands: `drag i,j i,j ...` draws a line over board cells, and `show` prints the
 // 7x7 board, steps, score and targets while a level is on.
-using System;
 using System.Collections.Generic;
-using System.Reflection;
+using System.Globalization;
 using System.Text;
 using Assets.Scripts.Xiaochu;
 using UnityEngine;
+using UnityEngine.UI;
+using static XiaochuPlayer.Ui;
 
 namespace XiaochuPlayer
 {
@@ -88,8 +89,7 @@ namespace XiaochuPlayer
             XiaochuControler board = game.xiaochuController;
             MiddleObject[,] middle = board.getMiddleObject();
             TopObject[,] top = board.getTopObjects();
-            ButtomObject[,] buttom = (ButtomObject[,])typeof(XiaochuControler)
-                .GetField("buttomObjects", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(board);
+            ButtomObject[,] buttom = Get<ButtomObject[,]>(board, "buttomObjects");
             if (middle == null || top == null || buttom == null) return null;
             StringBuilder b = new StringBuilder();
             b.Append("board (x = column 0..6 left to right; each cell: swamp~, piece, skill -|+*, cover o i w k):\n");
@@ -112,8 +112,8 @@ namespace XiaochuPlayer
             for (int x = 0; x < board.getMaxColumn(); x++) b.Append(' ').Append(x).Append("  ");
             b.Append('\n');
             b.Append("steps: ").Append(game.stepManager.StepNum).Append('\n');
-            object points = typeof(GameCtr).GetField("pointManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
-            if (points != null) b.Append("score: ").Append(((PointManager)points).Points).Append(Stars((PointManager)points)).Append('\n');
+            PointManager points = Get<PointManager>(game, "pointManager");
+            if (points != null) b.Append("score: ").Append(points.Points).Append(Stars(points)).Append('\n');
             b.Append("targets:");
             foreach (Task t in game.taskManager.task) b.Append(' ').Append(t.tiledType).Append(' ').Append(t.num);
             b.Append('\n');
@@ -128,7 +128,7 @@ namespace XiaochuPlayer
         static string Guide(XiaochuControler board)
         {
             if (!board.GuideWood.gameObject.activeSelf && !board.GuideWood2.gameObject.activeSelf) return "";
-            Vector2[] line = (Vector2[])typeof(GuideManager).GetField("guideLine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(board.GuideManger);
+            Vector2[] line = Get<Vector2[]>(board.GuideManger, "guideLine");
             List<string> cells = new List<string>();
             if (line != null) foreach (Vector2 c in line) cells.Add((int)c.x + "," + (int)c.y);
             return "guide: draw through " + string.Join(" ", cells) + "\n";
@@ -137,7 +137,7 @@ namespace XiaochuPlayer
         // The score bar's stars: their thresholds and how many are lit.
         static string Stars(PointManager points)
         {
-            int[] at = (int[])typeof(PointManager).GetField("starPoints", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(points);
+            int[] at = Get<int[]>(points, "starPoints");
             if (at == null) return "";
             int lit = 0;
             foreach (GameObject star in points.star)
@@ -149,14 +149,13 @@ namespace XiaochuPlayer
         static string Pets(PetManager pets)
         {
             if (pets == null) return "";
-            UnityEngine.UI.Image[] bars = (UnityEngine.UI.Image[])typeof(PetManager).GetField("petProgress", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(pets);
-            string[] colours = { "p", "r", "g", "b", "y" };
+            Image[] bars = Get<Image[]>(pets, "petProgress");
             StringBuilder b = new StringBuilder("pets:");
             for (int i = 0; i < DataManager.pet.Length && i < bars.Length; i++)
             {
-                b.Append(' ').Append(colours[i]);
+                b.Append(' ').Append(Letters[i]);
                 if (DataManager.pet[i] == -1) b.Append('-');
-                else b.Append(DataManager.pet[i]).Append(':').Append(bars[i].fillAmount.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+                else b.Append(DataManager.pet[i]).Append(':').Append(bars[i].fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
             }
             if (pets.PetAboutPanel.activeSelf) b.Append(" (progress panel open)");
             return b.Append('\n').ToString();
@@ -177,8 +176,8 @@ namespace XiaochuPlayer
                 }
             }
             // column slot i is the edge left of column i; row slot j the edge under row j
-            LianxianZhangai[,] columns = (LianxianZhangai[,])typeof(XiaochuControler).GetField("lianxianZhangaiColumn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(board);
-            LianxianZhangai[,] rows = (LianxianZhangai[,])typeof(XiaochuControler).GetField("lianxianZhangaiRow", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(board);
+            LianxianZhangai[,] columns = Get<LianxianZhangai[,]>(board, "lianxianZhangaiColumn");
+            LianxianZhangai[,] rows = Get<LianxianZhangai[,]>(board, "lianxianZhangaiRow");
             for (int i = 0; i < columns.GetLength(0); i++)
                 for (int j = 0; j < columns.GetLength(1); j++)
                     if (columns[i, j].getLianxianZhangaiType() != LianxianZhangaiType.none)

@@ -4,17 +4,15 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using static XiaochuPlayer.Ui;
 using Object = UnityEngine.Object;
 
 namespace XiaochuPlayer
 {
     public static class MainScene
     {
-        static readonly string[] Colours = { "Purple", "Red", "Green", "Blue", "Yellow" };
-
         public static void Register()
         {
             ResetGameStatics();
@@ -67,113 +65,85 @@ namespace XiaochuPlayer
             PayWait payWait = cam.AddComponent<PayWait>();
             cam.AddComponent<UMStart>();
 
-            GameObject canvas = UI("Canvas", cam.transform);
-            canvas.AddComponent<Canvas>();
-            Image fade = UI("FadeIn", canvas.transform).AddComponent<Image>();
-            fade.gameObject.AddComponent<PanelIn>();
+            // under the camera: MainCtr finds Canvas/Gold/BtnAddGold there
+            Transform canvas = UI("Canvas", cam.transform).transform;
+            Img("FadeIn", canvas).gameObject.AddComponent<PanelIn>();
 
             // gold: label (tag goldtext) and "+" (the pay panel)
-            GameObject gold = UI("Gold", canvas.transform);
-            GoldManager goldManager = gold.AddComponent<GoldManager>();
-            Text goldNum = Label("GoldNum", gold.transform, "0");
+            Transform gold = UI("Gold", canvas).transform;
+            main.goldManager = gold.gameObject.AddComponent<GoldManager>();
+            Text goldNum = Label("GoldNum", gold, "0");
             goldNum.gameObject.tag = "goldtext";
-            Set(goldManager, "goldNum", goldNum);
-            Button(gold.transform, "BtnAddGold").gameObject.AddComponent<ButtonEffect>();
-            UI("MinGold", gold.transform).AddComponent<MinGold>();
-            main.goldManager = goldManager;
+            Set(main.goldManager, "goldNum", goldNum);
+            Btn("BtnAddGold", gold).gameObject.AddComponent<ButtonEffect>();
+            UI("MinGold", gold).AddComponent<MinGold>();
 
             // energy: now/max, countdown, "+"
-            GameObject enery = UI("Enery", canvas.transform);
+            GameObject enery = UI("Enery", canvas);
             enery.tag = "enery";
             EnerySet enerySet = enery.AddComponent<EnerySet>();
             enerySet.labEneryNum = Label("EneryNum", enery.transform, "");
             enerySet.labRecovyTime = Label("RecovyTime", enery.transform, "");
-            main.btnAddEnery = Button(enery.transform, "BtnAddEnery");
-            main.btnAddEnery.gameObject.AddComponent<ButtonEffect>();
-            main.eneryObj = enery;
+            main.btnAddEnery = Btn("BtnAddEnery", enery.transform);
 
-            main.btnEgg = Button(canvas.transform, "BtnEgg").gameObject;
-            Button(canvas.transform, "BtnExitGame").gameObject.AddComponent<ExitGame>();
+            main.btnEgg = Btn("BtnEgg", canvas).gameObject;
+            Btn("BtnExitGame", canvas).gameObject.AddComponent<ExitGame>();
 
-            StartGame startGame = BuildStartPanel(canvas.transform, main);
+            StartGame startGame = BuildStartPanel(canvas, main);
             Set(main, "startGame", startGame);
 
             // buy-energy panel, opened by MainCtr.ShowBuyEneryPanel
-            GameObject eneryPanel = UI("EneryPanel", canvas.transform);
+            GameObject eneryPanel = UI("EneryPanel", canvas);
             eneryPanel.tag = "enerypanel";
-            Image mask = UI("Mask", eneryPanel.transform).AddComponent<Image>();
-            mask.gameObject.AddComponent<AlphaTest>();
+            Img("Mask", eneryPanel.transform).gameObject.AddComponent<AlphaTest>();
             EneryPanel ep = eneryPanel.AddComponent<EneryPanel>();
             eneryPanel.AddComponent<PanelOut>();
-            ep.btnAddFiveEnery = Button(eneryPanel.transform, "BtnAddFiveEnery");
-            ep.btnAddEneryUp = Button(eneryPanel.transform, "BtnAddEneryUp");
-            ep.icon1 = UI("Icon1", eneryPanel.transform).AddComponent<Image>();
-            ep.icon2 = UI("Icon2", eneryPanel.transform).AddComponent<Image>();
+            ep.btnAddFiveEnery = Btn("BtnAddFiveEnery", eneryPanel.transform);
+            ep.btnAddEneryUp = Btn("BtnAddEneryUp", eneryPanel.transform);
+            ep.icon1 = Img("Icon1", eneryPanel.transform);
+            ep.icon2 = Img("Icon2", eneryPanel.transform);
             ep.textAbout = Label("About", eneryPanel.transform, "体力上限+5");
             // Inspector wiring: the close button plays the panel's out clip, whose event calls PanelOut.End.
             Animator eneryAnim = eneryPanel.AddComponent<Animator>();
             Host.AddAnimationEvent(eneryAnim, "out", 0.3f, "End");
-            Button(eneryPanel.transform, "BtnClose").onClick.AddListener(() => eneryAnim.SetTrigger("out"));
+            Btn("BtnClose", eneryPanel.transform).onClick.AddListener(() => eneryAnim.SetTrigger("out"));
             eneryPanel.SetActive(false);
             Set(main, "BuyEneryPanel", eneryPanel);
 
-            GameObject third = UI("ThirdPanel", canvas.transform);
+            GameObject third = UI("ThirdPanel", canvas);
             third.tag = "thirdtran";
             main.thirdPanel = (RectTransform)third.transform;
 
-            GameObject buyWait = UI("BuyWait", canvas.transform);
-            buyWait.SetActive(false);
-            payWait.buyWait = buyWait;
+            payWait.buyWait = UI("BuyWait", canvas);
+            payWait.buyWait.SetActive(false);
 
-            GameObject loading = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Loading"));
-            loading.transform.SetParent(canvas.transform, false);
-            loading.SetActive(false);
-            startGame.loading = loading;
+            startGame.loading = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Loading"));
+            startGame.loading.transform.SetParent(canvas, false);
+            startGame.loading.SetActive(false);
 
             Set(main, "RecovyObject", (GameObject)Resources.Load("Player/RecovyObject"));
 
-            PanelPrefabs.AddToMain(canvas, cam);
+            PanelPrefabs.AddToMain(canvas, main);
         }
 
         static StartGame BuildStartPanel(Transform canvas, MainCtr main)
         {
             GameObject panel = UI("StartGame", canvas);
             StartGame sg = panel.AddComponent<StartGame>();
-            GameObject bg = UI("Bg", panel.transform);
-            GameObject title = UI("TitleBG", bg.transform);
-            UI("About", title.transform);
-            sg.labTitleText = Label("Title", title.transform, "");
-            sg.stepText = Label("Step", bg.transform, "");
+            Transform bg = UI("Bg", panel.transform).transform;
+            Transform title = UI("TitleBG", bg).transform;
+            UI("About", title);
+            sg.labTitleText = Label("Title", title, "");
+            sg.stepText = Label("Step", bg, "");
             sg.target = new TaskSet[4];
-            for (int i = 0; i < 4; i++)
-            {
-                GameObject tar = UI("Target" + i, bg.transform);
-                sg.target[i] = tar.AddComponent<TaskSet>();
-                sg.target[i].taskImage = UI("Icon", tar.transform).AddComponent<Image>();
-                sg.target[i].taskText = Label("Num", tar.transform, "");
-            }
-            GameObject pets = UI("Pets", bg.transform);
+            for (int i = 0; i < 4; i++) sg.target[i] = Target("Target" + i, bg);
+            GameObject pets = UI("Pets", bg);
             pets.AddComponent<SelectPetStrech>();
             sg.content = new RectTransform[Colours.Length];
-            for (int i = 0; i < Colours.Length; i++)
-            {
-                GameObject sel = UI(Colours[i], pets.transform);
-                ScrollRect scroll = sel.AddComponent<ScrollRect>();
-                UI("Lock", sel.transform);
-                GameObject content = UI("Content", sel.transform);
-                ((RectTransform)sel.transform).sizeDelta = new Vector2(110, 110);
-                ((RectTransform)content.transform).sizeDelta = new Vector2(110, 440);
-                UI("Front", content.transform);
-                UI("Back", content.transform);
-                scroll.content = (RectTransform)content.transform;
-                sel.AddComponent<ScrollCtr>();
-                sel.AddComponent<PetSelect>();
-                sg.content[i] = (RectTransform)content.transform;
-            }
-            sg.btnStart = Button(panel.transform, "BtnStart");
-            sg.btnStart.gameObject.AddComponent<ButtonEffect>();
+            for (int i = 0; i < Colours.Length; i++) sg.content[i] = PetSelector(pets.transform, Colours[i]);
+            sg.btnStart = Btn("BtnStart", panel.transform);
             // Inspector wiring: the exit button puts the panel away and frees the map.
-            sg.btnExit = Button(panel.transform, "BtnExit");
+            sg.btnExit = Btn("BtnExit", panel.transform);
             sg.btnExit.onClick.AddListener(sg.HidePanel);
             sg.btnExit.onClick.AddListener(main.CanMoveMap);
             return sg;
@@ -186,15 +156,15 @@ namespace XiaochuPlayer
             GameObject root = new GameObject("MapCamera");
             MapManager manager = root.AddComponent<MapManager>();
 
-            GameObject ui = new GameObject("BackGroundUI");
-            ui.transform.SetParent(root.transform, false);
+            Transform ui = new GameObject("BackGroundUI").transform;
+            ui.SetParent(root.transform, false);
             Image[] backGround = new Image[3];
-            for (int i = 0; i < 3; i++) backGround[i] = UI("Bg" + i, ui.transform).AddComponent<Image>();
+            for (int i = 0; i < 3; i++) backGround[i] = Img("Bg" + i, ui);
             // as authored for angle 0: the later backgrounds and the snow clear, the clouds shown
             backGround[1].color = backGround[2].color = new Color(1f, 1f, 1f, 0f);
-            Image[] cloud = { UI("Cloud", ui.transform).AddComponent<Image>() };
+            Image cloud = Img("Cloud", ui);
             GameObject snow = new GameObject("Snow");
-            snow.transform.SetParent(ui.transform, false);
+            snow.transform.SetParent(ui, false);
             ParticleSystem snowPs = snow.AddComponent<ParticleSystem>();
             snowPs.startColor = new Color(1f, 1f, 1f, 0f);
             snow.AddComponent<Renderer>();
@@ -202,8 +172,7 @@ namespace XiaochuPlayer
             layer.LayerName = "Map";
             layer.order = 1;
             GameObject leaves = new GameObject("Leaves");
-            leaves.transform.SetParent(ui.transform, false);
-            leaves.AddComponent<ParticleSystem>();
+            leaves.transform.SetParent(ui, false);
             leaves.AddComponent<ParManger>();
 
             GameObject map = new GameObject("Map");
@@ -225,18 +194,19 @@ namespace XiaochuPlayer
             };
 
             GameObject ev = new GameObject("Event");
-            ev.transform.SetParent(ui.transform, false);
+            ev.transform.SetParent(ui, false);
             MapMove move = ev.AddComponent<MapMove>();
             ev.AddComponent<DragRecognizer>();
             ev.AddComponent<FingerDownDetector>();
             move.mapTranform = map.transform;
             move.BackGround = backGround;
-            move.Cloud = cloud;
+            move.Cloud = new Image[] { cloud };
             move.parSnowRender = snowPs;
             Set(move, "mapElement", sections);
             return root;
         }
 
+        // A level group: its placeholders L<n> become level buttons; its sound plays on a level tap (Play).
         static CreateStar LevelGroup(Transform section, string name, int from, int count)
         {
             GameObject group = new GameObject(name);
@@ -244,12 +214,7 @@ namespace XiaochuPlayer
             group.AddComponent<AudioSource>();
             CreateStar cs = group.AddComponent<CreateStar>();
             cs.from = from;
-            for (int i = 1; i <= count; i++)
-            {
-                GameObject place = new GameObject("L" + (from + i));
-                place.transform.SetParent(group.transform, false);
-                place.transform.localPosition = new Vector3((i % 2) * 150 - 75, i * 120, 0);
-            }
+            for (int i = 1; i <= count; i++) new GameObject("L" + (from + i)).transform.SetParent(group.transform, false);
             return cs;
         }
 
@@ -273,7 +238,7 @@ namespace XiaochuPlayer
             GameObject root = UI("PetIconSelect", null);
             root.AddComponent<Image>();
             root.AddComponent<PetIconSet>();
-            UI("Icon", root.transform).AddComponent<Image>();
+            Img("Icon", root.transform);
             return root;
         }
 
@@ -297,7 +262,7 @@ namespace XiaochuPlayer
         {
             GameObject root = UI("PetPanelGuid", null);
             UI("Hand", root.transform);
-            UI("Icon", root.transform).AddComponent<Button>();
+            Btn("Icon", root.transform);
             root.AddComponent<PetGuid>();
             return root;
         }
@@ -305,7 +270,7 @@ namespace XiaochuPlayer
         static GameObject BuildPetPanelInGuid()
         {
             GameObject root = UI("PetPanelInGuid", null);
-            UI("Dlg", root.transform).AddComponent<Button>();
+            Btn("Dlg", root.transform);
             root.AddComponent<PetInGuid>();
             return root;
         }
@@ -314,16 +279,13 @@ namespace XiaochuPlayer
 
         static void BuildTest()
         {
-            GameObject canvas = UI("Canvas", null);
-            canvas.AddComponent<Canvas>();
-            GameObject panel = UI("Panel", canvas.transform);
+            Transform canvas = UI("Canvas", null).transform;
+            GameObject panel = UI("Panel", canvas);
             SelectTest st = panel.AddComponent<SelectTest>();
             st.panel = (RectTransform)panel.transform;
             st.Button = (GameObject)Resources.Load("Player/TestButton");
             st.petType = new InputField[5];
-            string[] letters = { "p", "r", "g", "b", "y" };
-            for (int i = 0; i < 5; i++)
-                st.petType[i] = UI("Pet" + letters[i], canvas.transform).AddComponent<InputField>();
+            for (int i = 0; i < 5; i++) st.petType[i] = UI("Pet" + Letters[i], canvas).AddComponent<InputField>();
             new GameObject("Umeng").AddComponent<Example>();
         }
 
@@ -378,7 +340,7 @@ namespace XiaochuPlayer
 
         static float MapAngle(MapMove move)
         {
-            return (float)typeof(MapMove).GetField("totalRotation", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(move);
+            return Get<float>(move, "totalRotation");
         }
 
         // `show` on the map: its angle, the open levels with their stars, the locked ones, the lock.
@@ -429,7 +391,7 @@ namespace XiaochuPlayer
         static string ShowSections(MapMove move)
         {
             string placed = "";
-            foreach (GameObject section in (GameObject[])typeof(MapMove).GetField("mapElement", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(move))
+            foreach (GameObject section in Get<GameObject[]>(move, "mapElement"))
                 if (section.transform.localPosition.x == 0) placed += " " + section.name;
             return string.Format(CultureInfo.InvariantCulture, "sections:{0}; bg2 {1:0.##} bg3 {2:0.##} cloud {3:0.##} snow {4:0.##}\n", placed,
                 move.BackGround[1].color.a, move.BackGround[2].color.a, move.Cloud[0].color.a, move.parSnowRender.startColor.a);
@@ -451,45 +413,14 @@ namespace XiaochuPlayer
             SelectTest st = panel == null ? null : panel.GetComponent<SelectTest>();
             if (st == null) return null;
             string s = "pet fields:";
-            string[] letters = { "p", "r", "g", "b", "y" };
-            for (int i = 0; i < st.petType.Length; i++) s += " " + letters[i] + " " + st.petType[i].text;
+            for (int i = 0; i < st.petType.Length; i++) s += " " + Letters[i] + " " + st.petType[i].text;
             return s;
-        }
-
-        // ---------------- helpers ----------------
-
-        static GameObject UI(string name, Transform parent)
-        {
-            GameObject go = new GameObject(name, typeof(RectTransform));
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go;
         }
 
         static GameObject Tagged(GameObject go, string tag)
         {
             go.tag = tag;
             return go;
-        }
-
-        static Text Label(string name, Transform parent, string text)
-        {
-            Text t = UI(name, parent).AddComponent<Text>();
-            t.text = text;
-            return t;
-        }
-
-        static Button Button(Transform parent, string name)
-        {
-            GameObject go = UI(name, parent);
-            go.AddComponent<Image>();
-            return go.AddComponent<Button>();
-        }
-
-        // Private [SerializeField] fields, as the inspector sets them.
-        static void Set(object target, string field, object value)
-        {
-            FieldInfo f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            f.SetValue(target, value);
         }
     }
 }

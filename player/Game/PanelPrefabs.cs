@@ -2,21 +2,17 @@
 // panel, the pet panel, the shop (Prefabs/ShopPanel), the leaderboard list and the community/share
 // buttons, with the inspector wiring and animation events the code relies on; the `reward TYPE VALUE`
 // command (the KTPlay stand-in dispatches a reward) and `swipe PATH DX` (a drag on a UI object).
-using System;
 using System.Globalization;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using static XiaochuPlayer.Ui;
 using Object = UnityEngine.Object;
 
 namespace XiaochuPlayer
 {
     public static class PanelPrefabs
     {
-        static readonly string[] Colours = { "Purple", "Red", "Green", "Blue", "Yellow" };
-        static readonly string[] Letters = { "p", "r", "g", "b", "y" };
-
         // Inspector prefab references (not loaded by path in the code): the egg popups.
         const string GoldPopup = "Player/EggGold";
         const string PropsPopup = "Player/EggProps";
@@ -35,68 +31,38 @@ namespace XiaochuPlayer
 
         // ---------------- main scene ----------------
 
-        public static void AddToMain(GameObject canvas, GameObject camera)
+        public static void AddToMain(Transform canvas, MainCtr main)
         {
-            MainCtr main = camera.GetComponent<MainCtr>();
-            camera.AddComponent<GYPay>();
-            Transform third = main.thirdPanel;
+            main.gameObject.AddComponent<GYPay>();
 
             // one pet card, shared by the egg panels and the pet panel (it has a field for each egg manager)
-            PetAboutPanel about = BuildPetAbout(third);
+            PetAboutPanel about = BuildPetAbout(main.thirdPanel);
 
             GameObject shop = (GameObject)Object.Instantiate(Resources.Load("Prefabs/ShopPanel"));
             shop.name = "ShopPanel";
-            shop.transform.SetParent(canvas.transform, false);
+            shop.transform.SetParent(canvas, false);
             shop.SetActive(false);
             main.shopObj = shop.GetComponent<Shop>();
 
-            GameObject eggPanel = BuildEggPanel(canvas.transform, main, about, shop);
+            GameObject eggPanel = BuildEggPanel(canvas, main, about, shop);
             Set(main, "EggPanel", eggPanel);
-            Set(main, "SucessEggPanel", BuildSucessEggPanel(canvas.transform, main, about));
-            PetPanelManager petPanel = BuildPetPanel(canvas.transform, about);
+            Set(main, "SucessEggPanel", BuildSucessEggPanel(canvas, main, about));
+            PetPanelManager petPanel = BuildPetPanel(canvas, about);
             main.petPanel = petPanel.gameObject;
             // Inspector wiring: closing the pet panel frees the map the level-20 guides locked.
             petPanel.transform.FindChild("Bg/BtnClose").GetComponent<Button>().onClick.AddListener(main.CanMoveMap);
 
             // the map's buttons (inspector wiring: egg -> egg panel, pet -> PetPanelManager.Show, shop -> shop)
-            if (main.btnEgg == null)
-            {
-                main.btnEgg = Btn("BtnEgg", canvas.transform).gameObject;
-            }
             main.btnEgg.GetComponent<Button>().onClick.AddListener(() => eggPanel.SetActive(true));
-            Button btnPet = Btn("BtnPet", canvas.transform);
-            btnPet.onClick.AddListener(petPanel.Show);
-            main.btnPet = btnPet.gameObject;
-            Button btnShop = Btn("BtnShop", canvas.transform);
+            Btn("BtnPet", canvas).onClick.AddListener(petPanel.Show);
+            Button btnShop = Btn("BtnShop", canvas);
             btnShop.onClick.AddListener(() => shop.SetActive(true));
             btnShop.onClick.AddListener(main.shopObj.ShowGold);
-            main.btnShop = btnShop.gameObject;
 
             // community, share, redeem code
-            Button social = Btn("BtnShequ", canvas.transform);
-            social.gameObject.AddComponent<BtnShequ>();
-            main.btnSocial = social.gameObject;
-            Button share = Btn("BtnShare", canvas.transform);
-            share.gameObject.AddComponent<BtnShare>();
-            main.btnShare = share.gameObject;
-            Button duihuan = Btn("BtnDuihuanma", canvas.transform);
-            duihuan.gameObject.AddComponent<BtnDuihuanma>();
-            main.btnDuihuan = duihuan.gameObject;
-
-            // the pet card over everything in the third panel
-            about.transform.SetAsLastSibling();
-        }
-
-        // ---------------- game scene ----------------
-
-        public static void AddToGame(GameObject canvas, GameObject camera)
-        {
-            camera.AddComponent<GYPay>();
-            GameCtr gameCtr = camera.GetComponent<GameCtr>();
-            if (gameCtr != null && gameCtr.sucessPanel != null)
-            {
-                BuildList(gameCtr.sucessPanel.transform);
-            }
+            Btn("BtnShequ", canvas).gameObject.AddComponent<BtnShequ>();
+            Btn("BtnShare", canvas).gameObject.AddComponent<BtnShare>();
+            Btn("BtnDuihuanma", canvas).gameObject.AddComponent<BtnDuihuanma>();
         }
 
         // ---------------- egg panel (below level 20) ----------------
@@ -119,15 +85,12 @@ namespace XiaochuPlayer
             Btn("BtnBack", bg.transform).onClick.AddListener(main.CanMoveMap);
             Button buyHammer = Btn("BtnBuyHammer", bg.transform);
             buyHammer.gameObject.AddComponent<Animator>();
-            UI("GoldIcon", buyHammer.transform).AddComponent<Image>();
+            UI("GoldIcon", buyHammer.transform);
             Set(egg, "btnBuyHammer", buyHammer);
             egg.btnNineOpen = Btn("BtnNineOpen", bg.transform);
             Label("Info", egg.btnNineOpen.transform, "");
             egg.hammerNumText = Label("HammerNum", bg.transform, "");
-            GameObject mask = UI("EventMask", bg.transform);
-            mask.AddComponent<Image>();
-            Set(egg, "eventMask", mask);
-            Set(egg, "pos", Grid());
+            Set(egg, "eventMask", UI("EventMask", bg.transform));
             egg.petAboutPanel = about;
             egg.thirdPanelTransform = main.thirdPanel;
             egg.goldManager = main.goldManager;
@@ -159,11 +122,8 @@ namespace XiaochuPlayer
             egg.btnHammer = UI("BtnHammer", bg.transform);
             // the prefab's label shows the three hammers a win gives; the manager rewrites it per egg
             egg.hammerNumText = Label("HammerNum", bg.transform, "X 3");
-            GameObject mask = UI("EventMask", bg.transform);
-            mask.AddComponent<Image>();
-            Set(egg, "eventMask", mask);
+            Set(egg, "eventMask", UI("EventMask", bg.transform));
             Set(egg, "animEggPanel", anim);
-            Set(egg, "pos", Grid());
             Set(egg, "getAllPanel", BuildGetAll(bg.transform));
             egg.petAboutPanel = about;
             egg.thirdPanelTransform = main.thirdPanel;
@@ -181,8 +141,8 @@ namespace XiaochuPlayer
             GameObject go = UI("GetAllPanel", parent);
             go.tag = "getall";
             GetAllItems all = go.AddComponent<GetAllItems>();
-            all.petIcon = UI("PetIcon", go.transform).AddComponent<Image>();
-            all.skillIcon = UI("SkillIcon", go.transform).AddComponent<Image>();
+            all.petIcon = Img("PetIcon", go.transform);
+            all.skillIcon = Img("SkillIcon", go.transform);
             all.petName = Label("PetName", go.transform, "");
             all.eggProps0 = PropsIcon(UI("Props0", go.transform));
             all.eggProps = PropsIcon(UI("Props", go.transform));
@@ -193,40 +153,24 @@ namespace XiaochuPlayer
             return all;
         }
 
-        // Nine eggs with their "regg" siblings under one parent; an egg's open clip hides its shadow.
+        // Nine eggs with their "regg" siblings under one parent (the managers' popup positions keep
+        // their script default).
         static GameObject[] Eggs(Transform parent)
         {
             GameObject[] eggs = new GameObject[9];
-            Vector2[] grid = Grid();
             for (int i = 0; i < 9; i++)
             {
-                GameObject egg = UI("Egg" + (i + 1), parent);
-                ((RectTransform)egg.transform).anchoredPosition = grid[i];
-                egg.AddComponent<Image>();
-                egg.AddComponent<Button>();
-                Animator anim = egg.AddComponent<Animator>();
-                Host.AddAnimationEvent(anim, "open", 0.3f, "HideShadow");
+                GameObject egg = Btn("Egg" + (i + 1), parent).gameObject;
+                egg.AddComponent<Animator>();
                 Sounds(egg, 2);
-                BtnOpenEgg open = egg.AddComponent<BtnOpenEgg>();
-                open.shadow = UI("Shadow", egg.transform);
-                open.shadow.AddComponent<Image>();
+                egg.AddComponent<BtnOpenEgg>().shadow = UI("Shadow", egg.transform);
                 eggs[i] = egg;
             }
             for (int i = 0; i < 9; i++)
             {
-                UI("regg" + (i + 1), parent).AddComponent<Image>();
+                UI("regg" + (i + 1), parent);
             }
             return eggs;
-        }
-
-        static Vector2[] Grid()
-        {
-            Vector2[] pos = new Vector2[9];
-            for (int i = 0; i < 9; i++)
-            {
-                pos[i] = new Vector2(-200 + 200 * (i % 3), 200 - 200 * (i / 3));
-            }
-            return pos;
         }
 
         // The pet card: name, icon, colour background and magic, skill icon and text, confirm.
@@ -234,10 +178,10 @@ namespace XiaochuPlayer
         {
             GameObject go = UI("PetAboutPanel", parent);
             PetAboutPanel about = go.AddComponent<PetAboutPanel>();
-            about.petBg = UI("PetBg", go.transform).AddComponent<Image>();
-            about.petMagic = UI("PetMagic", go.transform).AddComponent<Image>();
-            about.petIcon = UI("PetIcon", go.transform).AddComponent<Image>();
-            about.skillIocn = UI("SkillIcon", go.transform).AddComponent<Image>();
+            about.petBg = Img("PetBg", go.transform);
+            about.petMagic = Img("PetMagic", go.transform);
+            about.petIcon = Img("PetIcon", go.transform);
+            about.skillIocn = Img("SkillIcon", go.transform);
             about.petName = Label("PetName", go.transform, "");
             about.petAbout = Label("PetAbout", go.transform, "");
             Set(about, "btnConfirm", Btn("BtnConfirm", go.transform));
@@ -309,24 +253,23 @@ namespace XiaochuPlayer
             panel.tag = "petpanel";
             panel.AddComponent<AudioSource>();
             PetPanelManager manager = panel.AddComponent<PetPanelManager>();
-            GameObject bg = UI("Bg", panel.transform);
-            UI("About", bg.transform);
+            Transform bg = UI("Bg", panel.transform).transform;
+            UI("About", bg);
 
             manager.ImgBgs = new Image[5];
             manager.Toggles = new Toggle[5];
             manager.petPanelCtr = new PetPanelPetCtr[5];
-            GameObject tabs = UI("Tabs", bg.transform);
             for (int c = 0; c < 5; c++)
             {
-                manager.ImgBgs[c] = UI("Bg" + Colours[c], bg.transform).AddComponent<Image>();
-                manager.Toggles[c] = UI("Tab" + Colours[c], tabs.transform).AddComponent<Toggle>();
+                manager.ImgBgs[c] = Img("Bg" + Colours[c], bg);
+                manager.Toggles[c] = UI("Tab" + Colours[c], bg).AddComponent<Toggle>();
             }
             manager.Toggles[0].isOn = true;
             panel.AddComponent<TabGroup>().toggles = manager.Toggles;
 
-            GameObject scroll = UI("PetScroll", bg.transform);
+            GameObject scroll = UI("PetScroll", bg);
             manager.petScroll = (RectTransform)scroll.transform;
-            manager.scBar = UI("Scrollbar", bg.transform).AddComponent<Scrollbar>();
+            manager.scBar = UI("Scrollbar", bg).AddComponent<Scrollbar>();
             PetPanelScroll swipe = scroll.AddComponent<PetPanelScroll>();
             swipe.scBar = manager.scBar;
             swipe.buttomToggle = manager.Toggles;
@@ -335,7 +278,7 @@ namespace XiaochuPlayer
                 manager.petPanelCtr[c] = PetPage(scroll.transform, c, about);
             }
 
-            Close(Btn("BtnClose", bg.transform), panel);
+            Close(Btn("BtnClose", bg), panel);
             panel.SetActive(false);
             return manager;
         }
@@ -353,16 +296,14 @@ namespace XiaochuPlayer
             ctr.btnBuy = new Button[4];
             for (int i = 0; i < 4; i++)
             {
-                GameObject pet = UI(Letters[colour] + i, page.transform);
-                GameObject magic = UI("Magic", pet.transform);
-                ctr.buttonMagic[i] = (RectTransform)magic.transform;
-                GameObject icon = UI("Icon", magic.transform);
-                icon.AddComponent<Image>();
-                icon.AddComponent<PetPanelIconSet>().petName = Letters[colour] + i;
-                ctr.petName[i] = Label("Name", pet.transform, "");
-                ctr.notGet[i] = UI("NotGet", pet.transform);
-                ctr.btnSee[i] = Btn("BtnSee_" + Letters[colour] + i, pet.transform);
-                ctr.btnBuy[i] = Btn("BtnBuy_" + Letters[colour] + i, pet.transform);
+                string code = Letters[colour] + i;
+                Transform pet = UI(code, page.transform).transform;
+                ctr.buttonMagic[i] = (RectTransform)UI("Magic", pet).transform;
+                Img("Icon", ctr.buttonMagic[i]).gameObject.AddComponent<PetPanelIconSet>().petName = code;
+                ctr.petName[i] = Label("Name", pet, "");
+                ctr.notGet[i] = UI("NotGet", pet);
+                ctr.btnSee[i] = Btn("BtnSee_" + code, pet);
+                ctr.btnBuy[i] = Btn("BtnBuy_" + code, pet);
             }
             return ctr;
         }
@@ -386,8 +327,7 @@ namespace XiaochuPlayer
             string[] packs = { "62", "188", "340", "1568" };
             for (int i = 0; i < 4; i++)
             {
-                Button b = Btn("BtnGold" + packs[i], goldItem.transform);
-                b.gameObject.AddComponent<BuyItem>().payPoint = i;
+                Btn("BtnGold" + packs[i], goldItem.transform).gameObject.AddComponent<BuyItem>().payPoint = i;
             }
             GameObject giftItem = UI("GiftItem", root.transform);
             Btn("BtnAllPet", giftItem.transform).gameObject.AddComponent<BuyItem>().payPoint = 11;
@@ -401,15 +341,15 @@ namespace XiaochuPlayer
             return root;
         }
 
-        // ---------------- leaderboard (on the success panel) ----------------
+        // ---------------- leaderboard (on the level's success panel) ----------------
 
-        static void BuildList(Transform parent)
+        public static void BuildList(Transform parent)
         {
-            GameObject go = UI("List", parent);
-            ((RectTransform)go.transform).anchoredPosition = new Vector2(-543.93f, 19.23f);
+            // out of sight, where ListManager puts it back (x 0 is out)
+            GameObject go = UI("List", parent, -543.93f, 19.23f);
             ListManager list = go.AddComponent<ListManager>();
             list.btnList = Btn("BtnList", go.transform);
-            Set(list, "btnListText", list.btnList.GetComponent<Image>());
+            Set(list, "btnListText", list.btnList.gameObject.AddComponent<Image>());
             list.openSprite = Host.Sprite("listopen");
             list.closeSprite = Host.Sprite("listclose");
             list.WorldList = UI("WorldList", go.transform).AddComponent<Toggle>();
@@ -507,55 +447,12 @@ namespace XiaochuPlayer
             return null;
         }
 
-        // ---------------- helpers ----------------
-
-        static GameObject UI(string name, Transform parent)
-        {
-            GameObject go = new GameObject(name, typeof(RectTransform));
-            if (parent != null) go.transform.SetParent(parent, false);
-            return go;
-        }
-
-        static Text Label(string name, Transform parent, string text)
-        {
-            Text t = UI(name, parent).AddComponent<Text>();
-            t.text = text;
-            return t;
-        }
-
-        static Button Btn(string name, Transform parent)
-        {
-            GameObject go = UI(name, parent);
-            go.AddComponent<Image>();
-            return go.AddComponent<Button>();
-        }
-
-        // PlaySoundArray with its AudioSource and n clips (egg: 0 open, 1 no hammer; panel: 0 reward).
-        static void Sounds(GameObject go, int n)
-        {
-            go.AddComponent<AudioSource>();
-            PlaySoundArray sounds = go.AddComponent<PlaySoundArray>();
-            sounds.clips = new AudioClip[n];
-            for (int i = 0; i < n; i++)
-            {
-                sounds.clips[i] = Resources.Load<AudioClip>("Sounds/egg" + i);
-            }
-        }
-
         // A close button (inspector wiring: GameObject.SetActive(false) on the panel).
         static void Close(Button button, GameObject panel)
         {
             ClosePanel close = button.gameObject.AddComponent<ClosePanel>();
             close.panel = panel;
             button.onClick.AddListener(close.Close);
-        }
-
-        // Private [SerializeField] fields, as the inspector sets them.
-        static void Set(object target, string field, object value)
-        {
-            FieldInfo f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f == null) throw new MissingFieldException(target.GetType().Name, field);
-            f.SetValue(target, value);
         }
     }
 

@@ -71,7 +71,6 @@ namespace XiaochuPlayer
             GameObject piece = Sprite(name);
             SpriteRenderer sr = piece.GetComponent<SpriteRenderer>();
             sr.color = tint;
-            sr.sortingLayerName = "MiddleObject";
             piece.AddComponent<BoxCollider2D>().size = new Vector2(CellWidth, CellHeight);
             TouchItem touch = piece.AddComponent<TouchItem>();
             touch.unchosed = sr.sprite;
@@ -83,12 +82,7 @@ namespace XiaochuPlayer
         static GameObject WithNumber(string name)
         {
             GameObject go = Sprite(name);
-            for (int i = 1; i <= 3; i++)
-            {
-                GameObject num = Sprite("num" + i);
-                num.transform.SetParent(go.transform, false);
-                num.transform.localPosition = new Vector3((i - 2) * 0.2f, 0, 0);
-            }
+            for (int i = 1; i <= 3; i++) Sprite("num" + i).transform.SetParent(go.transform, false);
             return go;
         }
     }
