@@ -39,14 +39,8 @@ public class GameSceneTests : PlayerSession
     // Level 1's table as the map's start panel loads it (MainCtr.ShowStartGame), with the given steps, then entered.
     static void EnterLevel1WithSteps(int steps)
     {
-        GetMapData map = new GetMapData("1");
-        DataManager.GetTitleArray = map.GetTitleArray();
-        DataManager.GetVTitleArray = map.GetVTitleArray();
-        DataManager.GetHTitleArray = map.GetHTitleArray();
-        DataManager.GetTitleSkill = map.GetTitleSkill();
-        DataManager.GetTitleTop = map.GetTitleTop();
-        DataManager.GetGameSetting = map.GetGameSetting();
-        DataManager.GetStarAndAttri = map.GetStarAndAttri();
+        DataManager.level = "1";
+        GameScene.LoadLevelData();
         DataManager.GetGameSetting[9] = steps;
         EnterLevel("1");
     }

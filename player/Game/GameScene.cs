@@ -164,7 +164,8 @@ namespace XiaochuPlayer
             btnShop.onClick.AddListener(gameCtr.ShowShop);
         }
 
-        static void LoadLevelData()
+        // The level's table as the map's start panel loads it (MainCtr.ShowStartGame).
+        public static void LoadLevelData()
         {
             GetMapData mapData = new GetMapData(DataManager.level);
             DataManager.GetTitleArray = mapData.GetTitleArray();
