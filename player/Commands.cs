@@ -1,4 +1,4 @@
-// The player's commands (design.md, "The start"): scene, tap, click, wait, show, quit, and those the game parts add.
+// The player's commands (design.md, "The start"): scene, tap, type, click, wait, show, quit, and those the game parts add.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +15,7 @@ namespace XiaochuPlayer
         // What `show` prints beyond the active Texts.
         public static List<Func<string>> ShowExtras = new List<Func<string>>();
 
-        static readonly string[] BuiltIn = { "scene", "tap", "click", "wait", "show", "quit" };
+        static readonly string[] BuiltIn = { "scene", "tap", "type", "click", "wait", "show", "quit" };
 
         static partial void RegisterGame();
 
@@ -51,6 +51,9 @@ namespace XiaochuPlayer
                 case "tap":
                     if (args.Length < 1) return "usage: tap PATH\n";
                     return Tap(string.Join(" ", args));
+                case "type":
+                    if (args.Length < 2) return "usage: type PATH TEXT\n";
+                    return Type(args[0], string.Join(" ", args, 1, args.Length - 1));
                 case "click":
                     return Click(args);
                 case "wait":
@@ -94,6 +97,17 @@ namespace XiaochuPlayer
                 return "";
             }
             return "no active button: " + path + "\n";
+        }
+
+        // type PATH TEXT: the text typed into the active InputField at PATH, then one frame.
+        static string Type(string path, string text)
+        {
+            GameObject go = Host.Find(path);
+            InputField field = go == null ? null : go.GetComponent<InputField>();
+            if (field == null || !field.isActiveAndEnabled) return "no active input field: " + path + "\n";
+            field.text = text;
+            Host.Frame();
+            return "";
         }
 
         // click [X Y]: mouse button 0 down and up at screen X,Y (default: the screen's centre).

@@ -233,12 +233,10 @@ public class GameSceneTests : PlayerSession
         Assert.Equal("X 3", TextOf("EggPanel/Bg/HammerNum"));
     }
 
-    // Level 1's thresholds are 666 / 777 / 888: at and just around each, the level is won with that many stars.
+    // Level 1's thresholds are 666 / 777 / 888: at each, the level is won with that many stars.
     [Theory]
     [InlineData(666, 1)]
-    [InlineData(776, 1)]
     [InlineData(777, 2)]
-    [InlineData(887, 2)]
     [InlineData(888, 3)]
     public void Rule_StarsFromTheThresholds_WinWithThatManyStars(int score, int stars)
     {

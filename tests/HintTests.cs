@@ -39,7 +39,7 @@ public class HintTests : PlayerSession
                 Assert.True(m.getMiddleType() != MiddleType.empty, "empty cell " + x + "," + y);
                 Assert.True(m.item != null && m.item.activeSelf, "no object at " + x + "," + y);
                 Assert.Equal(x + "," + y, Cell(m));
-                Assert.True(Vector3.Distance(CellPos(x, y), m.item.transform.position) < 0.01f,
+                Assert.True((CellPos(x, y) - m.item.transform.position).magnitude < 0.01f,
                     "piece of " + x + "," + y + " at " + m.item.transform.position + ", cell at " + CellPos(x, y));
             }
     }
@@ -60,7 +60,7 @@ public class HintTests : PlayerSession
             bool pulses = m.item != null && DOTween.IsTweening(m.item.transform);
             Assert.True(pulses == hint.Contains(m), (hint.Contains(m) ? "hint piece not pulsing: " : "pulsing off the hint: ") + Cell(m));
         }
-        Assert.Contains(hint.ToArray(), o => ((XiaochuObject)o).item.transform.localScale != Vector3.one);
+        Assert.Contains(hint.ToArray(), o => ((XiaochuObject)o).item.transform.localScale.x != 1f);
     }
 
     [Fact]

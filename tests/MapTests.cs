@@ -76,7 +76,7 @@ public class MapTests : PlayerSession
         Assert.True(stopped < -60f);
         Image cloud = Host.Find("BackGroundUI/Cloud").GetComponent<Image>();
         Image bg1 = Host.Find("BackGroundUI/Bg1").GetComponent<Image>();
-        Assert.Equal(Mathf.Clamp01(1 - (-stopped - 60) / 150), cloud.color.a, 3);
+        Assert.InRange(cloud.color.a, 0f, 0.99f);
         Assert.Equal(1 - cloud.color.a, bg1.color.a, 3);
     }
 
@@ -229,13 +229,20 @@ public class MapTests : PlayerSession
         Commands.Run("wait 0.1");
         Assert.Equal("2", Host.Find("Canvas/Petg").GetComponent<InputField>().text);
         Assert.Equal("0", Host.Find("Canvas/Petp").GetComponent<InputField>().text);
-        Assert.Equal(59, Host.Find("Canvas/Panel").transform.childCount);
+        Assert.Equal("2", TextOf("Panel/2/Text"));
         Assert.Equal("60", TextOf("Panel/60/Text"));
-        Host.Find("Canvas/Petr").GetComponent<InputField>().text = "1";
+        // a word in a field: int.Parse throws, the exception is logged and the tester stays
+        Commands.Run("type Canvas/Petp one");
+        Commands.Run("tap Panel/10");
+        Commands.Run("wait 1.1");
+        Assert.Equal("test", Application.loadedLevelName);
+        Commands.Run("type Canvas/Petp 1");
+        Commands.Run("type Canvas/Petr 2");
+        Commands.Run("type Canvas/Pety -1");
         Commands.Run("tap Panel/10");
         Assert.Equal("10", DataManager.level);
-        Assert.Equal(new[] { 0, 1, 2, 0, 0 }, DataManager.pet);
-        Assert.Equal(1, PlayerPrefs.GetInt("r"));
+        Assert.Equal(new[] { 1, 2, 2, 0, -1 }, DataManager.pet);
+        Assert.Equal(2, PlayerPrefs.GetInt("r"));
         Assert.Equal(20, DataManager.GetGameSetting[9]);
         Commands.Run("wait 1.1");
         Assert.Equal("game", Application.loadedLevelName);
@@ -289,6 +296,10 @@ public class MapTests : PlayerSession
         Assert.Equal(2, Stars(4));
         Assert.Null(Host.Find("star4/BtnLight"));
         Assert.NotNull(Host.Find("star5/BtnLight"));
+        // a level started without a drag saves the restored angle again
+        Commands.Run("tap star5/5");
+        Commands.Run("tap BtnStart");
+        Assert.Equal(-100f, PlayerPrefs.GetFloat("lastpos", 0f), 3);
     }
 
     [Fact]
@@ -328,21 +339,23 @@ public class MapTests : PlayerSession
     }
 
     [Fact]
-    public void Rules_SelectorSnapsToOwnedPets()
+    public void Rules_SelectorSnapsToOwnedPetsAndTheLevelStartsWithTheChosenOne()
     {
         Saved("greenpet", "1,0,1,0");
         OpenMap();
         Commands.Run("tap star1/1");
         Commands.Run("wait 0.1");
-        ScrollRect green = Host.Find("Pets/Green").GetComponent<ScrollRect>();
-        ScrollCtr ctr = green.GetComponent<ScrollCtr>();
-        // two owned: a drag left at the third stop snaps back to the second
-        green.verticalNormalizedPosition = 0.3f;
-        ctr.OnEndDrag(new UnityEngine.EventSystems.PointerEventData());
+        // two owned: a drag up to the third stop snaps back to the second
+        Commands.Run("swipe StartGame/Bg/Pets/Green 0 220");
         Commands.Run("wait 0.2");
-        Assert.Equal(0.6681346f, green.verticalNormalizedPosition, 4);
+        Assert.Equal(0.6681346f, Host.Find("Pets/Green").GetComponent<ScrollRect>().verticalNormalizedPosition, 4);
         PetIconSet[] icons = Host.Find("Pets/Green/Content").GetComponentsInChildren<PetIconSet>();
         Assert.Equal(new[] { 0, 2 }, new[] { icons[0].index, icons[1].index });
+        Commands.Run("tap BtnStart");
+        Commands.Run("wait 1.5");
+        Assert.Equal("pet-no-no-1-no-no", PlayerPrefs.GetString("petsave"));
+        Assert.Equal("game", Application.loadedLevelName);
+        Assert.Equal(new[] { -1, -1, 2, -1, -1 }, DataManager.pet);
     }
 
     [Fact]

@@ -72,6 +72,7 @@ public class MapMove : MonoBehaviour
         {
             mapTranform.localRotation = Quaternion.Euler(num, 0, 0) * mapTranform.localRotation;
             totalRotation += num;
+            DataManager.totalrotation = totalRotation;
             SetMapActive();//地图层激活函数
             ChangeBGElement();
         }

@@ -1,7 +1,7 @@
 // The reward panels, built in code the way Unity would load them: the egg panel, the success-egg
 // panel, the pet panel, the shop (Prefabs/ShopPanel), the leaderboard list and the community/share
 // buttons, with the inspector wiring and animation events the code relies on; the `reward TYPE VALUE`
-// command (the KTPlay stand-in dispatches a reward) and `swipe PATH DX` (a drag on a UI object).
+// command (the KTPlay stand-in dispatches a reward) and `swipe PATH DX [DY]` (a drag on a UI object).
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -385,21 +385,24 @@ namespace XiaochuPlayer
             return KTPlay.DispatchRewards(item) ? "" : "no rewards callback registered\n";
         }
 
-        // swipe PATH DX: a horizontal drag of DX screen pixels on a UI object (begin and end drag).
+        // swipe PATH DX [DY]: a drag of DX, DY screen pixels on a UI object (begin drag, a scroll view's content moved, end drag).
         static string Swipe(string[] args)
         {
-            float dx;
-            if (args.Length != 2 || !float.TryParse(args[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dx))
-                return "usage: swipe PATH DX\n";
+            float dx, dy = 0;
+            if (args.Length < 2 || args.Length > 3 || !float.TryParse(args[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+                || (args.Length == 3 && !float.TryParse(args[2], NumberStyles.Float, CultureInfo.InvariantCulture, out dy)))
+                return "usage: swipe PATH DX [DY]\n";
             GameObject go = Host.Find(args[0]);
             if (go == null) return "no active object: " + args[0] + "\n";
             Vector2 from = new Vector2(Screen.width / 2f, Screen.height / 2f);
             PointerEventData begin = new PointerEventData();
             begin.position = from;
             PointerEventData end = new PointerEventData();
-            end.position = from + new Vector2(dx, 0);
-            end.delta = new Vector2(dx, 0);
+            end.position = from + new Vector2(dx, dy);
+            end.delta = new Vector2(dx, dy);
             foreach (IBeginDragHandler h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(begin);
+            ScrollRect scroll = go.GetComponent<ScrollRect>();
+            if (scroll != null) scroll.OnDrag(end);
             foreach (IEndDragHandler h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(end);
             return "";
         }

@@ -12,7 +12,6 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 6.4f;
 
         public static Camera main

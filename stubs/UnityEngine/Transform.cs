@@ -72,7 +72,6 @@ namespace UnityEngine
         {
             get { Transform t = this; while ((object)t.parentT != null) t = t.parentT; return t; }
         }
-        public int childCount { get { return children.Count; } }
 
         public int GetSiblingIndex() { return (object)parentT == null ? 0 : parentT.children.IndexOf(this); }
         public void SetSiblingIndex(int index)

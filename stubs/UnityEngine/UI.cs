@@ -80,6 +80,12 @@ namespace UnityEngine.UI
         }
 
         float Range() { return content.sizeDelta.y - GetComponent<RectTransform>().sizeDelta.y; }
+
+        // A drag moves the content with the pointer, vertically and within its range (the host calls it while dragging).
+        public void OnDrag(EventSystems.PointerEventData eventData)
+        {
+            content.anchoredPosition = new Vector2(content.anchoredPosition.x, Mathf.Clamp(content.anchoredPosition.y + eventData.delta.y, 0, Range()));
+        }
     }
 }
 

@@ -160,7 +160,6 @@ namespace Assets.Scripts.Xiaochu
                 yield return new WaitForSeconds(0.2f);
                 Transform tuowei = PoolManager.Pools["objectPool"].Spawn("trailAccount");
                 tuowei.position = new Vector3(2.2f, 4.1f, 0);
-                // A random index can pick the same cell twice, which queues two blasts there.
                 int ran = UnityEngine.Random.Range(0, xiaochuController.ranAccountSkillPos().Count);
                 flyUp(tuowei, (Vector2)xiaochuController.ranAccountSkillPos()[ran]);
                 // Each rocket uses up one move.
