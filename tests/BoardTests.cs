@@ -25,11 +25,20 @@ public class BoardTests : PlayerSession
         { '-', SkillType.hengxiao }, { '|', SkillType.zhongxiao }, { '+', SkillType.shizi }, { '*', SkillType.kuoshan }
     };
 
-    // Enters a level with only green pet 3 chosen (leaves charge a bar, the other kinds fly to the hero), then
-    // turns the skill pieces the board rolled at random into plain ones (the shipped piece at `keep` stays).
-    static void Enter(string lv, string keep = null)
+    // Enters a level with only green pet 3 chosen (leaves charge a bar, the other kinds fly to the hero), or from the
+    // tester (`scene test`, `tap N`, with its pet fields' pets), then turns the skill pieces the board rolled at
+    // random into plain ones (the shipped piece at `keep` stays).
+    static void Enter(string lv, string keep = null, bool tester = false)
     {
-        EnterLevel(lv, new[] { -1, -1, 3, -1, -1 });
+        if (tester)
+        {
+            Commands.Run("scene test");
+            Commands.Run("tap " + lv);
+            Commands.Run("wait 1");   // the asynchronous load
+            for (int i = 0; i < 200 && (!Board.getCanplay() || Host.Find("StartAnim") != null); i++) Commands.Run("wait 0.05");
+            Assert.True(Board.getCanplay());
+        }
+        else EnterLevel(lv, new[] { -1, -1, 3, -1, -1 });
         for (int x = 0; x < 7; x++)
             for (int y = 0; y < 7; y++)
             {
@@ -345,6 +354,104 @@ public class BoardTests : PlayerSession
         Assert.Equal("line taken\n", Drag(line));
         Assert.Equal(XiaochuType.flower, At(cell).getXiaochuType());
         Assert.Equal(skill, At(cell).getSkillType());
+        AssertNoHoles();
+    }
+
+    // ---------- board elements (levels 3, 7, 8, 9, 11, 12, from the tester) ----------
+
+    // A box or jelly beside a taken line takes its one hit: it goes, counts for its target and a piece falls into its
+    // cell; the one at 0,6, beside nothing taken, stays.
+    [Theory]
+    [InlineData("3", XiaochuZhangaiType.muxiang, DataManager.TiledType.Box)]
+    [InlineData("7", XiaochuZhangaiType.guodongguai, DataManager.TiledType.JellyBlame)]
+    public void BoxAndJelly_TakeTheirHitFromALineBeside_AndCountForTheirTarget(string lv, XiaochuZhangaiType kind, DataManager.TiledType target)
+    {
+        Enter(lv, tester: true);
+        Assert.Equal(kind, At("3,3").getZhangaiType());
+        Assert.Equal(2, Target(target));
+
+        Assert.Equal("line taken\n", Drag("2,2 3,2 4,2"));
+        Assert.Equal(MiddleType.xiaochuObject, At("3,3").getMiddleType());
+        Assert.Equal(1, ((XiaochuZhangai)At("0,6")).getDestoryCount());
+        Assert.Equal(1, Target(target));
+    }
+
+    // A diamond falls with the pieces under it and at the bottom leaves the board for its target; checkHavaDemo
+    // (DemoEmpty) sees the other one still able to fall, and none once that one has left too.
+    [Fact]
+    public void Diamond_FallsToTheBottomAndLeavesForItsTarget()
+    {
+        Enter("8", tester: true);
+        MiddleObject low = At("3,1"), high = At("3,5");
+        Assert.Equal(XiaochuType.demo, low.getXiaochuType());
+
+        Assert.Equal("line taken\n", Drag("2,0 3,0 4,0"));
+        Assert.DoesNotContain(low, Middle.Cast<MiddleObject>());
+        Assert.Same(high, At("3,3"));
+        Assert.False(Board.DemoEmpty);
+        Assert.Equal(1, Target(DataManager.TiledType.Diamond));
+
+        Put("L2,0 L3,0-2");
+        Assert.Equal("line taken\n", Drag("2,0 3,0 3,1 3,2"));
+        Assert.DoesNotContain(high, Middle.Cast<MiddleObject>());
+        Assert.True(Board.DemoEmpty);
+        Assert.Equal(0, Target(DataManager.TiledType.Diamond));
+        AssertNoHoles();
+    }
+
+    // Five fixed leaves compose a row piece at 4,1; its row reaches the bomb at 6,1, whose cross reaches the bomb at
+    // 6,4: both go off and count for their target.
+    [Fact]
+    public void Bomb_GoesOffInABlast_SetsOffTheNext_AndBothCountForTheTarget()
+    {
+        Enter("9", tester: true);
+        Assert.Equal("line taken\n", Drag("0,1 1,1 2,1 3,1 4,1"));
+        Assert.Equal(SkillType.hengxiao, At("4,1").getSkillType());
+        Assert.Equal(2, Count(XiaochuType.bomb, SkillType.normal));
+
+        Hold("4,3 4,2 4,1");
+        Assert.Subset(new HashSet<string>(Marked()), new HashSet<string>(Cells("0-6,1 6,0-6 3-6,4")));
+        Release();
+        Assert.Equal(0, Count(XiaochuType.bomb, SkillType.normal));
+        Assert.Equal(0, Target(DataManager.TiledType.Bomb));
+        AssertNoHoles();
+    }
+
+    // A gift beside a taken line opens into a plain piece with a row or column skill, which falls with its column;
+    // the gift at 0,6 stays shut.
+    [Fact]
+    public void Gift_BesideALine_OpensIntoALineSkillPiece()
+    {
+        Enter("11", tester: true);
+        Assert.Equal(XiaochuType.present, At("3,3").getXiaochuType());
+
+        Assert.Equal("line taken\n", Drag("2,2 3,2 4,2"));
+        Assert.True(At("3,2").getXiaochuType() <= XiaochuType.mush);
+        Assert.Contains(At("3,2").getSkillType(), new[] { SkillType.hengxiao, SkillType.zhongxiao });
+        Assert.Equal(XiaochuType.present, At("0,6").getXiaochuType());
+        Assert.Equal(1, Count(XiaochuType.present, SkillType.normal));
+    }
+
+    // A basket of 5 under a line of 3 shows 2 while the line is held and keeps 2 and its leaf after; the next line
+    // through it empties it: the leaf goes with it and the basket counts for its target.
+    [Fact]
+    public void FruitBasket_CountsTheLineUnderIt_AndGoesAtZero()
+    {
+        Enter("12", tester: true);
+        FruitBasket basket = (FruitBasket)Board.getTopObjects()[3, 2];
+        MiddleObject leaf = At("3,2");
+
+        Hold("2,2 3,2 4,2");
+        Assert.Equal(2, basket.TextNum);
+        Release();
+        Assert.Equal(2, basket.getDestoryCount());
+        Assert.Same(leaf, At("3,2"));
+        Assert.Equal(1, Target(DataManager.TiledType.FruitBasket));
+
+        Assert.Equal("line taken\n", Drag("2,2 3,2 4,2"));
+        Assert.Equal(TopObjectType.none, Board.getTopObjects()[3, 2].getTopObjectType());
+        Assert.DoesNotContain(leaf, Middle.Cast<MiddleObject>());
+        Assert.Equal(0, Target(DataManager.TiledType.FruitBasket));
         AssertNoHoles();
     }
 }

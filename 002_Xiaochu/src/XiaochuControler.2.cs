@@ -291,6 +291,7 @@ public partial class XiaochuControler : MonoBehaviour
 						{
 							// A bomb tile is pooled immediately rather than flown, then its own
 							// chain is triggered.
+							recordXiaochuCount(middleObjects[x, y].getTileType(), 1);
 							DeswapanXiaochuObject(middleObjects[x, y]);
 							middleObjects[x, y] = creatEmptyMiddleObject(x, y);
 							for (int k = 0; k < expFlyObject.Count; k++)
