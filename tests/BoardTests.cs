@@ -158,7 +158,7 @@ public class BoardTests : PlayerSession
         }
         AssertNoHoles();
         Assert.Equal(14, Steps);
-        Assert.Equal(60, Score);
+        Assert.Equal(30, Score);
         Assert.Equal(5, Target(DataManager.TiledType.Water));
     }
 
@@ -177,12 +177,12 @@ public class BoardTests : PlayerSession
 
         Assert.Equal(Cells("0-6,5"), Cleared(before));
         Assert.Equal(17, Steps);
-        Assert.Equal(7 * 20 + 60, Score);
+        Assert.Equal(7 * 10 + 30, Score);
         AssertNoHoles();
     }
 
     [Fact]
-    public void Job28_GuideLevel_TakesOnlyTheGuidedLineUntilItIsDrawn()
+    public void Job28_GuideLevel_TakesOnlyTheGuidedLineUntilItIsDrawn_AndThePetBarShowsOnlyWhatWasTaken()
     {
         Enter("1");
         Assert.True(Board.GuideWood.gameObject.activeSelf);
@@ -192,15 +192,30 @@ public class BoardTests : PlayerSession
         Assert.Equal(new[] { At("2,2"), At("3,2"), At("4,2") }, row2);
         Assert.Equal(15, Steps);
         Assert.Equal(6, Target(DataManager.TiledType.Leave));
+        Assert.Equal(0f, Bar(DataManager.TiledType.Leave));
 
         Assert.Equal("line taken\n", Drag("2,4 3,4 4,4"));
         Assert.False(Board.GuideWood.gameObject.activeSelf);
         Assert.Equal(14, Steps);
         Assert.Equal(3, Target(DataManager.TiledType.Leave));
+        Assert.Equal(3f / 8, Bar(DataManager.TiledType.Leave), 3);
 
         // the guide is done: the same other line is taken now (and meets the level's target)
         Assert.StartsWith("line taken", Drag("2,2 3,2 4,2"));
         Assert.Equal(0, Target(DataManager.TiledType.Leave));
+    }
+
+    // Level 4 from the tester (every colour's pet 0): the line's last piece draws the row piece's blast around itself.
+    [Fact]
+    public void Job23_DragPrintsTheBlastAreaItLetsGo_ThenEachBarShowsTheChargeTheTurnAdded()
+    {
+        EnterFromTester("4");
+        Assert.Equal("blast area: 0,4 1,4 2,4 3,4 4,4 5,4 6,4\nline taken\n", Drag("3,5 4,5 4,4"));
+        System.Collections.Hashtable charge = (System.Collections.Hashtable)Field(Board, "trigerSkillNum");
+        foreach (DataManager.TiledType kind in new[] { DataManager.TiledType.Mush, DataManager.TiledType.Strawberry,
+            DataManager.TiledType.Leave, DataManager.TiledType.Water, DataManager.TiledType.Flower })
+            Assert.Equal((int)charge[kind.ToString()] / 8f, Bar(kind), 3);
+        Assert.True(Bar(DataManager.TiledType.Water) > 0);   // blasted pieces of a kind not in the line
     }
 
     // ---------- which lines are taken ----------
@@ -255,7 +270,7 @@ public class BoardTests : PlayerSession
         Enter(lv);
         Put(puts);
         Assert.Equal(before, Target(kind));
-        Assert.Equal("line taken\n", Drag(line));
+        Assert.EndsWith("line taken\n", Drag(line));
         Assert.Equal(after, Target(kind));
         Assert.Equal(steps - 1, Steps);
     }
@@ -263,14 +278,14 @@ public class BoardTests : PlayerSession
     // ---------- blasts ----------
 
     // The area is drawn around the line's last piece (shape of the line's first skill piece) and cut at the board's
-    // edges; a skill piece or bomb it reaches goes off too. Score: 20 a plain piece, 60 a skill piece or bomb that goes off.
+    // edges; a skill piece or bomb it reaches goes off too. Score: 10 a plain piece, 30 a skill piece or bomb that goes off.
     // (A row alone is Job23's; the chains' row is cut at both sides.)
     [Theory]
-    [InlineData("F3,4| F3,5 F3,6", "3,4 3,5 3,6", "3,2-6", 5 * 20 + 60)]                     // column, cut at the top
-    [InlineData("F6,2+ F6,1 F6,0", "6,2 6,1 6,0", "3-6,0 6,0-3", 7 * 20 + 60)]               // cross in a corner
-    [InlineData("F4,6- F5,6- F6,6", "4,6 5,6 6,6", "2-6,5-6", 10 * 20 + 2 * 60)]             // two row pieces: three rows, one off the board
-    [InlineData("F1,3- F2-3,3 W5,3|", "1,3 2,3 3,3", "0-6,3 5,0-6", 13 * 20 + 2 * 60)]       // chain: the row sets off a column piece
-    [InlineData("F1,3- F2-3,3 B6,3", "1,3 2,3 3,3", "0-6,3 6,0-6", 12 * 20 + 2 * 60)]        // chain: the row sets off a bomb (a cross)
+    [InlineData("F3,4| F3,5 F3,6", "3,4 3,5 3,6", "3,2-6", 5 * 10 + 30)]                     // column, cut at the top
+    [InlineData("F6,2+ F6,1 F6,0", "6,2 6,1 6,0", "3-6,0 6,0-3", 7 * 10 + 30)]               // cross in a corner
+    [InlineData("F4,6- F5,6- F6,6", "4,6 5,6 6,6", "2-6,5-6", 10 * 10 + 2 * 30)]             // two row pieces: three rows, one off the board
+    [InlineData("F1,3- F2-3,3 W5,3|", "1,3 2,3 3,3", "0-6,3 5,0-6", 13 * 10 + 2 * 30)]       // chain: the row sets off a column piece
+    [InlineData("F1,3- F2-3,3 B6,3", "1,3 2,3 3,3", "0-6,3 6,0-6", 12 * 10 + 2 * 30)]        // chain: the row sets off a bomb (a cross)
     public void Blast_ShowsAndClearsItsAreaCutAtTheEdges_AndSetsOffWhatItHits(string puts, string line, string area, int score)
     {
         Enter("2");

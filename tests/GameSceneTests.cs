@@ -10,10 +10,11 @@ using XiaochuPlayer;
 
 public class GameSceneTests : PlayerSession
 {
-    // Level 1's guide takes only its middle row of leaves first.
+    // Level 1 with the pet a new save's start panel chooses (its one pet, green 2); the guide takes only its middle
+    // row of leaves first.
     static void EnterLevel1AndDrawGuide()
     {
-        EnterLevel("1");
+        EnterLevel("1", new[] { -1, -1, 2, -1, -1 });
         Assert.Equal("line taken\n", Commands.Run("drag 2,4 3,4 4,4"));
     }
 
@@ -62,15 +63,15 @@ public class GameSceneTests : PlayerSession
     }
 
     // Level 1 with two steps, ended by its two lines of three leaves (the guide's, then one found) with the score
-    // brought through the game's own GameCtr.AddPoints to `score` less the last line's 3 x 20. Its bonus would
-    // blast each leftover skill piece for 60 more, so those are made plain as it starts.
+    // brought through the game's own GameCtr.AddPoints to `score` less the last line's 3 x 10. Its bonus would
+    // blast each leftover skill piece for 30 more, so those are made plain as it starts.
     static void FinishLevel1At(int score)
     {
         EnterLevel1WithSteps(2);
         Assert.Equal("line taken\n", Commands.Run("drag 2,4 3,4 4,4"));
         Commands.Run("wait 1");
         Assert.Equal(1, Game.stepManager.StepNum);
-        Game.AddPoints(score - 60 - Points.Points);
+        Game.AddPoints(score - 30 - Points.Points);
         Draw(LineOf(XiaochuType.leaf));
         for (int i = 0; i < 100 && !Board.getAccountManager().HavaExpSkilll && !Game.sucess && !Game.pointNotEnough.activeSelf; i++)
             Commands.Run("wait 0.05");
@@ -118,7 +119,8 @@ public class GameSceneTests : PlayerSession
         string line = LineOf(XiaochuType.leaf);
         Assert.NotNull(line);
         Commands.Run(line);
-        Commands.Run("wait 8");
+        // the board held for the bonus time takes no line
+        Assert.Equal("line undone, targets met: bonus time\n", Commands.Run("drag 2,2 3,2 4,2"));
 
         Assert.True(Game.sucess);
         Assert.True(Game.sucessPanel.activeSelf);
@@ -126,6 +128,7 @@ public class GameSceneTests : PlayerSession
         Assert.True(star >= 1);
         Assert.Equal("第1关", TextOf("ThirdCanvas/SucessPanel/Level"));
         Assert.Equal("X 0", TextOf("ThirdCanvas/SucessPanel/HammerNum"));
+        Assert.Contains("pet icons: g2\n", Commands.Run("show"));
         List<string> triggers = Host.Triggers(Game.sucessPanel.GetComponent<Animator>());
         Assert.Contains(new[] { "one", "two", "three" }[star - 1], triggers);
         Assert.Equal(2, PlayerPrefs.GetInt("maxlevel", 1));
@@ -254,22 +257,30 @@ public class GameSceneTests : PlayerSession
         Assert.Equal(2, PlayerPrefs.GetInt("maxlevel", 1));
     }
 
+    // Level 2 (water 8, 15 steps, first star 666) from the tester, reached before, played to its last step on lines of
+    // three: flowers, then water on the last three steps, so the targets are met by the last line.
     [Fact]
-    public void Rule_TargetsMetBelowTheFirstStar_PointsNotEnoughAndTheLevelIsLost()
+    public void Rule_TargetsMetOnTheLastStepWithShortLines_PointsNotEnoughAndTheLevelIsLost()
     {
-        FinishLevel1At(665);
-        for (int i = 0; i < 60 && !Game.pointNotEnough.activeSelf; i++) Commands.Run("wait 0.05");
-        Assert.True(Game.pointNotEnough.activeSelf);
-        Assert.Equal(665, Points.Points);
-        Assert.Contains("fail", Host.Triggers(Game.heroCtr.GetComponent<Animator>()));
+        Saved("maxlevel", 2);
+        EnterFromTester("2");
+        string said = null;
+        for (int step = 15; step >= 1; step--)
+        {
+            for (int x = 0; x < 3; x++) Piece(x, 0, step > 3 ? XiaochuType.flower : XiaochuType.waterDrop);
+            said = Commands.Run("drag 0,0 1,0 2,0");
+        }
 
-        // no steps left: the fail panel 1.6 s on (a give-up's takes 2.5 s), without the monster's hit
-        Commands.Run("wait 1.7");
+        // the drag waits out "分数不够" (1.5 s) and the fail panel 1.6 s on (a give-up's takes 2.5 s), without the monster's hit
+        Assert.Equal("line taken, targets met: points not enough, the level is lost\n", said);
+        Assert.True(Game.taskManager.TaskFinished());
+        Assert.Equal(0, Points.GetStarNum());
         Assert.Null(Host.Find("PointNotEnough"));
+        Assert.Contains("fail", Host.Triggers(Game.heroCtr.GetComponent<Animator>()));
         Assert.False(Game.sucess);
         Assert.False(Game.sucessPanel.activeSelf);
-        Assert.Equal(1, PlayerPrefs.GetInt("maxlevel", 1));
-        Assert.Equal(-1, PlayerPrefs.GetInt("levelstar1", -1));
+        Assert.Equal(2, PlayerPrefs.GetInt("maxlevel", 1));
+        Assert.Equal(-1, PlayerPrefs.GetInt("levelstar2", -1));
         Failed failed = Game.failedPanel.GetComponent<Failed>();
         Assert.Equal(Vector2.zero, ((RectTransform)failed.transform).anchoredPosition);
         Assert.Equal(1, PlayerPrefs.GetInt("failnum", 0));

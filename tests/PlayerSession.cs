@@ -51,8 +51,24 @@ public abstract class PlayerSession : IDisposable
         DataManager.level = level;
         if (pets != null) DataManager.pet = pets;
         Commands.Run("scene game");
-        for (int i = 0; i < 200 && (!Board.getCanplay() || Host.Find("StartAnim") != null); i++) Commands.Run("wait 0.05");
-        Assert.True(Board.getCanplay());
+        WaitForBoard();
+    }
+
+    // Enters a level from the level tester (`scene test`, `tap N`, with the pets typed there: pet 0 of each colour
+    // on a new save), and waits as EnterLevel does.
+    protected static void EnterFromTester(string level)
+    {
+        Commands.Run("scene test");
+        Commands.Run("tap " + level);
+        WaitForBoard();
+    }
+
+    // (after an asynchronous load the level's camera comes a second later)
+    static void WaitForBoard()
+    {
+        Func<bool> open = () => Camera.main != null && Game != null && Board.getCanplay() && Host.Find("StartAnim") == null;
+        for (int i = 0; i < 200 && !open(); i++) Commands.Run("wait 0.05");
+        Assert.True(open());
     }
 
     // Replaces a cell's piece the way the game does (creatQipan's fixed pieces, changeKuosanObjectToNomal).

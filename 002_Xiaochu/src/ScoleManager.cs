@@ -11,9 +11,10 @@ public class ScoleManager
     public static int comble1RequireNum = 5;
     public static int comble2RequireNum = 7;
     public static int comble3RequireNum = 9;
-    // 每个小触的分, 每个技能的分
-    private const int xiaochuScole = 20;
-    private const int skillScole = 60;
+    // 每个小触的分, 每个技能的分: a level finished on its last step with lines of three ends below
+    // every table's first star (666).
+    private const int xiaochuScole = 10;
+    private const int skillScole = 30;
     private AddNumToObject addNumToObject;
     private XiaochuControler xiaochuControler;
     // Score of the line just taken, added once comboManager has set its combo.

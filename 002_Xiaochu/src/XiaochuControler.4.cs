@@ -127,12 +127,7 @@ public partial class XiaochuControler : MonoBehaviour
     {
         lineCount = choseIndex.Count;
         changeObjectNumBuLianxian(choseIndex.Count);
-        DataManager.TiledType kind = (choseIndex[0] as XiaochuObject).getTileType();
-        if (gameCtr.petManager.HaveTypePet(kind))
-        {
-            float per = ((int)trigerSkillNum[kind.ToString()] + choseIndex.Count) / (float)DataManager.PetSkillMaxNum;
-            gameCtr.petManager.UpdateProgress(kind, Mathf.Min(per, 1));
-        }
+        updatePetBar((choseIndex[0] as XiaochuObject).getTileType(), choseIndex.Count);
         // A line long enough to compose shows the prompt on its last piece.
         if (choseIndex.Count >= ScoleManager.comble1RequireNum)
         {
@@ -141,6 +136,31 @@ public partial class XiaochuControler : MonoBehaviour
                 pointAni = spawnItem("pointAni", Vector3.zero);
             }
             pointAni.transform.localPosition = indexToLocalPositionXiaochu((int)lastPointIndex.x, (int)lastPointIndex.y);
+        }
+    }
+
+    /// <summary>
+    /// A pet's bar shows its charge plus the pieces of the line being drawn.
+    /// </summary>
+    void updatePetBar(DataManager.TiledType kind, int count)
+    {
+        if (gameCtr.petManager.HaveTypePet(kind))
+        {
+            float per = ((int)trigerSkillNum[kind.ToString()] + count) / (float)DataManager.PetSkillMaxNum;
+            gameCtr.petManager.UpdateProgress(kind, Mathf.Min(per, 1));
+        }
+    }
+
+    /// <summary>
+    /// Once a line is let go (taken or refused), each bar shows the charge it holds, with what the
+    /// line and its blasts added.
+    /// </summary>
+    void showPetCharge()
+    {
+        foreach (DataManager.TiledType kind in new[] { DataManager.TiledType.Flower, DataManager.TiledType.Leave,
+            DataManager.TiledType.Mush, DataManager.TiledType.Strawberry, DataManager.TiledType.Water })
+        {
+            updatePetBar(kind, 0);
         }
     }
 

@@ -628,6 +628,10 @@ public partial class XiaochuControler : MonoBehaviour
         {
             removePointLine();
         }
+        if (lineCount > 0)
+        {
+            showPetCharge();
+        }
         gameCtr.petManager.HideProgress(DataManager.TiledType.Flower);
         gameCtr.petManager.HideProgress(DataManager.TiledType.Leave);
         gameCtr.petManager.HideProgress(DataManager.TiledType.Mush);

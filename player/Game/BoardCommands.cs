@@ -14,6 +14,8 @@ namespace XiaochuPlayer
     {
         // Longest wait for play to come back after a drawn line.
         const float MaxWait = 8f;
+        // Shortest wait after a release: the pet bars' tween back to their charge (PetManager.UpdateProgress).
+        const float BarTween = 0.1f;
 
         public static void Register()
         {
@@ -34,7 +36,8 @@ namespace XiaochuPlayer
         }
 
         // Press on the first cell, a frame, move over each next cell with a frame each, release, then
-        // run frames until the board gives play back (a taken line masks it until pieces have fallen).
+        // run frames until the board gives play back (a taken line masks it until pieces have fallen)
+        // and the pet bars have settled.
         static string Drag(string[] args)
         {
             GameCtr game = Game();
@@ -54,6 +57,8 @@ namespace XiaochuPlayer
             int steps = game.stepManager.StepNum;
             // a paused game (the pet progress panel) lets no line start, nor gives play back
             bool paused = !game.canPlay;
+            // a held board (a turn or the bonus time running) lets no line start; the bonus's rockets use up steps
+            bool held = !board.getCanplay();
             Host.MouseDown(points[0]);
             Host.Frame();
             for (int k = 1; k < points.Count; k++)
@@ -61,25 +66,41 @@ namespace XiaochuPlayer
                 Host.MouseMove(points[k]);
                 Host.Frame();
             }
+            string area = BlastArea(board);
             Host.MouseUp(points[points.Count - 1]);
             Host.Frame();
             if (paused) return "line undone, the game is paused\n";
             float waited = 0;
-            while (!board.getCanplay() && waited < MaxWait)
+            bool notEnough = false;
+            while ((!board.getCanplay() || waited < BarTween) && waited < MaxWait)
             {
+                // GameCtr.AccountEnd shows "分数不够" for 1.5 s when the targets are met below the first star
+                notEnough |= game.pointNotEnough != null && game.pointNotEnough.activeSelf;
                 Host.Frame();
                 waited += Time.deltaTime;
             }
-            string taken = game.stepManager.StepNum < steps || !board.getCanplay() ? "taken" : "undone";
+            string taken = !held && game.stepManager.StepNum < steps ? "taken" : "undone";
             string why = "";
             if (!board.getCanplay())
             {
                 // the turn's end the board is held for: the add-moves offer, the level's settling, or none known
-                if (game.addmovePanel.activeSelf) why = ", no steps left: the add-moves offer shows";
+                if (notEnough) why = ", targets met: points not enough, the level is lost";
+                else if (game.addmovePanel.activeSelf) why = ", no steps left: the add-moves offer shows";
                 else if (game.sucess || board.getAccountManager().HavaExpSkilll) why = ", targets met: bonus time";
                 else why = ", play not back after " + MaxWait + " s";
             }
-            return "line " + taken + why + "\n";
+            return area + "line " + taken + why + "\n";
+        }
+
+        // The cells the blast preview marks (XiaochuObject.preSkill) on the line held now, none: "".
+        static string BlastArea(XiaochuControler board)
+        {
+            List<string> cells = new List<string>();
+            ExpCircle[,] marks = board.getExpCircles();
+            for (int i = 0; i < board.getMaxColumn(); i++)
+                for (int j = 0; j < board.getMaxRow(); j++)
+                    if (marks[i, j] != null) cells.Add(i + "," + j);
+            return cells.Count == 0 ? "" : "blast area: " + string.Join(" ", cells) + "\n";
         }
 
         static string ShowBoard()
@@ -121,7 +142,21 @@ namespace XiaochuPlayer
             b.Append(HitsLeft(board, middle, top, buttom));
             if (board.getCanplay()) b.Append(Pulsing(middle));
             b.Append(Guide(board));
+            b.Append(PetIcons(game));
             return b.ToString();
+        }
+
+        // The success panel's pet icons shown (SucessIconSet hides a colour with no pet).
+        static string PetIcons(GameCtr game)
+        {
+            if (!game.sucessPanel.activeSelf) return "";
+            List<string> icons = new List<string>();
+            foreach (SucessIconSet icon in game.sucessPanel.GetComponentsInChildren<SucessIconSet>())
+            {
+                Sprite sprite = icon.GetComponent<SpriteRenderer>().sprite;   // set by its Start
+                if (sprite != null) icons.Add(sprite.name);
+            }
+            return "pet icons: " + string.Join(" ", icons) + "\n";
         }
 
         // The guide while it shows: the cells the guided line must hold.

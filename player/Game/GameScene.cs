@@ -205,6 +205,13 @@ namespace XiaochuPlayer
             sp.btnContinue = Btn("BtnContinue", panel.transform);
             sp.continueText = Img("ContinueText", sp.btnContinue.transform);
             sp.goOpenEgg = Host.Sprite("goOpenEgg");
+            // the chosen pets' icons, one per colour: SucessIconSet takes its colour from the name
+            foreach (string letter in Letters)
+            {
+                GameObject icon = UI(letter, panel.transform);
+                icon.AddComponent<SpriteRenderer>();
+                icon.AddComponent<SucessIconSet>();
+            }
             PanelPrefabs.BuildList(panel.transform);
             panel.SetActive(false);
             return panel;
