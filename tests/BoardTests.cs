@@ -30,14 +30,7 @@ public class BoardTests : PlayerSession
     // random into plain ones (the shipped piece at `keep` stays).
     static void Enter(string lv, string keep = null, bool tester = false)
     {
-        if (tester)
-        {
-            Commands.Run("scene test");
-            Commands.Run("tap " + lv);
-            Commands.Run("wait 1");   // the asynchronous load
-            for (int i = 0; i < 200 && (!Board.getCanplay() || Host.Find("StartAnim") != null); i++) Commands.Run("wait 0.05");
-            Assert.True(Board.getCanplay());
-        }
+        if (tester) EnterFromTester(lv);
         else EnterLevel(lv, new[] { -1, -1, 3, -1, -1 });
         for (int x = 0; x < 7; x++)
             for (int y = 0; y < 7; y++)
