@@ -1,5 +1,6 @@
 // Jobs 21, 25, 26, 27 (enter a level, win, lose, the in-level buttons) through the player's `game` scene, then the
-// rules they rest on: every third failure's eggs, stars from the thresholds and "points not enough".
+// rules they rest on: every third failure's eggs, stars from the thresholds, a bonus with no cell for its rocket and
+// "points not enough".
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -253,6 +254,31 @@ public class GameSceneTests : PlayerSession
         Assert.Equal(stars, PlayerPrefs.GetInt("levelstar1", -1));
         Assert.Contains(new[] { "one", "two", "three" }[stars - 1], Host.Triggers(Game.sucessPanel.GetComponent<Animator>()));
         Assert.Equal(2, PlayerPrefs.GetInt("maxlevel", 1));
+    }
+
+    // Level 1 won with a move left while no open plain piece is left for its rocket (bombs everywhere as the bonus
+    // begins): that move is scored as the bonus scores moves left, and the level still ends.
+    [Fact]
+    public void Rule_BonusWithAMoveLeftAndNoCellForItsRocket_ScoresTheMoveAndWins()
+    {
+        EnterLevel1WithSteps(3);
+        Assert.Equal("line taken\n", Commands.Run("drag 2,4 3,4 4,4"));
+        Commands.Run("wait 1");
+        Game.AddPoints(700 - Points.Points);
+        Draw(LineOf(XiaochuType.leaf));
+        for (int i = 0; i < 100 && !Board.getAccountManager().HavaExpSkilll; i++)
+            Commands.Run("wait 0.05");
+        Assert.Equal(1, Game.stepManager.StepNum);
+        for (int x = 0; x < 7; x++)
+            for (int y = 0; y < 7; y++)
+                if (Middle[x, y].getMiddleType() == MiddleType.xiaochuObject) Piece(x, y, XiaochuType.bomb);
+        int before = Points.Points;
+        Commands.Run("wait 6");
+
+        Assert.Equal(0, Game.stepManager.StepNum);
+        Assert.Equal(before + 30, Points.Points);
+        Assert.True(Game.sucess);
+        Assert.True(Game.sucessPanel.activeSelf);
     }
 
     // Level 2 (water 8, 15 steps, first star 666) from the tester, reached before, played to its last step on lines of

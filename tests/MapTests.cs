@@ -179,6 +179,16 @@ public class MapTests : PlayerSession
         Assert.Equal("5/5", TextOf("Enery/EneryNum"));
         Assert.Null(Host.Find("Enery/RecovyTime"));
         Assert.Equal(5, PlayerPrefs.GetInt("enery"));
+
+        // twenty seconds in the tester before the map opens: the ten left give a point, the next countdown starts less
+        // the ten over
+        Restart();
+        Saved("enery", 3, "enerydef", 5, "leftseconds", 10, "lastplaytime", DateTime.Now.ToString());
+        Commands.Run("scene test");
+        Commands.Run("wait 20");
+        OpenMap(0.5f);
+        Assert.Equal(4, DataManager.nowEnery);
+        Assert.InRange(DataManager.leftSeconds, 1785f, 1791f);
     }
 
     [Fact]

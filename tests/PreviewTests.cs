@@ -73,5 +73,10 @@ public class PreviewTests : PlayerSession
         Assert.DoesNotContain("Hit Surface.", Host.Logs);
         Commands.Run("wait 1");
         Assert.Contains("Hit Surface.", Host.Logs);
+        // an emitter with no live particle logs nothing and throws nothing
+        Host.Find("HitProbe").GetComponent<ParticleEmitter>().particles = new Particle[0];
+        Host.Logs.Clear();
+        Commands.Run("wait 0.1");
+        Assert.Empty(Host.Logs);
     }
 }

@@ -180,8 +180,12 @@ namespace Assets.Scripts.Xiaochu
         public IEnumerator AccountExpSkill()
         {
 
-            // The end score and AccountEnd run inside the last pass of this loop, so an empty list
-            // never ends the level here.
+            // The end score and AccountEnd run inside the last pass of this loop. With moves left but
+            // no cell for a rocket the list is empty, so one empty pass scores them and ends the level.
+            if (expList.Count == 0 && xiaochuController.getGameCtrl().stepManager.StepNum > 0)
+            {
+                expList.Add(new ArrayList());
+            }
             for (int j = 0; j < expList.Count; j++)
             {
                 ArrayList list = expList[j] as ArrayList;
